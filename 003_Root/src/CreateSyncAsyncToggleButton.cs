@@ -1,0 +1,14 @@
+using UnityEngine;
+using com.zenmerix.async;
+
+public class CreateSyncAsyncToggleButton : MonoBehaviour
+{
+    public PanelCreateController controller;
+    public bool isSync;
+
+    public void ToggleMode()
+    {
+        // The button's flag picks synchronous, otherwise the auto mode.
+        controller.ChangeMode((isSync==true?GameConfiguration.GameMode.synchronous : GameConfiguration.GameMode.auto));
+    }
+}

@@ -1,0 +1,10 @@
+namespace Helpshift
+{
+	/// <summary>
+	/// Receives only the identifier of the inbox message whose push notification was clicked.
+	/// </summary>
+	public interface IHelpshiftInboxPushNotificationDelegate
+	{
+		void OnInboxMessagePushNotificationClicked(string messageIdentifier);
+	}
+}

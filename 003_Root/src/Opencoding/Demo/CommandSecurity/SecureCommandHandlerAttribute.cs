@@ -1,0 +1,14 @@
+using UnityEngine;
+using System;
+using Opencoding.CommandHandlers;
+
+namespace Opencoding.Demo.CommandSecurity {
+    /// <summary>
+    /// Flags a command method or property as restricted; one per member.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Property, AllowMultiple = false)]
+    public class SecureCommandHandlerAttribute : Attribute {
+        public SecureCommandHandlerAttribute() : base() {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Root.UnityRootProductUtility.Internal;
+
+namespace Root.UnityRootProductUtility {
+	/// <summary>
+	/// A single read-only RootProduct property.
+	/// </summary>
+	public interface IUnityRootProduct {
+		UnityRootProduct RootProduct { get; }
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component: it adds no behaviour by itself.
+/// </summary>
+public class TMP_CustomCaret_iOSFix : MonoBehaviour
+{
+}

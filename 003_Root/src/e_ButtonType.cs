@@ -1,0 +1,9 @@
+/// <summary>
+/// Blue is 0 and the default.
+/// </summary>
+public enum e_ButtonType {
+    Blue,
+    Green,
+    Red,
+    Dark
+}
