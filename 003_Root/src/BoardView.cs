@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using I2.Loc;
 using DG.Tweening;
-using RentaBex.Common.Plugin.Utils;
+using System;
 using TMPro;
 
 /// <summary>

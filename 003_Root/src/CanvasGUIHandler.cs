@@ -175,17 +175,17 @@ public class CanvasGUIHandler : MonoBehaviour
             var backend = playrealManager.GetNetworkBackend();
             // The online backend must be a PlayRealNetworkBackend, otherwise the cast gives null
             // and this throws.
-            currentGameID = (backend as RentaBex.Game.PlayRealNordadex.PlayRealNetworkBackend).GetCurrentGameId();
+            currentGameID = (backend as PlayRealNetworkBackend).GetCurrentGameId();
         }
 
-        Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.MATCH_STOP, Singleton<Amplitude_SDK>.Get.CreateMatchStop(context: "game_quit",
-                                                                                                                        matchId: GameParams.Get.UsePlayReal ? currentGameID : GameManager.Get.LocalGameID,
-                                                                                                                        gameType: "Game",
-                                                                                                                        matchTime: (float)(System.DateTime.Now - GameView.Get.DateTimeGameBoot).TotalSeconds,
-                                                                                                                        nbJoueur: GameParams.Get.UseTutorial ? 1 : GameParams.Get.UsePlayReal ? GameParams.Get.NbPlayersTotal : 1,
-                                                                                                                        exitWay: "leave",
-                                                                                                                        multi: GameParams.Get.UsePlayReal,
-                                                                                                                        modeJeu: GameParams.Get.UsePlayReal ? "online" : GameParams.Get.UseTutorial ? "tutorial" : "solo").GetDico());
+        Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.MATCH_STOP, Singleton<Amplitude_SDK>.Get.CreateMatchStop(event_type: "game_quit",
+                                                                                                                        match_session_id: GameParams.Get.UsePlayReal ? currentGameID : GameManager.Get.LocalGameID,
+                                                                                                                        map_id: "Game",
+                                                                                                                        time_active_sec: (float)(System.DateTime.Now - GameView.Get.DateTimeGameBoot).TotalSeconds,
+                                                                                                                        player_count_human: GameParams.Get.UseTutorial ? 1 : GameParams.Get.UsePlayReal ? GameParams.Get.NbPlayersTotal : 1,
+                                                                                                                        end_reason: "leave",
+                                                                                                                        is_online: GameParams.Get.UsePlayReal,
+                                                                                                                        mode: GameParams.Get.UsePlayReal ? "online" : GameParams.Get.UseTutorial ? "tutorial" : "solo").GetDico());
  
         // The tutorial is closed before leaving so it does not outlive the match.
         if (GameParams.Get.UseTutorial)
@@ -213,17 +213,17 @@ public class CanvasGUIHandler : MonoBehaviour
         {
             var playrealManager = PlayRealNetworkManager.Get;
             var backend = playrealManager.GetNetworkBackend();
-            currentGameID = (backend as RentaBex.Game.PlayRealNordadex.PlayRealNetworkBackend).GetCurrentGameId();
+            currentGameID = (backend as PlayRealNetworkBackend).GetCurrentGameId();
         }
 
-        Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.MATCH_STOP, Singleton<Amplitude_SDK>.Get.CreateMatchStop(context: "game_quit",
-                                                                                                                        matchId: GameParams.Get.UsePlayReal ? currentGameID : GameManager.Get.LocalGameID,
-                                                                                                                        gameType: "Game",
-                                                                                                                        matchTime: (float)(System.DateTime.Now - GameView.Get.DateTimeGameBoot).TotalSeconds,
-                                                                                                                        nbJoueur: GameParams.Get.UseTutorial ? 1 : GameParams.Get.UsePlayReal ? GameParams.Get.NbPlayersTotal : 1,
-                                                                                                                        exitWay: "quit",
-                                                                                                                        multi: GameParams.Get.UsePlayReal,
-                                                                                                                        modeJeu: GameParams.Get.UsePlayReal ? "online" : GameParams.Get.UseTutorial ? "tutorial" : "solo").GetDico());
+        Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.MATCH_STOP, Singleton<Amplitude_SDK>.Get.CreateMatchStop(event_type: "game_quit",
+                                                                                                                        match_session_id: GameParams.Get.UsePlayReal ? currentGameID : GameManager.Get.LocalGameID,
+                                                                                                                        map_id: "Game",
+                                                                                                                        time_active_sec: (float)(System.DateTime.Now - GameView.Get.DateTimeGameBoot).TotalSeconds,
+                                                                                                                        player_count_human: GameParams.Get.UseTutorial ? 1 : GameParams.Get.UsePlayReal ? GameParams.Get.NbPlayersTotal : 1,
+                                                                                                                        end_reason: "quit",
+                                                                                                                        is_online: GameParams.Get.UsePlayReal,
+                                                                                                                        mode: GameParams.Get.UsePlayReal ? "online" : GameParams.Get.UseTutorial ? "tutorial" : "solo").GetDico());
 
         if (GameParams.Get.UseTutorial)
             TutoPhaseManager.Get.CloseTutorial();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using RentaBex.Amplitude.Data;
 
 public class CanvasSuccess : MonoBehaviour
 {

@@ -56,7 +56,7 @@ public class CreateRoom : MonoBehaviour
         }
         // Room name gets the local time suffix; a random seed is passed with the game type.
         manager.CreateGame(manager.GetDefaultRoomName() + "-" + DateTime.Now.ToShortTimeString(),
-        controller.GetNbPlayers(), (controller.GetMode() == GameConfiguration.GameMode.synchronous ? true : false),
+        controller.GetNbPlayers(), (controller.GetMode() == GameConfiguration.GameMode.SYNCHRONOUS ? true : false),
         controller.GetMinKarma(), controller.GetPassword(), controller.GetInviteIds(),
         controller.GetUseExtension(), UnityEngine.Random.Range(int.MinValue, int.MaxValue), GameParams.Get.GameType);
         // While waiting in the created room only the quit button stays available and swiping is

@@ -9,6 +9,6 @@ public class CreateSyncAsyncToggleButton : MonoBehaviour
     public void ToggleMode()
     {
         // The button's flag picks synchronous, otherwise the auto mode.
-        controller.ChangeMode((isSync==true?GameConfiguration.GameMode.synchronous : GameConfiguration.GameMode.auto));
+        controller.ChangeMode((isSync==true?GameConfiguration.GameMode.SYNCHRONOUS : GameConfiguration.GameMode.ASYNCHRONOUS));
     }
 }

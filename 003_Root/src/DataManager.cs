@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using I2.Loc;
 using System.Diagnostics;
 using System.Linq;
-using RentaBex.Common.Plugin.Utils;
 using Debug = UnityEngine.Debug;
 
 [System.Serializable]

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using RentaBex.Common.Plugin.Utils;
+using System;
 using DG.Tweening;
 using UnityEngine;
 

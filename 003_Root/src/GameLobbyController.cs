@@ -1,7 +1,7 @@
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
-using com.daysofwonder.async;
+using com.zenmerix.async;
 
 // Manage info in game lobby panel
 public class GameLobbyController : MonoBehaviour
@@ -23,7 +23,7 @@ public class GameLobbyController : MonoBehaviour
     public TextMeshProUGUI VarianteTxt;
 
     // Parameter sent from lobby
-    public void SetGameInfos(com.daysofwonder.IGameDetails details)
+    public void SetGameInfos(com.zenmerix.IGameDetails details)
     {
         TextNom.text = details.configuration.name;
 
@@ -31,7 +31,7 @@ public class GameLobbyController : MonoBehaviour
         GameObject SyncImg = TextSyncAsync.transform.Find("Text-Sync").gameObject;
         GameObject AsyncImg = TextSyncAsync.transform.Find("Text-Async").gameObject;
 
-        if (details.configuration.game_mode == GameConfiguration.GameMode.SYNC)
+        if (details.configuration.game_mode == GameConfiguration.GameMode.SYNCHRONOUS)
         {
             SyncImg.SetActive(true);
             AsyncImg.SetActive(false);

@@ -1,7 +1,5 @@
-using RentaBex.Common.Plugin.Utils;
 using com.zenmerix.async;
 using Opencoding.CommandHandlerSystem;
-using PlayRealDeviceBridge;
 using Project.Scripts.IA;
 using System;
 using System.Collections;
@@ -1147,7 +1145,7 @@ public class GameManager : Singleton<GameManager>
 	public bool CanLeaveGameAsync()
 	{
 		PlayRealNetworkBackend playRealNetworkBackend = this.backend as PlayRealNetworkBackend;
-		return playRealNetworkBackend != null && playRealNetworkBackend.GetCurrentGameMode() == GameConfiguration.GameMode.ASYNC;
+		return playRealNetworkBackend != null && playRealNetworkBackend.GetCurrentGameMode() == GameConfiguration.GameMode.ASYNCHRONOUS;
 	}
 
 	[CommandHandler]

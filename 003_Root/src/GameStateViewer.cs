@@ -1,4 +1,3 @@
-using Globals;
 using UnityEngine;
 using UnityEngine.UI;
 

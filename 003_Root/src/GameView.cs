@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Opencoding.CommandHandlerSystem;
-using Opencoding.Console;
 
 /// <summary>
 /// Scene controller for the game table. Every refresh re-reads state by replaying the shared

@@ -523,7 +523,7 @@ public class HomeInteraction : MonoBehaviour
     {
         Singleton<LoadingScreenManager>.Get.HideWaitingScreen();
 
-        Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.CREATE_ASMODEENET_ACCOUNT, Singleton<Amplitude_SDK>.Get.CreateAsmodeeAccount("create_account", CheckBoxRegister.isOn).GetDico());
+        Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.CREATE_NORDADEXNET_ACCOUNT, Singleton<Amplitude_SDK>.Get.CreateAsmodeeAccount("create_account", CheckBoxRegister.isOn).GetDico());
     }
 
     public void OnRegisterErrorMessage(string error)    

@@ -1,5 +1,4 @@
 using RentaBex.CrossPromo.Plugin.Domain;
-using RentaBex.Game.PlayRealNordadex;
 using Opencoding.CommandHandlerSystem;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using TMPro;
 using DG.Tweening;
-using com.daysofwonder;
+using com.zenmerix;
 
 public class JoinRoonBtn : MonoBehaviour {
     public PanelJoinController controller;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using com.daysofwonder.async;
+using com.zenmerix.async;
 
 public class JoinSyncAsyncToggleButton : MonoBehaviour
 {
@@ -10,6 +10,6 @@ public class JoinSyncAsyncToggleButton : MonoBehaviour
     public void ToggleModeFilter()
     {
         // Each button's isSync flag, set per instance, selects which mode it filters on.
-        controller.ChangeModeFilter(isSync ? GameConfiguration.GameMode.SYNC : GameConfiguration.GameMode.ASYNC);
+        controller.ChangeModeFilter(isSync ? GameConfiguration.GameMode.SYNCHRONOUS : GameConfiguration.GameMode.ASYNCHRONOUS);
     }
 }

@@ -1,16 +1,11 @@
 #define LOG_ERROR
 #define LOG_INFO
 
-using RentaBex.Common.Plugin.AnalyticsService.ServiceManager;
-using RentaBex.Common.Plugin.Utils;
 using RentaBex.CrossPromo.Plugin.Domain;
 using RentaBex.PlayReal.Plugin.Domain.GameState;
-using HaraldDTO.Domain.GameState;
 using HaraldDTO.Domain.GameState.Events;
-using HaraldDTO.Extensions;
 using I2.Loc;
 using Opencoding.CommandHandlerSystem;
-using Opencoding.Console;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,7 +23,7 @@ public class LobbyManager : MonoBehaviour
     /// This list is static, so queued invites outlive this object and are shown when the lobby is
     /// entered again.
     /// </summary>
-    private static List<Tuple<IGameDetails, Player>> pendingInvites;
+    private static List<Tuple<IGameDetails, com.zenmerix.Player>> pendingInvites;
     public PanelJoinController panelJoinController;
     public PanelJoinController panelResumeController;
     public PanelPlayersController panelFriendsController;
@@ -55,7 +50,7 @@ public class LobbyManager : MonoBehaviour
         networkBackend.OnReconnectError += new Action(this.OnReconnectError);
         networkBackend.OnEnterLobby += new Action(this.OnEnterLobby);
         networkBackend.OnCreateGame += new Action<GameDetails>(this.OnCreateGame);
-        networkBackend.OnInviteGame += new Action<IGameDetails, Player>(this.OnInviteGame);
+        networkBackend.OnInviteGame += new Action<IGameDetails, com.zenmerix.Player>(this.OnInviteGame);
         networkBackend.OnLobbyGameList += new Action<List<GameDetails>>(this.OnLobbyGameList);
         networkBackend.OnInProgressStatusReport += new Action<List<StatusReport>>(this.OnInProgressStatusReport);
         networkBackend.OnLobbyGameChanged += new Action<GameDetails>(this.OnLobbyGameChanged);
@@ -64,8 +59,8 @@ public class LobbyManager : MonoBehaviour
         networkBackend.OnChatHistoryRetrieved += new Action<List<ChatHistoryEntry>>(this.OnChatHistoryRetrieved);
         networkBackend.OnChatMessage += new Action<ClientChatRequest>(this.OnChatMessage);
         networkBackend.OnPlayerList += new Action<List<SmallPlayer>>(this.OnPlayerList);
-        networkBackend.OnFriendList += new Action<List<Player>>(this.OnFriendList);
-        networkBackend.OnIgnoreList += new Action<List<Player>>(this.OnIgnoreList);
+        networkBackend.OnFriendList += new Action<List<com.zenmerix.Player>>(this.OnFriendList);
+        networkBackend.OnIgnoreList += new Action<List<com.zenmerix.Player>>(this.OnIgnoreList);
         networkBackend.OnStatsUpdated += new Action(this.OnStatsUpdated);
         networkBackend.OnJoinGameKo += new Action<LobbyJoinDeniedRequest.JoinError>(this.OnJoinGameKo);
         networkBackend.OnUserLeaderboardReceived += new Action<LeaderboardPlayer>(this.OnUserLeaderboardReceived);
@@ -105,10 +100,10 @@ public class LobbyManager : MonoBehaviour
         switch (error)
         {
             case LobbyJoinDeniedRequest.JoinError.MinimumKarmaNotSatisfied:
-                Singleton<PopupManager>.Get.DisplayPopup(ScriptLocalization.Get("CAT_LOBBY_JOIN/ERROR_TITLE"), ScriptLocalization.Get("CAT_LOBBY_JOIN/ERROR_JOIN_KARMA"), new UnityAction(this.JoinErrorCallback), ScriptLocalization.Get("CAT_SHARED/CLOSE"), (string)null, 0.5f);
+                Singleton<PopupManager>.Get.DisplayPopup(ScriptLocalization.Get("CAT_LOBBY_JOIN/ERROR_TITLE"), ScriptLocalization.Get("CAT_LOBBY_JOIN/ERROR_JOIN_KARMA"), new UnityAction(this.JoinErrorCallback), ScriptLocalization.Get("CAT_SHARED/CLOSE"));
                 break;
             default:
-                Singleton<PopupManager>.Get.DisplayPopup(ScriptLocalization.Get("CAT_LOBBY_JOIN/ERROR_TITLE"), ScriptLocalization.Get("CAT_LOBBY_JOIN/ERROR_JOIN"), new UnityAction(this.JoinErrorCallback), ScriptLocalization.Get("CAT_SHARED/CLOSE"), (string)null, 0.5f);
+                Singleton<PopupManager>.Get.DisplayPopup(ScriptLocalization.Get("CAT_LOBBY_JOIN/ERROR_TITLE"), ScriptLocalization.Get("CAT_LOBBY_JOIN/ERROR_JOIN"), new UnityAction(this.JoinErrorCallback), ScriptLocalization.Get("CAT_SHARED/CLOSE"));
                 break;
         }
     }
@@ -123,7 +118,7 @@ public class LobbyManager : MonoBehaviour
     {
         // The hash algorithm for commands is set before any game is created or resumed from this
         // screen.
-        AHashableCommand.SHA = (HashAlgorithm)new SHA1CryptoServiceProvider();
+        AHashableCommand.SHA = new SHA1CryptoServiceProvider();
         // The quick-game flag is consumed here so it triggers quick-matching only once.
         if (!Singleton<GameParams>.Get.PlayRealQuickGame)
             return;
@@ -157,9 +152,9 @@ public class LobbyManager : MonoBehaviour
 
     public void UnselectAllPlayers()
     {
-        this.panelFriendsController.CurrentlySelectedPlayer = (IPlayer) null;
-        this.panelPlayersController.CurrentlySelectedPlayer = (IPlayer) null;
-        this.panelIgnoredController.CurrentlySelectedPlayer = (IPlayer) null;
+        this.panelFriendsController.CurrentlySelectedPlayer = (PlayerGrid) null;
+        this.panelPlayersController.CurrentlySelectedPlayer = (PlayerGrid) null;
+        this.panelIgnoredController.CurrentlySelectedPlayer = (PlayerGrid) null;
         this.panelFriendsController.HidePlayerInfos();
         this.panelPlayersController.HidePlayerInfos();
         this.panelIgnoredController.HidePlayerInfos();
@@ -311,7 +306,7 @@ public class LobbyManager : MonoBehaviour
         networkbackend.AddFriend(player.w_w_w_id);
         // The event is sent with the buddy count as read right after the request, which may not
         // yet include this change.
-        afs_DicoBuilder friendManagment = Singleton<Amplitude_SDK>.Get.CreateFriendManagment("FRIEND_MANAGEMENT", "add", networkbackend.GetNbBuddies());
+        Amplitude_FriendManagment friendManagment = Singleton<Amplitude_SDK>.Get.CreateFriendManagment("FRIEND_MANAGEMENT", "add", networkbackend.GetNbBuddies());
         Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.FRIEND_MANAGEMENT, friendManagment.GetDico());
     }
 
@@ -320,7 +315,7 @@ public class LobbyManager : MonoBehaviour
         var networkbackend = (this.net.GetNetworkBackend() as PlayRealNetworkBackend);
         var player = networkbackend.GetPlayerByName(name);
         networkbackend.RemoveFriend(player.w_w_w_id);
-        afs_DicoBuilder friendManagment = Singleton<Amplitude_SDK>.Get.CreateFriendManagment("FRIEND_MANAGEMENT", "remove", networkbackend.GetNbBuddies());
+        Amplitude_FriendManagment friendManagment = Singleton<Amplitude_SDK>.Get.CreateFriendManagment("FRIEND_MANAGEMENT", "remove", networkbackend.GetNbBuddies());
         Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.FRIEND_MANAGEMENT, friendManagment.GetDico());
     }
 
@@ -329,7 +324,7 @@ public class LobbyManager : MonoBehaviour
         var networkbackend = (this.net.GetNetworkBackend() as PlayRealNetworkBackend);
         var player = networkbackend.GetPlayerByName(name);
         networkbackend.IgnorePalayer(player.w_w_w_id);
-        afs_DicoBuilder friendManagment = Singleton<Amplitude_SDK>.Get.CreateFriendManagment("FRIEND_MANAGEMENT", "ignore", networkbackend.GetNbBuddies());
+        Amplitude_FriendManagment friendManagment = Singleton<Amplitude_SDK>.Get.CreateFriendManagment("FRIEND_MANAGEMENT", "ignore", networkbackend.GetNbBuddies());
         Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.FRIEND_MANAGEMENT, friendManagment.GetDico());
     }
 
@@ -338,7 +333,7 @@ public class LobbyManager : MonoBehaviour
         var networkbackend = (this.net.GetNetworkBackend() as PlayRealNetworkBackend);
         var player = networkbackend.GetPlayerByName(name);
         networkbackend.AllowPlayer(player.w_w_w_id);
-        afs_DicoBuilder friendManagment = Singleton<Amplitude_SDK>.Get.CreateFriendManagment("FRIEND_MANAGEMENT", "allow", networkbackend.GetNbBuddies());
+        Amplitude_FriendManagment friendManagment = Singleton<Amplitude_SDK>.Get.CreateFriendManagment("FRIEND_MANAGEMENT", "allow", networkbackend.GetNbBuddies());
         Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.FRIEND_MANAGEMENT, friendManagment.GetDico());
     }
     
@@ -352,13 +347,13 @@ public class LobbyManager : MonoBehaviour
         (this.net.GetNetworkBackend() as PlayRealNetworkBackend).GetLobbyChatHistory();
     }
 
-    private void OnFriendList(List<Player> players)
+    private void OnFriendList(List<com.zenmerix.Player> players)
     {
         this.panelFriendsController.RefreshPlayerList(players.Cast<IPlayer>().ToList<IPlayer>());
         this.panelFriendsInviteController.RefreshPlayerList(players.Cast<IPlayer>().ToList<IPlayer>());
     }
 
-    private void OnIgnoreList(List<Player> players)
+    private void OnIgnoreList(List<com.zenmerix.Player> players)
     {
         this.panelIgnoredController.RefreshPlayerList(players.Cast<IPlayer>().ToList<IPlayer>());
     }
@@ -448,7 +443,7 @@ public class LobbyManager : MonoBehaviour
         }
     }
 
-    public void OnInviteGame(IGameDetails game, Player invitedBy)
+    public void OnInviteGame(IGameDetails game, com.zenmerix.Player invitedBy)
     {
         PlayRealNetworkBackend backend = this.net.GetNetworkBackend() as PlayRealNetworkBackend;
         // An invitation sent by the local player is treated as creating their own game, not as an
@@ -460,11 +455,11 @@ public class LobbyManager : MonoBehaviour
         }
         Debug.Log((object) "LobbyManager: Invited!");
         if (pendingInvites == null)
-            pendingInvites = new List<Tuple<IGameDetails, Player>>();
+            pendingInvites = new List<Tuple<IGameDetails, com.zenmerix.Player>>();
         // A second invite for a game already queued is dropped, whoever sent it.
-        if (pendingInvites.Any<Tuple<IGameDetails, Player>>((Func<Tuple<IGameDetails, Player>, bool>) (invite => invite.Item1.game_id == game.game_id)))
+        if (pendingInvites.Any<Tuple<IGameDetails, com.zenmerix.Player>>((Func<Tuple<IGameDetails, com.zenmerix.Player>, bool>) (invite => invite.Item1.game_id == game.game_id)))
             return;
-        pendingInvites.Add(new Tuple<IGameDetails, Player>(game, invitedBy));
+        pendingInvites.Add(new Tuple<IGameDetails, com.zenmerix.Player>(game, invitedBy));
         this.Invoke("CheckPendingInvites", 0.2f);
     }
 
@@ -519,7 +514,7 @@ public class LobbyManager : MonoBehaviour
         StatusReport statusReport = gameList.Find((Predicate<StatusReport>) (sr =>
         {
             // Only a game still in Waiting status triggers the start.
-            if (sr.status == GameStatus.Waiting)
+            if (sr.status == GameStatus.WAITING)
             {
                 long? waitingForGameId = this.waitingForGameId;
                 // Matches only when an awaited id is set. A null waitingForGameId never matches,
@@ -541,7 +536,7 @@ public class LobbyManager : MonoBehaviour
             PlayRealNetworkBackend networkBackend = this.net.GetNetworkBackend() as PlayRealNetworkBackend;
             // The local player appearing in the changed game's roster confirms the quick-game
             // join. It then opens the waiting room as if the game had been created.
-            foreach (Player player in game.players)
+            foreach (com.zenmerix.Player player in game.players)
             {
                 if (player.w_w_w_id == networkBackend.GetPlayer().w_w_w_id)
                 {
@@ -613,7 +608,7 @@ public class LobbyManager : MonoBehaviour
             {
                 Singleton<PopupManager>.Get.HidePopup();
                 this.OnReconnectError();
-            }), "OK", (string) null, 0.5f);
+            }), "OK");
         }
     }
 
@@ -672,7 +667,7 @@ public class LobbyManager : MonoBehaviour
         networkBackend.OnReconnectError -= new Action(this.OnReconnectError);
         networkBackend.OnEnterLobby -= new Action(this.OnEnterLobby);
         networkBackend.OnCreateGame -= new Action<GameDetails>(this.OnCreateGame);
-        networkBackend.OnInviteGame -= new Action<IGameDetails, Player>(this.OnInviteGame);
+        networkBackend.OnInviteGame -= new Action<IGameDetails, com.zenmerix.Player>(this.OnInviteGame);
         networkBackend.OnLobbyGameList -= new Action<List<GameDetails>>(this.OnLobbyGameList);
         networkBackend.OnInProgressStatusReport -= new Action<List<StatusReport>>(this.OnInProgressStatusReport);
         networkBackend.OnLobbyGameChanged -= new Action<GameDetails>(this.OnLobbyGameChanged);
@@ -681,8 +676,8 @@ public class LobbyManager : MonoBehaviour
         networkBackend.OnChatHistoryRetrieved -= new Action<List<ChatHistoryEntry>>(this.OnChatHistoryRetrieved);
         networkBackend.OnChatMessage -= new Action<ClientChatRequest>(this.OnChatMessage);
         networkBackend.OnPlayerList -= new Action<List<SmallPlayer>>(this.OnPlayerList);
-        networkBackend.OnFriendList -= new Action<List<Player>>(this.OnFriendList);
-        networkBackend.OnIgnoreList -= new Action<List<Player>>(this.OnIgnoreList);
+        networkBackend.OnFriendList -= new Action<List<com.zenmerix.Player>>(this.OnFriendList);
+        networkBackend.OnIgnoreList -= new Action<List<com.zenmerix.Player>>(this.OnIgnoreList);
         networkBackend.OnStatsUpdated -= new Action(this.OnStatsUpdated);
         networkBackend.OnJoinGameKo -= new Action<LobbyJoinDeniedRequest.JoinError>(this.OnJoinGameKo);
         networkBackend.OnUserLeaderboardReceived -= new Action<LeaderboardPlayer>(this.OnUserLeaderboardReceived);
@@ -709,7 +704,7 @@ public class LobbyManager : MonoBehaviour
             this.CreateRoom.GoBackToCreateRoom();
             Singleton<LobbyTabSwitcher>.Get.SwipeEnable = true;
             Singleton<PopupManager>.Get.HidePopup();
-        }), (UnityAction) (() => Singleton<PopupManager>.Get.HidePopup()), ScriptLocalization.Get("CAT_SHARED/YES"), ScriptLocalization.Get("CAT_SHARED/NO"), 0.5f);
+        }), (UnityAction) (() => Singleton<PopupManager>.Get.HidePopup()), ScriptLocalization.Get("CAT_SHARED/YES"), ScriptLocalization.Get("CAT_SHARED/NO"));
     }
 
     public void OnStatusReport(StatusReport statusReport)

@@ -1,7 +1,4 @@
 using UnityEngine;
-using AsmodeeNetForUnity;
-using RentaBex.eDiscoveryUI.Services;
-using RentaBex.Common.Plugin.ActionGraph;
 using System;
 using RentaBex.Common.Plugin.Manager.Event;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using OneSignalPush;
 
 public class OneSignal_SDK : MonoBehaviour {
 	void Start()

@@ -21,10 +21,10 @@ public class PagesSwipe : EventTrigger {
 
 	void OnEnable() {
 		Amplitude_SDK.Get.LogEvent(e_AmplitudeEvent.SCREEN_DISPLAY, Amplitude_SDK.Get.CreateScreenDisplay(
-			screenId: "menu_help_options",
-			menuName: "menu",
-			menuTree: "menu_help_options",
-			menuBackground: "not_applicable", isCollRoom: 0, viewReason: "click_menu_help_button", userState: "not_applicable", timeSpent: 0.0f, deviceState: "not_applicable").GetDico());
+			event_type: "menu_help_options",
+			screen_previous: "menu",
+			screen_current: "menu_help_options",
+			context: "not_applicable", screen_count_context: 0, screen_previous_nav_action: "click_menu_help_button", screen_current_subscreen: "not_applicable", time_screen_previous_sec: 0.0f, product_name: "not_applicable").GetDico());
 
 		// Reopening the screen always returns to the first page.
 		pagesIndex = 0;

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using com.daysofwonder;
-using com.daysofwonder.async;
+using com.zenmerix;
+using com.zenmerix.async;
 
 /// <summary>
 /// Holds the room-creation choices (mode, visibility, minimum reputation, invites, player count,
@@ -29,7 +29,7 @@ public class PanelCreateController : MonoBehaviour
     public List<PlayerInviteGrid> FriendGridList;
 
     bool isPublic = true;
-    GameConfiguration.GameMode mode = GameConfiguration.GameMode.SYNC;
+    GameConfiguration.GameMode mode = GameConfiguration.GameMode.SYNCHRONOUS;
     int minKarma = int.MinValue;
 
     /// <summary>
@@ -73,8 +73,8 @@ public class PanelCreateController : MonoBehaviour
         GameObject asyncBtn = topButtons.transform.Find("Button-Async").gameObject;
 
         // The locked button marks the current choice, and exactly one of the pair is locked.
-        syncBtn.GetComponent<ButtonHandler>().IsLocked = (mode == GameConfiguration.GameMode.SYNC);
-        asyncBtn.GetComponent<ButtonHandler>().IsLocked = (mode == GameConfiguration.GameMode.ASYNC);
+        syncBtn.GetComponent<ButtonHandler>().IsLocked = (mode == GameConfiguration.GameMode.SYNCHRONOUS);
+        asyncBtn.GetComponent<ButtonHandler>().IsLocked = (mode == GameConfiguration.GameMode.ASYNCHRONOUS);
     }
 
     public GameConfiguration.GameMode GetMode()

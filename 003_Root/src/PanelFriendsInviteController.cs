@@ -23,7 +23,7 @@ public class PanelFriendsInviteController : MonoBehaviour {
     }
 
     // Add a new Player in list
-    private void AddPlayerToList(com.daysofwonder.IPlayer player)
+    private void AddPlayerToList(com.zenmerix.IPlayer player)
     {
         // Create prefab
         GameObject obj = Instantiate(playerPrefab);
@@ -41,7 +41,7 @@ public class PanelFriendsInviteController : MonoBehaviour {
 
         // Set name and karma
         playerGrid.UpdateName(player.name);
-        com.daysofwonder.Player stdPlayer = player as com.daysofwonder.Player;
+        com.zenmerix.Player stdPlayer = player as com.zenmerix.Player;
         // Karma is shown only for the standard player type. Other kinds keep the prefab's text.
         if (stdPlayer != null)
         {
@@ -50,13 +50,13 @@ public class PanelFriendsInviteController : MonoBehaviour {
     }
 
     // Update displayed player list
-    public void RefreshPlayerList(List<com.daysofwonder.IPlayer> playerList)
+    public void RefreshPlayerList(List<com.zenmerix.IPlayer> playerList)
     {
         RemoveAllPlayersFromList();
 
         int count = 0;
 
-        foreach (com.daysofwonder.IPlayer player in playerList)
+        foreach (com.zenmerix.IPlayer player in playerList)
         {
             this.AddPlayerToList(player);
 

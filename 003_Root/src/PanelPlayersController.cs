@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using com.daysofwonder;
+using com.zenmerix;
 
 // Manage player list and selected player details
 public class PanelPlayersController : MonoBehaviour
@@ -69,7 +69,7 @@ public class PanelPlayersController : MonoBehaviour
 
         // Two player types carry stats. The async type has no online flag, so it is always shown
         // as connected.
-        com.daysofwonder.Player std = player as com.daysofwonder.Player;
+        com.zenmerix.Player std = player as com.zenmerix.Player;
         if (std != null)
         {
             PlayerDetailsController.SetNbGames("" + std.nb_games);
@@ -81,7 +81,7 @@ public class PanelPlayersController : MonoBehaviour
         }
         else
         {
-            com.daysofwonder.async.SmallPlayer asyncdPlayer = player as com.daysofwonder.async.SmallPlayer;
+            com.zenmerix.async.SmallPlayer asyncdPlayer = player as com.zenmerix.async.SmallPlayer;
             if (asyncdPlayer != null)
             {
                 PlayerDetailsController.SetNbGames("" + asyncdPlayer.nb_games);
@@ -186,7 +186,7 @@ public class PanelPlayersController : MonoBehaviour
 
         // Set name and karma
         playerGrid.UpdateName(player.name);
-        com.daysofwonder.Player stdPlayer = player as com.daysofwonder.Player;
+        com.zenmerix.Player stdPlayer = player as com.zenmerix.Player;
         if (stdPlayer != null)
         {
             playerGrid.UpdateKarma(stdPlayer.karma);
@@ -194,7 +194,7 @@ public class PanelPlayersController : MonoBehaviour
         }
         else
         {
-            com.daysofwonder.async.SmallPlayer asyncdPlayer = player as com.daysofwonder.async.SmallPlayer;
+            com.zenmerix.async.SmallPlayer asyncdPlayer = player as com.zenmerix.async.SmallPlayer;
             if (asyncdPlayer != null)
             {
                 playerGrid.UpdateKarma(asyncdPlayer.karma);
@@ -219,7 +219,7 @@ public class PanelPlayersController : MonoBehaviour
     }
 
     // Update displayed player list
-    public void RefreshPlayerList(List<com.daysofwonder.IPlayer> playerList)
+    public void RefreshPlayerList(List<com.zenmerix.IPlayer> playerList)
     {
         // We update player grid
         if (CurrentlySelectedPlayer != null)
@@ -237,7 +237,7 @@ public class PanelPlayersController : MonoBehaviour
 
         int count = 0;
 
-        foreach (com.daysofwonder.IPlayer player in playerList)
+        foreach (com.zenmerix.IPlayer player in playerList)
         {
             this.AddPlayerToList(player);
 

@@ -4,7 +4,6 @@ using UnityEngine;
 using Opencoding.CommandHandlerSystem;
 using DG.Tweening;
 using TMPro;
-using Debug = HaraldDebug;
 
 /// <summary>
 /// This class shows cards stack and bonus points per type (with the win panel too)
@@ -128,8 +127,8 @@ public class PanelPointsGUI : MonoBehaviour
             }
         }       
 
-        System.Collections.Generic.List<RentaBex.Common.Plugin.Utils.Tuple<int, e_CardType>> ListBlaireauTransform = GameEngine.Get.ComputeEvents<System.Collections.Generic.List<RentaBex.Common.Plugin.Utils.Tuple<int, e_CardType>>>(Singleton<GameManager>.Get.commandList, Singleton<GameView>.Get.MainPlayerID, e_Evaluation.GetListBlaireauTransform);
-        foreach (RentaBex.Common.Plugin.Utils.Tuple<int, e_CardType> tuple in ListBlaireauTransform)
+        System.Collections.Generic.List<System.Tuple<int, e_CardType>> ListBlaireauTransform = GameEngine.Get.ComputeEvents<System.Collections.Generic.List<System.Tuple<int, e_CardType>>>(Singleton<GameManager>.Get.commandList, Singleton<GameView>.Get.MainPlayerID, e_Evaluation.GetListBlaireauTransform);
+        foreach (System.Tuple<int, e_CardType> tuple in ListBlaireauTransform)
         {
             // Extension papers are shown only with the extension on; without it the loop still
             // walks the list and waits for nothing.

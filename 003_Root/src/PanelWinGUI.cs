@@ -1,5 +1,4 @@
 using com.zenmerix;
-using com.zenmerix.rk;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;

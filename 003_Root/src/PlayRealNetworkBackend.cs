@@ -2,10 +2,8 @@ using RentaBex.CrossPromo.Plugin.Domain;
 using RentaBex.Common.Plugin.Domain.Data;
 using RentaBex.Common.Plugin.Manager.Event;
 using RentaBex.Common.Plugin.Network;
-using RentaBex.Common.Plugin.Utils;
 using RentaBex.Common.Plugin.Utils.AsmoLogger;
 using RentaBex.PlayReal.Plugin.Domain.GameState;
-using RentaBex.PlayReal.Plugin.Network;
 using HaraldDTO.Domain.Message;
 using System.IO;
 using System.Collections;
@@ -333,6 +331,7 @@ public class PlayRealNetworkBackend : INetworkBackend
         inited = true;
         AsmoLogger.LogLevel = LogLevel;
         serverConnection = new ServerConnection(networkParameters);
+        serverConnection.GameDataModel = new SoldeLix();
         serverConnection.LogPacketEnabled = false;
         serverConnection.LogAllBytesEnabled = false;
         serverConnection.ConnectedToServerEvent += connectedEvent;
@@ -1130,7 +1129,7 @@ public class PlayRealNetworkBackend : INetworkBackend
 
         if (OnPlayerReplaced != null)
         {
-            EventManager.Instance.QueueEvent(OnPlayerReplaced, playerReplacedRequest.player_id, playerReplacedRequest.become_robot ? e_ReplacedBy.Robot : e_ReplacedBy.Player);
+            EventManager.Instance.QueueEvent(OnPlayerReplaced, playerReplacedRequest.player_id, playerReplacedRequest.become_robot ? e_ReplacedBy.ROBOT : e_ReplacedBy.HUMAN);
         }
     }
 
@@ -1621,7 +1620,7 @@ public class PlayRealNetworkBackend : INetworkBackend
         }
     }
 
-    public void APIAwardsEvent(List<Achievement> awards)
+    public void APIAwardsEvent(List<RentaBex.CrossPromo.Plugin.Domain.Achievement> awards)
     {
         if (OnAcheivementsReceived != null)
         {
@@ -1731,7 +1730,7 @@ public class PlayRealNetworkBackend : INetworkBackend
     public event Action OnAPIAuthenticateError;
     public event Action OnAPIAccountCreateOk;
     public event Action<string> OnAPIAccountCreateKo;
-    public event Action<List<Achievement>> OnAcheivementsReceived;
+    public event Action<List<RentaBex.CrossPromo.Plugin.Domain.Achievement>> OnAcheivementsReceived;
     public event Action<Leaderboard> OnLeaderboardReceived;
     public event Action<ScoreContext, int> OnMyLeaderboardReceived;
     public event Action<LeaderboardPlayer> OnUserLeaderboardReceived;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using RentaBex.Common.Plugin.Utils;
 
 /// <summary>
 /// Holds one player's hand and village, and computes the score against the shared council.

@@ -19,7 +19,7 @@ public class PlayerListController : MonoBehaviour
     /// Assumes at most four players and at least four name slots and karma rows; more players would
     /// index past the arrays.
     /// </summary>
-    public void UpdatePlayerList(List<Player> players)
+    public void UpdatePlayerList(List<com.zenmerix.Player> players)
     {
         int i;
         for (i = 0; i < players.Count; i++)

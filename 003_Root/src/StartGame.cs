@@ -13,7 +13,7 @@ public class StartGame : AHashableCommand
     /// </summary>
     private readonly bool useTuto;
 
-    public StartGame(int _players, bool _isExtensionEnable, int _seed, bool _useTuto = false, e_GameType _eGameType = e_GameType.Standard, short _firstPlayer = 0)
+    public StartGame(int _players, bool _isExtensionEnable, int _seed, bool _useTuto = false, e_GameType _eGameType = e_GameType.Classic, short _firstPlayer = 0)
     {
         players = _players;
         isExtensionEnable = _isExtensionEnable;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using RentaBex.Common.Plugin.Utils;
+using System;
 
 /// <summary>
 /// Records how the player's Blaireau cards are transformed; each entry pairs a number with a card

@@ -28,5 +28,7 @@ public enum e_AchievementType {
     UNLOCK_LOUP,
     UNLOCK_LYNX,
     UNLOCK_BLAIREAU,
-    UNLOCK_ALL
+    UNLOCK_ALL,
+    UNLOCK_SERPENT_2,
+    UNLOCK_OGRE_2
 }

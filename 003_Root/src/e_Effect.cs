@@ -11,5 +11,7 @@ public enum e_Effect
     Renard,
     Sanglier,
     Blaireau,
-    NoEffect
+    NoEffect,
+    Chouette,
+    Moufette
 }

@@ -1,5 +1,3 @@
-using Root.UnityRootProductUtility.Internal;
-
 namespace Root.UnityRootProductUtility {
 	/// <summary>
 	/// A single read-only RootProduct property.

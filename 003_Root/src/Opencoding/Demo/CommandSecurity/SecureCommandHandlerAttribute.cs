@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Opencoding.CommandHandlers;
 
 namespace Opencoding.Demo.CommandSecurity {
     /// <summary>

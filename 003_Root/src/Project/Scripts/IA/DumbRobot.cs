@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using RentaBex.Common.Plugin.Utils;
+using System;
 using UnityEngine;
 
 namespace Project.Scripts.IA

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Threading;
-using RentaBex.Common.Plugin.GameEngine;
-using RentaBex.Common.Plugin.Utils;
 using UnityEngine;
 using Object = System.Object;
 

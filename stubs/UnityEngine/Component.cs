@@ -1,0 +1,214 @@
+// Stand-in for Unity's UnityEngine.Component, Behaviour and MonoBehaviour (no engine here).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject m_gameObject;
+        internal bool m_awoken;
+
+        public GameObject gameObject
+        {
+            get { return m_gameObject; }
+        }
+
+        public Transform transform
+        {
+            get { return m_gameObject?.transform; }
+        }
+
+        public override string name
+        {
+            get { return m_gameObject != null ? m_gameObject.name : base.name; }
+            set
+            {
+                if (m_gameObject != null)
+                {
+                    m_gameObject.name = value;
+                }
+            }
+        }
+
+        public string tag
+        {
+            get { return m_gameObject.tag; }
+            set { m_gameObject.tag = value; }
+        }
+
+        public bool CompareTag(string value)
+        {
+            return m_gameObject.CompareTag(value);
+        }
+
+        public T GetComponent<T>()
+        {
+            return m_gameObject.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return m_gameObject.GetComponent(type);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return m_gameObject.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return m_gameObject.GetComponentInChildren<T>();
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return m_gameObject.GetComponentInChildren<T>(includeInactive);
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return m_gameObject.GetComponentsInChildren<T>();
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return m_gameObject.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return m_gameObject.GetComponentInParent<T>();
+        }
+
+        internal override void ResetCopy()
+        {
+            base.ResetCopy();
+            m_gameObject = null;
+            m_awoken = false;
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        private bool m_enabled = true;
+        internal bool m_onEnableCalled;
+        internal bool m_started;
+
+        public bool enabled
+        {
+            get { return m_enabled; }
+            set
+            {
+                if (m_enabled == value)
+                {
+                    return;
+                }
+                m_enabled = value;
+                if (m_gameObject != null && !m_destroyed)
+                {
+                    Engine.RefreshComponent(this);
+                }
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy; }
+        }
+
+        internal override void ResetCopy()
+        {
+            base.ResetCopy();
+            m_onEnableCalled = false;
+            m_started = false;
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal List<CoroutineRunner> m_coroutines = new List<CoroutineRunner>();
+        internal List<InvokeEntry> m_invokes = new List<InvokeEntry>();
+
+        public bool useGUILayout { get; set; } = true;
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null)
+            {
+                throw new NullReferenceException("routine is null");
+            }
+            return Engine.StartCoroutine(this, routine);
+        }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            object result = Engine.CallMethod(this, methodName);
+            return result is IEnumerator routine ? StartCoroutine(routine) : null;
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            Engine.StopCoroutines(this, c => ReferenceEquals(c.Root, routine));
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            Engine.StopCoroutines(this, c => ReferenceEquals(c.Handle, routine));
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            Engine.StopCoroutines(this, c => c.MethodName == methodName);
+        }
+
+        public void StopAllCoroutines()
+        {
+            Engine.StopCoroutines(this, c => true);
+        }
+
+        public void Invoke(string methodName, float time)
+        {
+            Engine.AddInvoke(this, methodName, time, -1f);
+        }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            Engine.AddInvoke(this, methodName, time, repeatRate);
+        }
+
+        public void CancelInvoke()
+        {
+            Engine.CancelInvokes(this, null);
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            Engine.CancelInvokes(this, methodName);
+        }
+
+        public bool IsInvoking()
+        {
+            return Engine.IsInvoking(this, null);
+        }
+
+        public bool IsInvoking(string methodName)
+        {
+            return Engine.IsInvoking(this, methodName);
+        }
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+
+        internal override void ResetCopy()
+        {
+            base.ResetCopy();
+            m_coroutines = new List<CoroutineRunner>();
+            m_invokes = new List<InvokeEntry>();
+        }
+    }
+}
