@@ -253,8 +253,8 @@ public sealed partial class SoldeLix : ProtoBuf.Meta.TypeModel
             case 222: return Read((global::com.zenmerix.async.AutomatchGameData.Property)value, source);
             case 223: return Read((global::com.zenmerix.async.StatusReport.PlayerClock)value, source);
             case 224: return Read((global::com.zenmerix.async.AsyncAuthRequest.UserAgent)value, source);
-            case 225: return Read((value as global::com.zenmerix.async.LobbyPlayerLeftGameRequest.Reasons? == null ? default(global::com.zenmerix.async.LobbyPlayerLeftGameRequest.Reasons) : (global::com.zenmerix.async.LobbyPlayerLeftGameRequest.Reasons)value), source);
-            case 226: return Read((value as global::com.zenmerix.async.RematchInvitationRequest.ProposalReason? == null ? default(global::com.zenmerix.async.RematchInvitationRequest.ProposalReason) : (global::com.zenmerix.async.RematchInvitationRequest.ProposalReason)value), source);
+            case 225: return Read((value as global::com.zenmerix.async.AsyncConnectionErrorRequest.ConnectionError? == null ? default(global::com.zenmerix.async.AsyncConnectionErrorRequest.ConnectionError) : (global::com.zenmerix.async.AsyncConnectionErrorRequest.ConnectionError)value), source);
+            case 226: return Read((value as global::com.zenmerix.async.PlayerTimeoutRequest.PlayerStatus? == null ? default(global::com.zenmerix.async.PlayerTimeoutRequest.PlayerStatus) : (global::com.zenmerix.async.PlayerTimeoutRequest.PlayerStatus)value), source);
             case 227: return Read((global::com.zenmerix.async.WaitingMessagesRequest.GameMessages)value, source);
             // From key 228 onward, some keys are handed to separate handlers, which receive the
             // value uncast. Any cast or null check for those keys happens outside this switch.

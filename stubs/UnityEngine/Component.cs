@@ -32,25 +32,9 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
-        public bool CompareTag(string value)
-        {
-            return m_gameObject.CompareTag(value);
-        }
-
         public T GetComponent<T>()
         {
             return m_gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_gameObject.GetComponent(type);
         }
 
         public T[] GetComponents<T>()
@@ -76,11 +60,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return m_gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return m_gameObject.GetComponentInParent<T>();
         }
 
         internal override void ResetCopy()
@@ -132,8 +111,6 @@ namespace UnityEngine
         internal List<CoroutineRunner> m_coroutines = new List<CoroutineRunner>();
         internal List<InvokeEntry> m_invokes = new List<InvokeEntry>();
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null)
@@ -141,12 +118,6 @@ namespace UnityEngine
                 throw new NullReferenceException("routine is null");
             }
             return Engine.StartCoroutine(this, routine);
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            object result = Engine.CallMethod(this, methodName);
-            return result is IEnumerator routine ? StartCoroutine(routine) : null;
         }
 
         public void StopCoroutine(IEnumerator routine)
@@ -157,11 +128,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine)
         {
             Engine.StopCoroutines(this, c => ReferenceEquals(c.Handle, routine));
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Engine.StopCoroutines(this, c => c.MethodName == methodName);
         }
 
         public void StopAllCoroutines()

@@ -1,6 +1,4 @@
-// Stand-in for Unity's coroutine handles and yield instructions (no engine here): waits run on the simulated clock.
-using System;
-
+// Stand-in for Unity's coroutine handle and WaitForSeconds (no engine here): waits run on the simulated clock.
 namespace UnityEngine
 {
     public class YieldInstruction
@@ -29,81 +27,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds)
         {
             Seconds = seconds;
-        }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    public abstract class CustomYieldInstruction : System.Collections.IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public void Reset()
-        {
-        }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float m_until;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-            m_until = Time.realtimeSinceStartup + time;
-        }
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get { return Time.realtimeSinceStartup < m_until; }
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_predicate(); }
         }
     }
 }

@@ -12,8 +12,14 @@ namespace UnityEngine
         private static readonly List<Object> s_live = new List<Object>();
         private static readonly List<Object> s_destroyQueue = new List<Object>();
         private static readonly List<KeyValuePair<float, Object>> s_delayedDestroys = new List<KeyValuePair<float, Object>>();
-        private static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
         private static int s_tickDepth;
+
+        /// <summary>Runs once a frame right after Update (the tween stand-in hooks here).</summary>
+        internal static event Action AfterUpdate;
+
+        /// <summary>Runs when the host resets the engine.</summary>
+        internal static event Action Resetting;
 
         internal static bool InTick
         {
@@ -68,7 +74,7 @@ namespace UnityEngine
 
         internal static MethodInfo FindMethod(Type type, string methodName)
         {
-            string key = type.AssemblyQualifiedName + "::" + methodName;
+            (Type, string) key = (type, methodName);
             lock (Sync)
             {
                 if (s_methods.TryGetValue(key, out MethodInfo cached))
@@ -306,7 +312,7 @@ namespace UnityEngine
             }
         }
 
-        private static void StepCoroutines(bool endOfFrame)
+        private static void StepCoroutines()
         {
             foreach (Object o in LiveSnapshot())
             {
@@ -320,7 +326,7 @@ namespace UnityEngine
                     {
                         break;
                     }
-                    if (!r.Done && r.WaitsForEndOfFrame == endOfFrame && r.Ready())
+                    if (!r.Done && r.Ready())
                     {
                         r.Step();
                     }
@@ -415,10 +421,10 @@ namespace UnityEngine
                 Time.Advance(deltaTime);
                 RunStarts();
                 CallOnBehaviours("Update", true);
+                AfterUpdate?.Invoke();
                 RunInvokes();
-                StepCoroutines(false);
+                StepCoroutines();
                 CallOnBehaviours("LateUpdate", true);
-                StepCoroutines(true);
             }
             finally
             {
@@ -450,6 +456,7 @@ namespace UnityEngine
                 s_delayedDestroys.Clear();
             }
             Time.ResetClock();
+            Resetting?.Invoke();
         }
     }
 
@@ -499,11 +506,6 @@ namespace UnityEngine
             }
         }
 
-        internal bool WaitsForEndOfFrame
-        {
-            get { return m_wait is WaitForEndOfFrame; }
-        }
-
         internal void Stop()
         {
             Done = true;
@@ -512,7 +514,7 @@ namespace UnityEngine
 
         internal bool Ready()
         {
-            if (Time.frameCount <= m_yieldFrame && !(m_wait is WaitForEndOfFrame))
+            if (Time.frameCount <= m_yieldFrame)
             {
                 return false;
             }
@@ -524,8 +526,6 @@ namespace UnityEngine
                     return Time.time >= m_resumeAt;
                 case Coroutine c:
                     return c.IsDone;
-                case AsyncOperation op:
-                    return op.isDone;
                 default:
                     return true;
             }

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public static class EngineLoop
     {
-        /// <summary>One frame: Start (not yet started, active and enabled), Update, due invokes, coroutines, LateUpdate, end-of-frame coroutines, then pending destroys.</summary>
+        /// <summary>One frame: Start (behaviours not yet started, active and enabled), Update, tweens, due invokes, coroutines, LateUpdate, then the destroys asked for during the frame.</summary>
         public static void Tick(float deltaTime = 1f / 60f)
         {
             Engine.Tick(deltaTime);
@@ -28,31 +28,26 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>The simulated clock; EngineLoop.Tick advances it.</summary>
     public static class Time
     {
         private static readonly object s_sync = new object();
+        private static double s_time;
+        private static double s_realtime;
 
-        public static float time { get; private set; }
+        public static float time => (float)s_time;
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get; private set; }
+        public static float realtimeSinceStartup => (float)s_realtime;
         public static int frameCount { get; private set; }
-        public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         internal static void Advance(float dt)
         {
             lock (s_sync)
             {
                 frameCount++;
-                unscaledDeltaTime = dt;
-                unscaledTime += dt;
-                realtimeSinceStartup += dt;
-                deltaTime = dt * timeScale;
-                time += deltaTime;
-                timeSinceLevelLoad += deltaTime;
+                deltaTime = dt;
+                s_time += dt;
+                s_realtime += dt;
             }
         }
 
@@ -61,13 +56,9 @@ namespace UnityEngine
             lock (s_sync)
             {
                 frameCount = 0;
-                time = 0f;
                 deltaTime = 0f;
-                unscaledTime = 0f;
-                unscaledDeltaTime = 0f;
-                realtimeSinceStartup = 0f;
-                timeSinceLevelLoad = 0f;
-                timeScale = 1f;
+                s_time = 0.0;
+                s_realtime = 0.0;
             }
         }
     }

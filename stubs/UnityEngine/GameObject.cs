@@ -10,10 +10,6 @@ namespace UnityEngine
         private bool m_activeSelf = true;
         private Transform m_transform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -82,13 +78,6 @@ namespace UnityEngine
 
         public string tag { get; set; } = "Untagged";
 
-        public int layer { get; set; }
-
-        public bool CompareTag(string value)
-        {
-            return tag == value;
-        }
-
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -118,18 +107,6 @@ namespace UnityEngine
                 }
             }
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_components.ToArray())
-            {
-                if (type.IsInstanceOfType(c) && !c.m_destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
         }
 
         public T[] GetComponents<T>()
@@ -179,33 +156,6 @@ namespace UnityEngine
             {
                 CollectInChildren(child.gameObject, includeInactive, result);
             }
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            Transform t = m_transform;
-            while (!ReferenceEquals(t, null))
-            {
-                T found = t.gameObject.GetComponent<T>();
-                if (found != null)
-                {
-                    return found;
-                }
-                t = t.parent;
-            }
-            return default(T);
-        }
-
-        public static GameObject Find(string name)
-        {
-            foreach (Object o in Engine.FindLive(typeof(GameObject)))
-            {
-                if (o.name == name)
-                {
-                    return (GameObject)o;
-                }
-            }
-            return null;
         }
     }
 }

@@ -95,14 +95,6 @@ namespace UnityEngine
             Engine.DestroyNow(obj);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!IsNull(obj))
-            {
-                Engine.DestroyNow(obj);
-            }
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             if (!IsNull(target))
@@ -120,15 +112,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in Engine.FindLive(type))
-            {
-                return o;
-            }
-            return null;
-        }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             List<T> result = new List<T>();
@@ -139,41 +122,9 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(Engine.FindLive(type)).ToArray();
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Clone(original, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return Instantiate(original, position, rotation, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T clone = (T)Cloner.Clone(original, parent);
-            Transform t = clone is GameObject go ? go.transform : (clone as Component)?.transform;
-            if (t != null)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
-            return clone;
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null);
         }
 
         internal Object ShallowCopy()

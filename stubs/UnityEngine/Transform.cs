@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World,
-        Self
-    }
-
     public class Transform : Component, IEnumerable
     {
         private Transform m_parent;
@@ -27,12 +21,6 @@ namespace UnityEngine
             set { m_eulerAngles = value.eulerAngles; }
         }
 
-        public Quaternion localRotation
-        {
-            get { return Quaternion.Euler(m_localEulerAngles); }
-            set { m_localEulerAngles = value.eulerAngles; }
-        }
-
         public Vector3 eulerAngles
         {
             get { return m_eulerAngles; }
@@ -43,11 +31,6 @@ namespace UnityEngine
         {
             get { return m_localEulerAngles; }
             set { m_localEulerAngles = value; }
-        }
-
-        public Vector3 lossyScale
-        {
-            get { return localScale; }
         }
 
         public Vector3 forward
@@ -69,24 +52,6 @@ namespace UnityEngine
         {
             get { return m_parent; }
             set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (!ReferenceEquals(t.m_parent, null))
-                {
-                    t = t.m_parent;
-                }
-                return t;
-            }
-        }
-
-        public int childCount
-        {
-            get { return m_children.Count; }
         }
 
         public void SetParent(Transform newParent)
@@ -135,11 +100,6 @@ namespace UnityEngine
             return m_children.ToArray();
         }
 
-        public Transform GetChild(int index)
-        {
-            return m_children[index];
-        }
-
         public IEnumerator GetEnumerator()
         {
             return m_children.ToArray().GetEnumerator();
@@ -168,84 +128,6 @@ namespace UnityEngine
             return current;
         }
 
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; !ReferenceEquals(t, null); t = t.m_parent)
-            {
-                if (ReferenceEquals(t, other))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public int GetSiblingIndex()
-        {
-            return ReferenceEquals(m_parent, null) ? 0 : m_parent.m_children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (ReferenceEquals(m_parent, null))
-            {
-                return;
-            }
-            List<Transform> siblings = m_parent.m_children;
-            siblings.Remove(this);
-            siblings.Insert(Mathf.Clamp(index, 0, siblings.Count), this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position += translation;
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            localEulerAngles += eulers;
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 dir = worldPosition - position;
-            if (dir.sqrMagnitude > 0f)
-            {
-                rotation = Quaternion.LookRotation(dir);
-            }
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
-        public Vector3 TransformPoint(Vector3 p)
-        {
-            return position + rotation * Vector3.Scale(p, localScale);
-        }
-
-        public Vector3 InverseTransformPoint(Vector3 p)
-        {
-            Vector3 local = Quaternion.Inverse(rotation) * (p - position);
-            return new Vector3(SafeDiv(local.x, localScale.x), SafeDiv(local.y, localScale.y), SafeDiv(local.z, localScale.z));
-        }
-
-        private static float SafeDiv(float a, float b)
-        {
-            return b == 0f ? 0f : a / b;
-        }
-
         internal override void ResetCopy()
         {
             base.ResetCopy();
@@ -257,26 +139,5 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 anchoredPosition;
-        public Vector3 anchoredPosition3D;
-        public Vector2 sizeDelta;
-        public Vector2 anchorMin;
-        public Vector2 anchorMax;
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Vector2 offsetMin;
-        public Vector2 offsetMax;
-
-        public Rect rect
-        {
-            get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); }
-        }
-
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            Rect r = rect;
-            fourCornersArray[0] = position + new Vector3(r.xMin, r.yMin, 0f);
-            fourCornersArray[1] = position + new Vector3(r.xMin, r.yMax, 0f);
-            fourCornersArray[2] = position + new Vector3(r.xMax, r.yMax, 0f);
-            fourCornersArray[3] = position + new Vector3(r.xMax, r.yMin, 0f);
-        }
     }
 }

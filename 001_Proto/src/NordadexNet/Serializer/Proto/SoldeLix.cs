@@ -1,6 +1,4 @@
 #pragma warning disable CS1591, CS0612, CS3021, IDE1006
-namespace NordadexNet.Serializer.Proto
-{
 
     public sealed partial class SoldeLix : global::ProtoBuf.Meta.TypeModel
     {
@@ -629,6 +627,5 @@ namespace NordadexNet.Serializer.Proto
         }
     }
 
-}
 
 #pragma warning restore CS1591, CS0612, CS3021, IDE1006

@@ -1,0 +1,4 @@
+// Stand-in for the OneSignal push SDK's OSNotificationOpenedResult (the project reads no member of it).
+public class OSNotificationOpenedResult
+{
+}

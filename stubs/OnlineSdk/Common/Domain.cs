@@ -1,0 +1,27 @@
+// Stand-in for the online SDK's RentaBex.Common.Plugin.Domain settings and web API user records.
+using System;
+
+namespace RentaBex.Common.Plugin.Domain.Data
+{
+    [Serializable]
+    public class NetworkParameters
+    {
+    }
+
+    [Serializable]
+    public class TestUser
+    {
+        public string login;
+        public string password;
+    }
+}
+
+namespace RentaBex.Common.Plugin.Domain
+{
+    public class ApiResponseUser
+    {
+        public int user_id { get; set; }
+        public string login_name { get; set; }
+        public string email { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for Unity's UnityEngine.WWW and AsyncOperation (no engine here): no network; operations are done at once.
+namespace UnityEngine
+{
+    public class WWW
+    {
+        public WWW(string url)
+        {
+            this.url = url;
+            texture = new Texture2D(2, 2);
+        }
+
+        public string url { get; private set; }
+        public Texture2D texture { get; private set; }
+        public string error => null;
+        public bool isDone => true;
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone => true;
+        public float progress => 1f;
+    }
+}
