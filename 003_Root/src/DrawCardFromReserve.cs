@@ -33,22 +33,6 @@ using UnityEngine;
             {
                 return "BadPlayerIDException : " + playerID;
             }
-		    CardGroup reserveCards = gameEngine.ComputeEvents<CardGroup>(commandList, playerID, e_Evaluation.GetCardsInReserve);
-		    // If the chosen card is in the reserve, the draw is accepted at once. The round and
-		    // hand-size checks below apply only when it is not there.
-		    foreach (CardList cardList in reserveCards.GetCardList()) {
-                if(cardList.GetCards().Count > 0)
-                {
-                    foreach (Card reserveCard in cardList.GetCards())
-                    {
-                        if(reserveCard.CardID == cardID)
-                        {
-                            return string.Empty;
-                        }
-                    }
-                }
-			}
-
             int handSize = gameEngine.ComputeEvents<int>(commandList, playerID, e_Evaluation.AmountCardsInHand);
             int round = gameEngine.ComputeEvents<int>(commandList, playerID, e_Evaluation.CurrentRound);
             e_RoundState roundState = gameEngine.ComputeEvents<e_RoundState>(commandList, playerID, e_Evaluation.CurrentRoundState);
@@ -78,7 +62,22 @@ using UnityEngine;
                 }
             }
 
-            return string.Empty;
+		    CardGroup reserveCards = gameEngine.ComputeEvents<CardGroup>(commandList, playerID, e_Evaluation.GetCardsInReserve);
+		    // After the round and hand-size checks, the chosen card must be in the reserve.
+		    foreach (CardList cardList in reserveCards.GetCardList()) {
+                if(cardList.GetCards().Count > 0)
+                {
+                    foreach (Card reserveCard in cardList.GetCards())
+                    {
+                        if(reserveCard.CardID == cardID)
+                        {
+                            return string.Empty;
+                        }
+                    }
+                }
+			}
+
+            return "MissingCardException : " + cardID;
         }
 
 
