@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -55,6 +57,97 @@ namespace Tests.Rules
             Assert.Equal(expected.OrderByDescending(s => s), sorted.Select(s => s.PlayerScore.TotalScore));
             Assert.All(sorted, s => Assert.Equal(expected[s.PlayerID], s.PlayerScore.TotalScore));
             Assert.True(expected.Max() > 0);
+        }
+
+        [Fact]
+        public void LastRoundEndsWithTransformBlaireauAndLocksTheScore()
+        {
+            // Seed 2 with the extension: DumbRobot brings player 0 to the last round with Blaireaux 48 and 50 in the village.
+            CommandList list = Table.Start(2, 2, extension: true);
+            while (!Table.Ask<bool>(list, e_Evaluation.IsLastRound))
+            {
+                list = Table.DumbTurn(list);
+            }
+            Table.Play(list, new StartTurn());
+            Assert.Equal(e_RoundState.PlayLastCardToVillage, Table.Ask<e_RoundState>(list, e_Evaluation.CurrentRoundState));
+            int card = Table.Ask<CardGroup>(list, e_Evaluation.GetCardsInHand, 0).GetAllCards().First().CardID;
+            Assert.StartsWith("BadRoundState", Table.Refusal(list, new PlayCardToCouncil(0, card)));
+            Table.Play(list, new PlayCardToVillage(0, card), new PassEffect());
+            Assert.Equal(e_RoundState.ChooseBlaireau, Table.Ask<e_RoundState>(list, e_Evaluation.CurrentRoundState));
+            Assert.Equal("village0", Table.Where(list, 48));
+            Assert.Equal("village0", Table.Where(list, 50));
+            int[] before = Table.Ask<PlayerScore[]>(list, e_Evaluation.GetFormattedScore)[0].CardMultiplyScore;
+            int councilOurs = Table.Ask<CardGroup>(list, e_Evaluation.GetCardsInCouncil).GetCardList()[(int)e_CardType.Ours].GetNbVisibleCards();
+            Assert.True(councilOurs > 0);
+
+            var transforms = new List<Tuple<int, e_CardType>> { Tuple.Create(48, e_CardType.Ours), Tuple.Create(50, e_CardType.Ours) };
+            Table.Play(list, new TransformBlaireau(0, transforms));
+            Assert.Equal(transforms, Table.Ask<List<Tuple<int, e_CardType>>>(list, e_Evaluation.GetListBlaireauTransform, 0));
+            PlayerScore after = Table.Ask<PlayerScore[]>(list, e_Evaluation.GetFormattedScore)[0];
+            // Each Blaireau counts as one more visible Ours against the council's.
+            Assert.Equal(before[(int)e_CardType.Ours] + 2 * councilOurs, after.CardMultiplyScore[(int)e_CardType.Ours]);
+            Assert.Equal(before.Sum(), Table.Ask<int>(list, e_Evaluation.GetCurrentMultiplyScoreWithoutBlaireau, 0));
+
+            Table.Play(list, new EndTurn());
+            Assert.True(Table.Ask<bool>(list, e_Evaluation.IsPlayerScoreLocked, 0));
+            Assert.Equal(0, Table.Ask<int>(list, e_Evaluation.AmountCardsInHand, 0));
+            Assert.Equal(after.TotalScore, Table.Ask<int>(list, e_Evaluation.GetCurrentScore, 0));
+            Assert.Equal(1, Table.Ask<int>(list, e_Evaluation.CurrentPlayerID));
+        }
+
+        [Fact]
+        public void CacheAndForkAnswerAsAFullReplay()
+        {
+            CommandList game = Table.Start(2, 2, extension: true);
+            while (!Table.Ask<bool>(game, e_Evaluation.IsEnd))
+            {
+                game = Table.DumbTurn(game);
+            }
+            var cached = new GameEngine();
+            var forked = new GameEngine(8, true);
+            var prefix = new CommandList();
+            CommandList previous = null;
+            foreach (AHashableCommand command in game.GetCommands())
+            {
+                prefix = new CommandList(prefix).Add(command);
+                string replayed = Snapshot(new GameEngine(), prefix);
+                Assert.Equal(replayed, Snapshot(cached, prefix));
+                Assert.Equal(replayed, Snapshot(cached, prefix));
+                Assert.Equal(replayed, Snapshot(forked, prefix));
+                if (previous != null)
+                {
+                    // The fork left the state it was taken from as it was.
+                    Assert.Equal(Snapshot(new GameEngine(), previous), Snapshot(forked, previous));
+                }
+                previous = prefix;
+            }
+            Assert.True(cached.GetCacheHitRatio() > 0.5f);
+        }
+
+        static string Snapshot(GameEngine engine, CommandList list)
+        {
+            var parts = new List<object>
+            {
+                engine.ComputeEvents<int>(list, 0, e_Evaluation.CurrentRound),
+                engine.ComputeEvents<e_RoundState>(list, 0, e_Evaluation.CurrentRoundState),
+                engine.ComputeEvents<int>(list, 0, e_Evaluation.CurrentPlayerID),
+                engine.ComputeEvents<int>(list, 0, e_Evaluation.AmountCardsInDeck),
+                Hash(engine.ComputeEvents<CardGroup>(list, 0, e_Evaluation.GetCardsInCouncil)),
+                Hash(engine.ComputeEvents<CardGroup>(list, 0, e_Evaluation.GetCardsInReserve)),
+            };
+            for (int p = 0; p < 2; p++)
+            {
+                parts.Add(Hash(engine.ComputeEvents<CardGroup>(list, p, e_Evaluation.GetCardsInHand)));
+                parts.Add(Hash(engine.ComputeEvents<CardGroup>(list, p, e_Evaluation.GetCardsInVillage)));
+                parts.Add(engine.ComputeEvents<int>(list, p, e_Evaluation.GetCurrentScore));
+                parts.Add(engine.ComputeEvents<bool>(list, p, e_Evaluation.IsPlayerScoreLocked));
+            }
+            return string.Join("|", parts);
+        }
+
+        static string Hash(CardGroup group)
+        {
+            return Convert.ToBase64String(group.GetContentHash());
         }
     }
 }
