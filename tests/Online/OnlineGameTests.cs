@@ -1,0 +1,149 @@
+using System.Collections.Generic;
+using System.Linq;
+using com.zenmerix.@async;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Online
+{
+    public class OnlineGameTests
+    {
+        [Fact]
+        public void TwoPlayersCreateJoinWithPasswordAndPlayToGameOver()
+        {
+            Online.NewScene();
+            PlayRealNetworkBackend ann = Online.InLobby(Online.DeviceBackend(), "ann");
+            PlayRealNetworkBackend bob = Online.InLobby(Online.OtherBackend(), "bob");
+            GameDetails created = null;
+            List<GameDetails> bobLobby = null;
+            List<LobbyJoinDeniedRequest.JoinError> denied = new List<LobbyJoinDeniedRequest.JoinError>();
+            int annSeat = 0, bobSeat = 0;
+            bool? annOver = null, bobOver = null;
+            ann.OnCreateGame += game => created = game;
+            bob.OnLobbyGameList += games => bobLobby = games;
+            bob.OnJoinGameKo += cause => denied.Add(cause);
+            ann.OnStartGame += seat => annSeat = seat;
+            bob.OnStartGame += seat => bobSeat = seat;
+            ann.OnGameOver += won => annOver = won;
+            bob.OnGameOver += won => bobOver = won;
+            List<int> annTurns = Online.PlayWithRobot(ann);
+            List<int> bobTurns = Online.PlayWithRobot(bob);
+
+            ann.CreateSyncGameAsync("table", 2, 600, 0, "secret", true, 777, e_GameType.Classic, Online.Version());
+            EngineLoop.Tick();
+            Assert.Equal("table", created.configuration.name);
+            Assert.True(created.configuration.@private);
+            Assert.Contains(bobLobby, game => game.game_id == created.game_id);
+
+            bob.JoinGameByNameAsync("table", "wrong");
+            EngineLoop.Tick();
+            Assert.Equal(new[] { LobbyJoinDeniedRequest.JoinError.WrongPassword }, denied);
+            Assert.False(bob.HasCurrentGame());
+
+            bob.JoinGameByNameAsync("table", "secret");
+            Assert.True(EngineLoop.RunUntil(() => annOver != null && bobOver != null, 1000));
+            Assert.Equal((1, 2), (annSeat, bobSeat));
+            Assert.True(annOver.Value && bobOver.Value);
+            Assert.True(Online.IsEnd(ann.GetCurrentCommandList()) && Online.IsEnd(bob.GetCurrentCommandList()));
+            Assert.Equal(ann.GetCurrentCommandList().Count(), bob.GetCurrentCommandList().Count());
+            // Each seat was asked only for itself, and the turns alternated.
+            Assert.True(annTurns.All(seat => seat == 1) && bobTurns.All(seat => seat == 2));
+            Assert.InRange(annTurns.Count - bobTurns.Count, -1, 1);
+            Assert.True(annTurns.Count + bobTurns.Count >= 6);
+        }
+
+        [Fact]
+        public void StateEmoteAndTargetBroadcastsReachTheOtherPlayer()
+        {
+            Online.NewScene();
+            PlayRealNetworkBackend ann = Online.InLobby(Online.DeviceBackend(), "ann");
+            PlayRealNetworkBackend bob = Online.InLobby(Online.OtherBackend(), "bob");
+            PlayRealNetworkBackend asked = null;
+            ann.OnActionRequired += (list, turn) => asked = ann;
+            bob.OnActionRequired += (list, turn) => asked = bob;
+            Online.StartDuel(ann, bob);
+            Assert.True(EngineLoop.RunUntil(() => asked != null, 10));
+            PlayRealNetworkBackend other = asked == ann ? bob : ann;
+            int seat = asked.GetLocalPlayerId();
+            List<string> askedHeard = new List<string>();
+            List<string> otherHeard = new List<string>();
+            foreach ((PlayRealNetworkBackend backend, List<string> heard) in new[] { (asked, askedHeard), (other, otherHeard) })
+            {
+                backend.OnEmote += (from, emote) => heard.Add("emote " + from + " " + emote);
+                backend.OnTarget += (x, y) => heard.Add("target " + x + " " + y);
+                backend.OnResetState += list => heard.Add("state " + list.Count());
+            }
+
+            // The asked player starts a turn: the state (its game's StartGame and the StartTurn) reaches the other.
+            CommandList midTurn = new CommandList(asked.GetCurrentCommandList());
+            midTurn.Add(new StartTurn());
+            asked.StateBoradcast(0, midTurn);
+            asked.EmoteBoradcast(seat, e_EmoteType.Sorry);
+            asked.TargetBoradcast(seat, 0.25f, 0.5f);
+            EngineLoop.Tick();
+
+            Assert.Empty(askedHeard);
+            Assert.Equal(new[] { "state 2", "emote " + seat + " Sorry", "target 0.25 0.5" }, otherHeard);
+            Assert.IsType<StartTurn>(other.GetCurrentCommandList().GetHead().GetCommand());
+            Assert.IsType<StartGame>(other.GetCurrentCommandList().GetCommands().First());
+        }
+
+        [Fact]
+        public void ALeftSyncGameIsResumedFromWhatsNewPussycat()
+        {
+            Online.NewScene();
+            PlayRealNetworkBackend ann = Online.InLobby(Online.DeviceBackend(), "ann");
+            PlayRealNetworkBackend bob = Online.InLobby(Online.OtherBackend(), "bob");
+            Online.PlayWithRobot(ann);
+            List<int> bobAsked = new List<int>();
+            bob.OnActionRequired += (list, turn) => bobAsked.Add(turn.playerId);
+            long gameId = Online.StartDuel(ann, bob);
+            Assert.True(EngineLoop.RunUntil(() => bobAsked.Count == 1, 10));
+            int commandsBeforeLeaving = bob.GetCurrentCommandList().Count();
+
+            bob.LeaveGame();
+            Assert.False(bob.HasCurrentGame());
+            List<StatusReport> inProgress = null;
+            CommandList resumed = null;
+            int resumedSeat = 0;
+            bob.OnInProgressStatusReport += games => inProgress = games;
+            bob.OnResumeGame += (list, seat) => { resumed = list; resumedSeat = seat; };
+            bob.WhatsNewPussycatAsync();
+            EngineLoop.Tick();
+            Assert.Equal(new[] { gameId }, inProgress.Select(game => game.game_id));
+
+            bob.ResumeGameByIdAsync(gameId.ToString());
+            EngineLoop.Tick();
+            Assert.Equal(2, resumedSeat);
+            Assert.Equal(commandsBeforeLeaving, resumed.Count());
+            bob.UnpauseGame();
+            EngineLoop.Tick();
+            Assert.Equal(new[] { 2, 2 }, bobAsked);
+            Assert.Equal(commandsBeforeLeaving, bob.GetCurrentCommandList().Count());
+        }
+
+        [Fact]
+        public void AForfeitEndsTheGameForTheOtherPlayer()
+        {
+            Online.NewScene();
+            PlayRealNetworkBackend ann = Online.InLobby(Online.DeviceBackend(), "ann");
+            PlayRealNetworkBackend bob = Online.InLobby(Online.OtherBackend(), "bob");
+            Online.StartDuel(ann, bob, sync: false);
+            List<bool> annOver = new List<bool>();
+            List<bool> bobOver = new List<bool>();
+            ann.OnGameOver += won => annOver.Add(won);
+            bob.OnGameOver += won => bobOver.Add(won);
+            List<StatusReport> bobGames = null;
+            bob.OnInProgressStatusReport += games => bobGames = games;
+
+            ann.ForfeitGame();
+            bob.WhatsNewPussycatAsync();
+            EngineLoop.Tick();
+
+            Assert.False(ann.HasCurrentGame());
+            Assert.Empty(annOver);
+            Assert.Equal(new[] { false }, bobOver);
+            Assert.Empty(bobGames);
+        }
+    }
+}
