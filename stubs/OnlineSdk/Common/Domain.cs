@@ -20,8 +20,5 @@ namespace RentaBex.Common.Plugin.Domain
 {
     public class ApiResponseUser
     {
-        public int user_id { get; set; }
-        public string login_name { get; set; }
-        public string email { get; set; }
     }
 }

@@ -31,17 +31,6 @@ namespace RentaBex.Common.Plugin.Manager.Event
             }
         }
 
-        public int PendingCount
-        {
-            get
-            {
-                lock (m_sync)
-                {
-                    return m_queue.Count;
-                }
-            }
-        }
-
         public void QueueEvent(Delegate d, params object[] args)
         {
             if (args == null)

@@ -10,8 +10,8 @@ namespace RentaBex.Common.Plugin.Network
 {
     public class RestAPI
     {
-        public const string PublicScope = "public";
-        public const string UserScope = "user";
+        private const string PublicScope = "public";
+        private const string UserScope = "user";
         private const int FirstAwardId = 490;
 
         private class Account
@@ -42,10 +42,7 @@ namespace RentaBex.Common.Plugin.Network
 
         public RestAPI(NetworkParameters parameters)
         {
-            Parameters = parameters;
         }
-
-        public NetworkParameters Parameters { get; private set; }
 
         public event Action<AuthenticationTokens> ConnectionSuccessEvent;
         public event Action ConnectionErrorEvent;
@@ -72,15 +69,6 @@ namespace RentaBex.Common.Plugin.Network
                 s_nextOrder = 1;
             }
             OnlineAccounts.Reset();
-        }
-
-        /// <summary>Gives an award tag its id in the catalog; a tag never registered gets the next free id from 490 on first sight.</summary>
-        public static void RegisterAward(string tag, int id)
-        {
-            lock (s_sync)
-            {
-                s_awardIds[tag] = id;
-            }
         }
 
         public void Connect()
@@ -117,7 +105,7 @@ namespace RentaBex.Common.Plugin.Network
                 {
                     Account account = new Account { Id = OnlineAccounts.IdFor(username), Name = username, Password = password, Email = email, Newsletter = newsletter };
                     s_accounts[account.Id] = account;
-                    user = new ApiResponseUser { user_id = account.Id, login_name = account.Name, email = account.Email };
+                    user = new ApiResponseUser();
                 }
             }
             if (error != null)
@@ -187,7 +175,7 @@ namespace RentaBex.Common.Plugin.Network
             {
                 return;
             }
-            Leaderboard result = new Leaderboard { name = leaderboard };
+            Leaderboard result = new Leaderboard();
             lock (s_sync)
             {
                 result.players = Ranked(game, leaderboard).Skip(Math.Max(0, offset)).Take(Math.Max(0, limit)).ToList();
@@ -253,7 +241,7 @@ namespace RentaBex.Common.Plugin.Network
             List<Achievement> awards;
             lock (s_sync)
             {
-                awards = account.Awards.Select(tag => new Achievement { id = AwardId(tag), tag = tag }).OrderBy(a => a.id).ToList();
+                awards = account.Awards.Select(tag => new Achievement { id = AwardId(tag) }).OrderBy(a => a.id).ToList();
             }
             AwardsEvent?.Invoke(awards);
         }
@@ -264,7 +252,7 @@ namespace RentaBex.Common.Plugin.Network
             {
                 return;
             }
-            ReceivingGroupProductEvent?.Invoke(new GroupProduct { name = filters.ToString(), columns = nbColumns });
+            ReceivingGroupProductEvent?.Invoke(new GroupProduct());
         }
 
         private static string NewToken(string kind)

@@ -900,13 +900,9 @@ namespace RentaBex.Common.Plugin.Network
                 {
                     m_account.Ignores.Add(other.Id);
                 }
-                AsyncIgnoreAddedRequest added = new AsyncIgnoreAddedRequest { added_ignore = BuildPlayer(other, 0) };
-                Post(() => AsyncIgnoreAddedEvent?.Invoke(added));
                 return;
             }
             m_account.Ignores.Remove(other.Id);
-            AsyncIgnoreRemovedRequest removed = new AsyncIgnoreRemovedRequest { removed_ignore = new AsyncIgnore { w_w_w_id = other.Id, name = other.Name } };
-            Post(() => AsyncIgnoreRemovedEvent?.Invoke(removed));
         }
 
         private void ServeIgnoreList()

@@ -13,10 +13,8 @@ namespace RentaBex.Common.Plugin.Network
     {
         public ServerConnection(NetworkParameters parameters)
         {
-            Parameters = parameters;
         }
 
-        public NetworkParameters Parameters { get; private set; }
         public bool LogPacketEnabled { get; set; }
         public bool LogAllBytesEnabled { get; set; }
         public ConnectionState ConnectionState { get; private set; } = ConnectionState.DISCONNECTED;
@@ -56,8 +54,6 @@ namespace RentaBex.Common.Plugin.Network
         public event Action<AsyncBuddyAddedRequest> AsyncBuddyAddedEvent;
         public event Action<AsyncBuddyRemovedRequest> AsyncBuddyRemovedEvent;
         public event Action<AsyncIgnoreListContentRequest> AsyncIgnoreListContentEvent;
-        public event Action<AsyncIgnoreAddedRequest> AsyncIgnoreAddedEvent;
-        public event Action<AsyncIgnoreRemovedRequest> AsyncIgnoreRemovedEvent;
 
         /// <summary>The bytes GameDataModel writes for data; null for null.</summary>
         public byte[] SeralizeData(object data)

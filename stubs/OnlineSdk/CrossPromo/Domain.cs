@@ -6,7 +6,6 @@ namespace RentaBex.CrossPromo.Plugin.Domain
     public class Achievement
     {
         public int id { get; set; }
-        public string tag { get; set; }
     }
 
     public class LeaderboardPlayer
@@ -20,14 +19,10 @@ namespace RentaBex.CrossPromo.Plugin.Domain
 
     public class Leaderboard
     {
-        public string name { get; set; }
         public List<LeaderboardPlayer> players { get; set; } = new List<LeaderboardPlayer>();
     }
 
     public class GroupProduct
     {
-        public string name { get; set; }
-        public int columns { get; set; }
-        public List<string> games { get; set; } = new List<string>();
     }
 }
