@@ -15,26 +15,19 @@ public class Amplitude
 
     public bool logging;
 
-    public string ApiKey { get; private set; }
-    public string UserId { get; private set; }
-    public bool TracksSessionEvents { get; private set; }
-
     /// <summary>Every logEvent call, in order, with a copy of its properties.</summary>
     public readonly List<LoggedEvent> Events = new List<LoggedEvent>();
 
     public void trackSessionEvents(bool enabled)
     {
-        TracksSessionEvents = enabled;
     }
 
     public void init(string apiKey)
     {
-        ApiKey = apiKey;
     }
 
     public void setUserId(string userId)
     {
-        UserId = userId;
     }
 
     public void logEvent(string eventType, Dictionary<string, object> eventProperties)

@@ -5,26 +5,25 @@ namespace Helpshift
     {
         private static readonly HelpshiftSdk instance = new HelpshiftSdk();
 
+        private string apiKey;
+        private string domainName;
+        private string appId;
+
         public static HelpshiftSdk getInstance()
         {
             return instance;
         }
 
-        public string ApiKey { get; private set; }
-        public string DomainName { get; private set; }
-        public string AppId { get; private set; }
-        public int ConversationsShown { get; private set; }
-
         public void install(string apiKey, string domainName, string appId)
         {
-            ApiKey = apiKey;
-            DomainName = domainName;
-            AppId = appId;
+            this.apiKey = apiKey;
+            this.domainName = domainName;
+            this.appId = appId;
         }
 
         public void showConversation()
         {
-            ConversationsShown++;
+            UnityEngine.Debug.Log("Helpshift: conversation");
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the OneSignal push SDK's OneSignal class: keeps the app id, handler and display option.
+// Stand-in for the OneSignal push SDK's OneSignal class: keeps the app id and handler it is given.
 public class OneSignal
 {
     public enum OSInFocusDisplayOption
@@ -12,11 +12,8 @@ public class OneSignal
 
     public static OSInFocusDisplayOption inFocusDisplayType { get; set; } = OSInFocusDisplayOption.InAppAlert;
 
-    public static string AppId { get; private set; }
-    public static bool Initialized { get; private set; }
-
-    /// <summary>The handler given at init; a test opens a notification by calling it.</summary>
-    public static NotificationOpened NotificationOpenedHandler { get; private set; }
+    private static string appId;
+    private static NotificationOpened notificationOpenedHandler;
 
     public static UnityBuilder StartInit(string appId)
     {
@@ -41,9 +38,8 @@ public class OneSignal
 
         public void EndInit()
         {
-            AppId = appId;
-            NotificationOpenedHandler = notificationOpened;
-            Initialized = true;
+            OneSignal.appId = appId;
+            notificationOpenedHandler = notificationOpened;
         }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for the Opencoding console's CommandHandlers: a registry of the [CommandHandler] methods of registered objects.
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -7,26 +6,7 @@ namespace Opencoding.CommandHandlerSystem
 {
     public static class CommandHandlers
     {
-        public class Command
-        {
-            public string Name;
-            public string Description;
-            public object Target;
-            public MethodInfo Method;
-        }
-
-        private static readonly List<Command> commands = new List<Command>();
-
-        public static IReadOnlyList<Command> Commands
-        {
-            get
-            {
-                lock (commands)
-                {
-                    return commands.ToArray();
-                }
-            }
-        }
+        private static readonly List<KeyValuePair<object, MethodInfo>> commands = new List<KeyValuePair<object, MethodInfo>>();
 
         public static void RegisterCommandHandlers(object target)
         {
@@ -36,10 +16,9 @@ namespace Opencoding.CommandHandlerSystem
                 UnregisterCommandHandlers(target);
                 foreach (MethodInfo method in target.GetType().GetMethods(flags))
                 {
-                    CommandHandlerAttribute attribute = method.GetCustomAttribute<CommandHandlerAttribute>();
-                    if (attribute != null)
+                    if (method.GetCustomAttribute<CommandHandlerAttribute>() != null)
                     {
-                        commands.Add(new Command { Name = method.Name, Description = attribute.Description, Target = target, Method = method });
+                        commands.Add(new KeyValuePair<object, MethodInfo>(target, method));
                     }
                 }
             }
@@ -49,7 +28,7 @@ namespace Opencoding.CommandHandlerSystem
         {
             lock (commands)
             {
-                commands.RemoveAll(command => ReferenceEquals(command.Target, target));
+                commands.RemoveAll(command => ReferenceEquals(command.Key, target));
             }
         }
     }

@@ -4,7 +4,7 @@ namespace Root.Settings
     public class Saving
     {
         /// <summary>The file used when none is named, relative to Application.persistentDataPath.</summary>
-        public const string DefaultFile = "root.save";
+        private const string DefaultFile = "root.save";
 
         public void SaveParam<T>(string key, T value, string file = DefaultFile)
         {

@@ -6,12 +6,9 @@ namespace Root.Settings.Internal
     [AttributeUsage(AttributeTargets.Field)]
     public class DownloadSourcesOnToggleAttribute : Attribute
     {
-        public DownloadSourcesOnToggleAttribute(params object[] sources)
+        public DownloadSourcesOnToggleAttribute(string source)
         {
-            Sources = sources;
         }
-
-        public object[] Sources { get; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
