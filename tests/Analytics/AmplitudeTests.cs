@@ -26,7 +26,7 @@ namespace Tests.Analytics
         }
 
         [Fact]
-        public void Boot_is_logged_and_LogEvent_hands_the_lower_cased_name_and_the_dictionary()
+        public void BootIsLoggedAndLogEventHandsTheLowerCasedNameAndTheDictionary()
         {
             ProfileScene.Open();
             Amplitude_SDK sdk = Singleton<Amplitude_SDK>.Get;
@@ -45,7 +45,7 @@ namespace Tests.Analytics
         }
 
         [Fact]
-        public void Each_builder_gives_the_header_and_its_own_fields()
+        public void EachBuilderGivesTheHeaderAndItsOwnFields()
         {
             ProfileScene.Open();
             Amplitude_SDK sdk = Singleton<Amplitude_SDK>.Get;
@@ -63,7 +63,7 @@ namespace Tests.Analytics
         }
 
         [Fact]
-        public void Screen_events_count_screens_and_time_the_previous_one()
+        public void ScreenEventsCountScreensAndTimeThePreviousOne()
         {
             ProfileScene.Open();
             Amplitude_SDK sdk = Singleton<Amplitude_SDK>.Get;

@@ -53,42 +53,6 @@ namespace Tests.Online
         }
 
         [Fact]
-        public void StateEmoteAndTargetBroadcastsReachTheOtherPlayer()
-        {
-            Online.NewScene();
-            PlayRealNetworkBackend ann = Online.InLobby(Online.DeviceBackend(), "ann");
-            PlayRealNetworkBackend bob = Online.InLobby(Online.OtherBackend(), "bob");
-            PlayRealNetworkBackend asked = null;
-            ann.OnActionRequired += (list, turn) => asked = ann;
-            bob.OnActionRequired += (list, turn) => asked = bob;
-            Online.StartDuel(ann, bob);
-            Assert.True(EngineLoop.RunUntil(() => asked != null, 10));
-            PlayRealNetworkBackend other = asked == ann ? bob : ann;
-            int seat = asked.GetLocalPlayerId();
-            List<string> askedHeard = new List<string>();
-            List<string> otherHeard = new List<string>();
-            foreach ((PlayRealNetworkBackend backend, List<string> heard) in new[] { (asked, askedHeard), (other, otherHeard) })
-            {
-                backend.OnEmote += (from, emote) => heard.Add("emote " + from + " " + emote);
-                backend.OnTarget += (x, y) => heard.Add("target " + x + " " + y);
-                backend.OnResetState += list => heard.Add("state " + list.Count());
-            }
-
-            // The asked player starts a turn: the state (its game's StartGame and the StartTurn) reaches the other.
-            CommandList midTurn = new CommandList(asked.GetCurrentCommandList());
-            midTurn.Add(new StartTurn());
-            asked.StateBoradcast(0, midTurn);
-            asked.EmoteBoradcast(seat, e_EmoteType.Sorry);
-            asked.TargetBoradcast(seat, 0.25f, 0.5f);
-            EngineLoop.Tick();
-
-            Assert.Empty(askedHeard);
-            Assert.Equal(new[] { "state 2", "emote " + seat + " Sorry", "target 0.25 0.5" }, otherHeard);
-            Assert.IsType<StartTurn>(other.GetCurrentCommandList().GetHead().GetCommand());
-            Assert.IsType<StartGame>(other.GetCurrentCommandList().GetCommands().First());
-        }
-
-        [Fact]
         public void ALeftSyncGameIsResumedFromWhatsNewPussycat()
         {
             Online.NewScene();

@@ -19,7 +19,7 @@ namespace Tests.Saves
         }
 
         [Fact]
-        public void Achievement_unlock_reaches_analytics_and_the_popup_once()
+        public void AchievementUnlockReachesAnalyticsAndThePopupOnce()
         {
             DataManager data = ProfileScene.Open();
             AchievementPopupManager popup = Singleton<AchievementPopupManager>.Get;
@@ -40,7 +40,7 @@ namespace Tests.Saves
         }
 
         [Fact]
-        public void Each_family_unlocks_its_tiers_at_their_thresholds_once()
+        public void EachFamilyUnlocksItsTiersAtTheirThresholdsOnce()
         {
             DataManager data = ProfileScene.Open();
             List<string> seen = new List<string>();

@@ -27,7 +27,7 @@ namespace Tests.Saves
         }
 
         [Fact]
-        public void A_game_is_saved_loaded_with_its_timestamp_refreshed_and_deleted()
+        public void AGameIsSavedLoadedWithItsTimestampRefreshedAndDeleted()
         {
             DataManager data = ProfileScene.Open();
             Version version = ScriptableObject.CreateInstance<Version>();
@@ -53,7 +53,7 @@ namespace Tests.Saves
         }
 
         [Fact]
-        public void More_than_20_saves_are_pruned_to_10_keeping_those_younger_than_6_hours()
+        public void MoreThan20SavesArePrunedTo10KeepingThoseYoungerThan6Hours()
         {
             DataManager data = ProfileScene.Open();
             for (int i = 0; i < 20; i++)

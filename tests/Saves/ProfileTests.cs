@@ -9,7 +9,7 @@ namespace Tests.Saves
     public class ProfileTests
     {
         [Fact]
-        public void Preferences_read_their_defaults_then_what_was_saved_even_on_the_next_launch()
+        public void PreferencesReadTheirDefaultsThenWhatWasSavedEvenOnTheNextLaunch()
         {
             DataManager data = ProfileScene.Open();
             Assert.Equal(0.5f, data.LoadGameVolumes(e_GameVolumes.VOLUME_MUSIC));
@@ -40,7 +40,7 @@ namespace Tests.Saves
         }
 
         [Fact]
-        public void Account_is_null_until_saved()
+        public void AccountIsNullUntilSaved()
         {
             DataManager data = ProfileScene.Open();
             Assert.Null(data.LoadAccountUsername());
@@ -51,7 +51,7 @@ namespace Tests.Saves
         }
 
         [Fact]
-        public void Language_starts_from_the_current_one_and_cycles_back_from_Spanish_to_English()
+        public void LanguageStartsFromTheCurrentOneAndCyclesBackFromSpanishToEnglish()
         {
             DataManager data = ProfileScene.Open();
             LocalizationManager.CurrentLanguage = "German";
@@ -65,7 +65,7 @@ namespace Tests.Saves
         }
 
         [Fact]
-        public void Counters_start_at_zero_count_up_and_can_be_set()
+        public void CountersStartAtZeroCountUpAndCanBeSet()
         {
             DataManager data = ProfileScene.Open();
             Assert.Equal(0, data.GetInfoValue(e_PlayerInfos.INFOS_SOLO_WIN));
@@ -79,7 +79,7 @@ namespace Tests.Saves
         }
 
         [Fact]
-        public void Local_leaderboard_keeps_only_a_better_score()
+        public void LocalLeaderboardKeepsOnlyABetterScore()
         {
             DataManager data = ProfileScene.Open();
             Assert.Equal(new[] { "-", "0" }, data.LoadocalLeaderboardEntry(e_LocalLeaderBoardInfo.IA2_EASY));

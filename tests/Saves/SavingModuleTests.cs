@@ -6,7 +6,7 @@ namespace Tests.Saves
     public class SavingModuleTests
     {
         [Fact]
-        public void Saving_Test_saves_deletes_an_entry_and_a_file()
+        public void SavingTestSavesDeletesAnEntryAndAFile()
         {
             UnityHost.NewScene();
             Root.Settings.Saving save = RootBinding.Save;
