@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using System.Security.Cryptography;
 using Project.Scripts.IA;
 using RentaBex.Common.Plugin.Domain.Data;
 using RentaBex.Common.Plugin.Network;
@@ -18,10 +16,7 @@ namespace Tests.Online
         {
             UnityHost.NewScene();
             ServerConnection.ResetServer();
-            AHashableCommand.SHA = SHA1.Create();
-            // DumbRobot keeps the generator seeded by the first game it played in the process; dropping
-            // it lets each test's game repeat from that game's own seed, whatever ran before.
-            typeof(DumbRobot).GetField("rng", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, null);
+            UnityHost.FreshRules();
         }
 
         /// <summary>The device's backend, reached as the program does: PlayRealNetworkManager on a GameObject, then Init.</summary>

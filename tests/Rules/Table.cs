@@ -1,6 +1,4 @@
 using System.Linq;
-using System.Reflection;
-using System.Security.Cryptography;
 using Project.Scripts.IA;
 using Tests.Support;
 using Xunit;
@@ -12,10 +10,7 @@ namespace Tests.Rules
     {
         public static CommandList Start(int players, int seed, bool extension = false, bool tuto = false, e_GameType type = e_GameType.Classic)
         {
-            // As GameManager.Start does on the main thread before any command is hashed.
-            AHashableCommand.SHA = new SHA1CryptoServiceProvider();
-            // DumbRobot keeps its generator from the first game it saw; start each test from its own seed.
-            typeof(DumbRobot).GetField("rng", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            UnityHost.FreshRules();
             return Play(new CommandList(), new StartGame(players, extension, seed, tuto, type));
         }
 

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Security.Cryptography;
+using Project.Scripts.IA;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +21,16 @@ namespace Tests.Support
             Directory.CreateDirectory(folder);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
             return folder;
+        }
+
+        /// <summary>
+        /// As GameManager.Start does on the main thread before any command is hashed; and DumbRobot,
+        /// which keeps its generator from the first game it saw, starts again from the next game's seed.
+        /// </summary>
+        public static void FreshRules()
+        {
+            AHashableCommand.SHA = SHA1.Create();
+            typeof(DumbRobot).GetField("rng", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         public static T Create<T>(string name = null) where T : MonoBehaviour

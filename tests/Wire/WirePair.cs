@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
 using com.zenmerix.@async;
 using Project.Scripts.IA;
-using RentaBex.Common.Plugin.Domain.Data;
-using RentaBex.Common.Plugin.Network;
 using Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -19,7 +16,7 @@ namespace Tests.Wire
     internal sealed class WirePair
     {
         public const int Seed = 4242;
-        public readonly PlayRealNetworkBackend Host = Backend(), Guest = Backend();
+        public readonly PlayRealNetworkBackend Host = Online.Online.OtherBackend(), Guest = Online.Online.OtherBackend();
         public readonly Version Version = ScriptableObject.CreateInstance<Version>();
         public GameDetails Created;
         public readonly List<Tuple<PlayRealNetworkBackend, CommandList, PlayerTurnInfos>> Turns = new List<Tuple<PlayRealNetworkBackend, CommandList, PlayerTurnInfos>>();
@@ -27,20 +24,9 @@ namespace Tests.Wire
         public readonly List<Tuple<int, e_EmoteType>> Emotes = new List<Tuple<int, e_EmoteType>>();
         public readonly List<Vector2> Targets = new List<Vector2>();
 
-        private static PlayRealNetworkBackend Backend()
-        {
-            PlayRealNetworkBackend backend = new PlayRealNetworkBackend(new NetworkParameters());
-            backend.Init();
-            return backend;
-        }
-
         public static WirePair Start()
         {
-            UnityHost.NewScene();
-            ServerConnection.ResetServer();
-#pragma warning disable SYSLIB0021 // as GameManager sets it
-            AHashableCommand.SHA = new SHA1CryptoServiceProvider();
-#pragma warning restore SYSLIB0021
+            Online.Online.NewScene();
             WirePair pair = new WirePair();
             pair.Version.haraldDTO = 7;
             pair.Host.OnCreateGame += details => pair.Created = details;
