@@ -26,7 +26,7 @@ public class BoucEffect : AEffect
             return false;
         }
         Card lastCardPlayedVillage = GameEngine.Get.ComputeEvents<Card>(GameManager.Get.commandList, 0, e_Evaluation.LastCardPlayedVillage);
-        if (card.BoardPlace == e_BoardPlace.Reserve)
+        if (card.BoardPlace == e_BoardPlace.Hand)
         {
             return false;
         }

@@ -45,6 +45,7 @@ namespace Tests.Rules
             Table.OnTable(list);
             var bouc = new BoucEffect(0);
             Assert.False(bouc.GetNeeded(C(19)));
+            Assert.False(bouc.GetNeeded(C(16)));   // a hand card
             Assert.True(bouc.GetNeeded(C(15)));
             Assert.False(bouc.GetNeeded(C(13)));   // a second village card
             Assert.False(bouc.CheckRules());
