@@ -15,6 +15,9 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
         private static int s_tickDepth;
 
+        /// <summary>Runs once a frame right before Update (what arrived from the network since the last frame).</summary>
+        internal static event Action BeforeUpdate;
+
         /// <summary>Runs once a frame right after Update (the tween stand-in hooks here).</summary>
         internal static event Action AfterUpdate;
 
@@ -420,6 +423,7 @@ namespace UnityEngine
             {
                 Time.Advance(deltaTime);
                 RunStarts();
+                BeforeUpdate?.Invoke();
                 CallOnBehaviours("Update", true);
                 AfterUpdate?.Invoke();
                 RunInvokes();

@@ -62,6 +62,7 @@ namespace Tests.Online
             {
                 ann.CreateAsyncGameAsync("duel", 2, 86400, 0, string.Empty, false, 99, e_GameType.Classic, Version());
             }
+            EngineLoop.Tick();
             bob.JoinGameByNameAsync("duel");
             Assert(EngineLoop.RunUntil(() => started == 2, 10), "the duel did not start");
             return long.Parse(bob.GetCurrentGameId());

@@ -52,8 +52,10 @@ namespace Tests.Online
             Assert.True(annTurns.Count + bobTurns.Count >= 6);
         }
 
-        [Fact]
-        public void ALeftSyncGameIsResumedFromWhatsNewPussycat()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void AGameLeftAtOnesTurnIsResumedFromWhatsNewPussycatAndPlayedToTheEnd(bool sync)
         {
             Online.NewScene();
             PlayRealNetworkBackend ann = Online.InLobby(Online.DeviceBackend(), "ann");
@@ -61,29 +63,30 @@ namespace Tests.Online
             Online.PlayWithRobot(ann);
             List<int> bobAsked = new List<int>();
             bob.OnActionRequired += (list, turn) => bobAsked.Add(turn.playerId);
-            long gameId = Online.StartDuel(ann, bob);
+            long gameId = Online.StartDuel(ann, bob, sync);
             Assert.True(EngineLoop.RunUntil(() => bobAsked.Count == 1, 10));
             int commandsBeforeLeaving = bob.GetCurrentCommandList().Count();
 
             bob.LeaveGame();
             Assert.False(bob.HasCurrentGame());
             List<StatusReport> inProgress = null;
-            CommandList resumed = null;
-            int resumedSeat = 0;
+            int resumedSeat = 0, resumedCommands = 0;
+            bool? annOver = null, bobOver = null;
             bob.OnInProgressStatusReport += games => inProgress = games;
-            bob.OnResumeGame += (list, seat) => { resumed = list; resumedSeat = seat; };
+            bob.OnResumeGame += (list, seat) => { resumedCommands = list.Count(); resumedSeat = seat; };
+            ann.OnGameOver += won => annOver = won;
+            bob.OnGameOver += won => bobOver = won;
             bob.WhatsNewPussycatAsync();
             EngineLoop.Tick();
             Assert.Equal(new[] { gameId }, inProgress.Select(game => game.game_id));
 
+            List<int> bobPlayed = Online.PlayWithRobot(bob);
             bob.ResumeGameByIdAsync(gameId.ToString());
-            EngineLoop.Tick();
-            Assert.Equal(2, resumedSeat);
-            Assert.Equal(commandsBeforeLeaving, resumed.Count());
-            bob.UnpauseGame();
-            EngineLoop.Tick();
-            Assert.Equal(new[] { 2, 2 }, bobAsked);
-            Assert.Equal(commandsBeforeLeaving, bob.GetCurrentCommandList().Count());
+            Assert.True(EngineLoop.RunUntil(() => annOver != null && bobOver != null, 1000));
+            Assert.Equal((2, commandsBeforeLeaving), (resumedSeat, resumedCommands));
+            Assert.Equal(2, bobAsked[1]);
+            Assert.True(bobPlayed.Count >= 3 && bobPlayed.All(seat => seat == 2));
+            Assert.True(Online.IsEnd(bob.GetCurrentCommandList()));
         }
 
         [Fact]

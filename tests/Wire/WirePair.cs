@@ -42,7 +42,9 @@ namespace Tests.Wire
             pair.Host.AuthenticateAsync("wire-host", "pw");
             pair.Guest.ConnectAsync();
             pair.Guest.AuthenticateAsync("wire-guest", "pw");
+            EngineLoop.Tick();
             pair.Host.CreateSyncGameAsync("wire", 2, 60, 0, string.Empty, true, Seed, e_GameType.Classic, pair.Version);
+            EngineLoop.Tick();
             pair.Guest.JoinGameByIdAsync(pair.Host.GetCurrentGameId());
             UnityHost.Frames(3);
             return pair;

@@ -54,8 +54,7 @@ namespace RentaBex.Common.Plugin.Network
         private static long s_nextGameId = 1;
         private static long s_nextSessionId = 1;
 
-        [ThreadStatic] private static Queue<Action> s_outbox;
-        [ThreadStatic] private static bool s_delivering;
+        private static readonly Queue<Action> s_outbox = new Queue<Action>();
 
         private Account m_account;
         private Account m_lastAccount;
@@ -87,47 +86,44 @@ namespace RentaBex.Common.Plugin.Network
                 s_chat.Clear();
                 s_nextGameId = 1;
                 s_nextSessionId = 1;
-                if (s_outbox != null)
-                {
-                    s_outbox.Clear();
-                }
+                s_outbox.Clear();
             }
             RestAPI.ResetServer();
         }
 
-        // Each call changes the server under the lock and posts its answers; they are delivered after,
-        // in order, on the caller's thread. Answers to calls made from inside a handler queue behind.
+        static ServerConnection()
+        {
+            UnityEngine.Engine.BeforeUpdate += Deliver;
+        }
+
+        // Each call changes the server under the lock and posts its answers; as over a network, they
+        // reach the connections' events on a later frame, never inside the call.
         private static void Call(Action serve)
         {
             lock (s_sync)
             {
                 serve();
             }
-            if (s_delivering)
-            {
-                return;
-            }
-            s_delivering = true;
-            try
-            {
-                while (s_outbox != null && s_outbox.Count > 0)
-                {
-                    s_outbox.Dequeue()();
-                }
-            }
-            finally
-            {
-                s_delivering = false;
-            }
         }
 
         private static void Post(Action deliver)
         {
-            if (s_outbox == null)
-            {
-                s_outbox = new Queue<Action>();
-            }
             s_outbox.Enqueue(deliver);
+        }
+
+        /// <summary>Once a frame: delivers, in order, what was posted before; answers to calls made meanwhile come a frame later.</summary>
+        private static void Deliver()
+        {
+            Action[] batch;
+            lock (s_sync)
+            {
+                batch = s_outbox.ToArray();
+                s_outbox.Clear();
+            }
+            foreach (Action deliver in batch)
+            {
+                deliver();
+            }
         }
 
         private void Error(ErrorCode code)
@@ -259,6 +255,7 @@ namespace RentaBex.Common.Plugin.Network
             return new ActionRequiredRequest { game_id = game.Id, players = BuildPlayers(game), next_player_ids = game.NextPlayers.ToList(), state = game.State, player_clock = new StatusReport.PlayerClock { duration = clock, remaining = clock } };
         }
 
+        /// <summary>To the next seat's connections that have the game open (only that one, when given); a player opens it with SwitchedToGameRequest.</summary>
         private static void SendActionRequired(Game game, ServerConnection only)
         {
             if (game.Status != GameStatus.IN_PROGRESS || game.NextPlayers.Count == 0)
@@ -268,7 +265,7 @@ namespace RentaBex.Common.Plugin.Network
             int next = game.NextPlayers[0];
             PostToSeats(game, s => s.Number == next, (c, seat) =>
             {
-                if (only == null || only == c)
+                if ((only == null || only == c) && c.m_switchedGameId == game.Id)
                 {
                     ActionRequiredRequest request = BuildActionRequired(game);
                     Post(() => c.ActionRequiredEvent?.Invoke(request));
@@ -288,7 +285,6 @@ namespace RentaBex.Common.Plugin.Network
                 GameCreatedRequest request = new GameCreatedRequest { game_id = game.Id, details = BuildDetails(game), invited_by = 0, local_player_id = seat.Number };
                 Post(() => c.GameCreatedEvent?.Invoke(request));
             });
-            SendActionRequired(game, null);
             if (!game.Invitation)
             {
                 PushLobbyGames();
@@ -782,8 +778,19 @@ namespace RentaBex.Common.Plugin.Network
             {
                 return;
             }
+            OpenGame(gameId);
+        }
+
+        /// <summary>Switches this connection to the game; opening a game not already open sends its pending ActionRequired when this player's seat is next.</summary>
+        private void OpenGame(long? gameId)
+        {
+            Game opened = gameId != null && m_switchedGameId != gameId ? FindGame(gameId.Value) : null;
             m_switchedGameId = gameId;
             NotifyPresence(m_account);
+            if (opened != null)
+            {
+                SendActionRequired(opened, this);
+            }
         }
 
         private void ServeLeaveSync(long gameId)
@@ -807,12 +814,7 @@ namespace RentaBex.Common.Plugin.Network
             {
                 return;
             }
-            m_switchedGameId = gameId;
-            NotifyPresence(m_account);
-            if (game.NextPlayers.Count > 0 && game.NextPlayers[0] == seat.Number)
-            {
-                SendActionRequired(game, this);
-            }
+            OpenGame(gameId);
         }
 
         private void ServeChat(string text)

@@ -199,7 +199,7 @@ namespace RentaBex.Common.Plugin.Network
             Call(() => ServeLeaveSync(gameId));
         }
 
-        /// <summary>Back in the game; the pending ActionRequiredEvent is sent again when it is this player's turn.</summary>
+        /// <summary>Back in the game, as SwitchedToGameRequest(gameId) opens it.</summary>
         public void ResumeSyncGameRequest(long gameId)
         {
             Call(() => ServeResumeSync(gameId));
