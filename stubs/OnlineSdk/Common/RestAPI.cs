@@ -12,7 +12,8 @@ namespace RentaBex.Common.Plugin.Network
     {
         private const string PublicScope = "public";
         private const string UserScope = "user";
-        private const int FirstAwardId = 490;
+        private const int FirstAwardId = 489;
+        private const int MinLoginLength = 4;
 
         private class Account
         {
@@ -36,7 +37,18 @@ namespace RentaBex.Common.Plugin.Network
         private static readonly Dictionary<int, Account> s_accounts = new Dictionary<int, Account>();
         private static readonly HashSet<string> s_publicTokens = new HashSet<string>();
         private static readonly Dictionary<string, Dictionary<int, Entry>> s_boards = new Dictionary<string, Dictionary<int, Entry>>();
-        private static readonly Dictionary<string, int> s_awardIds = new Dictionary<string, int>();
+        /// <summary>The game's award catalog, in its order: a tag's id is FirstAwardId plus its place here.</summary>
+        private static readonly string[] s_awardCatalog =
+        {
+            "GAME_PLAYED_LVL1", "GAME_PLAYED_LVL2", "GAME_PLAYED_LVL3",
+            "SOLO_WIN_LVL1", "SOLO_WIN_LVL2", "SOLO_WIN_LVL3",
+            "ONLINE_WIN_LVL1", "ONLINE_WIN_LVL2", "ONLINE_WIN_LVL3",
+            "ONLINE_SCORE_LVL1", "ONLINE_SCORE_LVL2", "ONLINE_SCORE_LVL3",
+            "ONLINE_DIFF_LVL1", "ONLINE_DIFF_LVL2", "ONLINE_DIFF_LVL3",
+            "ONLINE_WEEKLY_LVL1", "ONLINE_WEEKLY_LVL2", "ONLINE_WEEKLY_LVL3",
+            "UNLOCK_SANGLIER", "UNLOCK_OURS", "UNLOCK_RENARD", "UNLOCK_BOUC", "UNLOCK_LOUP", "UNLOCK_LYNX", "UNLOCK_BLAIREAU", "UNLOCK_ALL",
+            "UNLOCK_SERPENT_2", "UNLOCK_OGRE_2"
+        };
         private static int s_nextToken = 1;
         private static long s_nextOrder = 1;
 
@@ -64,7 +76,6 @@ namespace RentaBex.Common.Plugin.Network
                 s_accounts.Clear();
                 s_publicTokens.Clear();
                 s_boards.Clear();
-                s_awardIds.Clear();
                 s_nextToken = 1;
                 s_nextOrder = 1;
             }
@@ -93,13 +104,29 @@ namespace RentaBex.Common.Plugin.Network
                 {
                     error = "invalid_token";
                 }
-                else if (string.IsNullOrEmpty(username) || string.IsNullOrEmpty(password))
+                else if (string.IsNullOrEmpty(username))
                 {
-                    error = "missing_username_or_password";
+                    error = "Login must be set";
+                }
+                else if (string.IsNullOrEmpty(password))
+                {
+                    error = "Password must be set";
+                }
+                else if (username.Length < MinLoginLength)
+                {
+                    error = "Login must be at least 4 characters";
+                }
+                else if (!IsEmail(email))
+                {
+                    error = "Invalid email address";
+                }
+                else if (s_accounts.Values.Any(a => string.Equals(a.Email, email, StringComparison.OrdinalIgnoreCase)))
+                {
+                    error = "Email already exists";
                 }
                 else if (OnlineAccounts.TryGetId(username, out existing) && s_accounts.ContainsKey(existing))
                 {
-                    error = "username_taken";
+                    error = "Login already exists";
                 }
                 else
                 {
@@ -223,9 +250,8 @@ namespace RentaBex.Common.Plugin.Network
             }
             lock (s_sync)
             {
-                foreach (string tag in tags.Where(t => !string.IsNullOrEmpty(t)))
+                foreach (string tag in tags.Where(t => Array.IndexOf(s_awardCatalog, t) >= 0))
                 {
-                    AwardId(tag);
                     account.Awards.Add(tag);
                 }
             }
@@ -303,15 +329,17 @@ namespace RentaBex.Common.Plugin.Network
             return true;
         }
 
+        /// <summary>Only tags of the catalog are stored, so each has its place there.</summary>
         private static int AwardId(string tag)
         {
-            int id;
-            if (!s_awardIds.TryGetValue(tag, out id))
-            {
-                id = s_awardIds.Count == 0 ? FirstAwardId : Math.Max(FirstAwardId, s_awardIds.Values.Max() + 1);
-                s_awardIds[tag] = id;
-            }
-            return id;
+            return FirstAwardId + Array.IndexOf(s_awardCatalog, tag);
+        }
+
+        /// <summary>name@domain: one '@' with text on both sides, no spaces.</summary>
+        private static bool IsEmail(string email)
+        {
+            int at = email == null ? -1 : email.IndexOf('@');
+            return at > 0 && at < email.Length - 1 && email.IndexOf('@', at + 1) < 0 && !email.Any(char.IsWhiteSpace);
         }
 
         private static Dictionary<int, Entry> Board(string game, string leaderboard)
