@@ -1,7 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using com.zenmerix.@async;
+using Tests.Support;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests.Online
@@ -111,6 +115,32 @@ namespace Tests.Online
             Assert.Empty(annOver);
             Assert.Equal(new[] { false }, bobOver);
             Assert.Empty(bobGames);
+        }
+
+        [Fact]
+        public void TheEndOfGamePanelAsksForTheSignedInPlayersAndTheOpponentsAvatars()
+        {
+            Online.NewScene();
+            PlayRealNetworkBackend ann = Online.InLobby(Online.DeviceBackend(), "ann");
+            PlayRealNetworkBackend bob = Online.InLobby(Online.OtherBackend(), "bob");
+            Online.StartDuel(ann, bob);
+            GameManager manager = UnityHost.Create<GameManager>();
+            Image image = UnityHost.Create<Image>();
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                // As PanelWinGUI.UpdateAvatar does for each medal.
+                manager.LoadAvatar(ann.GetPlayer().w_w_w_id, image, ann);
+                manager.LoadAvatar(bob.GetPlayer().w_w_w_id, image, ann);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            // Neither chose an avatar: the URL is built from the default avatar's id.
+            Assert.Equal(2, log.ToString().Split('\n').Count(line => line.Trim() == "https://uploads.avatar-store.example/avatars/1"));
         }
     }
 }

@@ -46,6 +46,7 @@ namespace RentaBex.Common.Plugin.Network
         }
 
         private const int ChatHistorySize = 100;
+        private const int DefaultAvatarId = 1;
         private static readonly object s_sync = new object();
         private static readonly List<ServerConnection> s_connections = new List<ServerConnection>();
         private static readonly Dictionary<int, Account> s_accounts = new Dictionary<int, Account>();
@@ -183,9 +184,11 @@ namespace RentaBex.Common.Plugin.Network
             return game == null || account == null ? null : game.Seats.Find(s => s.Account == account);
         }
 
+        /// <summary>No player chooses an avatar here: each has the default one.</summary>
         private static ZPlayer BuildPlayer(Account account, int seat)
         {
-            return new ZPlayer { id = seat, w_w_w_id = account.Id, name = account.Name, is_bot = false, is_active = IsOnline(account), karma = 0, nb_games = account.NbGames };
+            Avatar avatar = new Avatar { id = DefaultAvatarId, image = string.Empty };
+            return new ZPlayer { id = seat, w_w_w_id = account.Id, name = account.Name, is_bot = false, is_active = IsOnline(account), karma = 0, nb_games = account.NbGames, avatar = avatar };
         }
 
         private static List<ZPlayer> BuildPlayers(Game game)

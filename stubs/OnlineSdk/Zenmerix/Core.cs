@@ -33,7 +33,8 @@ namespace com.zenmerix
     public class Avatar
     {
         public int id { get; set; }
-        public byte[] image { get; set; }
+        /// <summary>The image's name; empty for the default avatar, which the id names.</summary>
+        public string image { get; set; }
     }
 
     public class GameData { }
