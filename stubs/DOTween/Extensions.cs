@@ -14,19 +14,11 @@ namespace DG.Tweening
 
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            if (t != null)
-            {
-                t.ease = ease;
-            }
             return t;
         }
 
         public static T SetDelay<T>(this T t, float delay) where T : Tween
         {
-            if (t != null)
-            {
-                t.delay = delay;
-            }
             return t;
         }
 
@@ -35,7 +27,6 @@ namespace DG.Tweening
             if (t != null)
             {
                 t.loops = loops;
-                t.loopType = loopType;
             }
             return t;
         }
@@ -48,22 +39,6 @@ namespace DG.Tweening
         public static Sequence Join(this Sequence s, Tween t)
         {
             return Add(s, t);
-        }
-
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t)
-        {
-            return Add(s, t);
-        }
-
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
-        {
-            s?.items.Add(callback);
-            return s;
-        }
-
-        public static Sequence AppendInterval(this Sequence s, float interval)
-        {
-            return s;
         }
 
         public static Sequence PrependInterval(this Sequence s, float interval)

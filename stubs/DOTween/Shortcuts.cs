@@ -11,7 +11,7 @@ namespace DG.Tweening
         private static TweenerCore<T1, T2, TOptions> Make<T1, T2, TOptions>(object target, T2 endValue)
             where TOptions : struct, IPlugOptions
         {
-            return DOTween.Register(new TweenerCore<T1, T2, TOptions> { target = target, endValue = endValue });
+            return DOTween.Register(new TweenerCore<T1, T2, TOptions> { target = target });
         }
 
         private static Color WithAlpha(Color c, float alpha)

@@ -18,17 +18,13 @@ namespace DG.Tweening
 
     public enum LoopType
     {
-        Restart,
-        Yoyo,
-        Incremental
+        Yoyo
     }
 
     public enum RotateMode
     {
         Fast,
-        FastBeyond360,
-        WorldAxisAdd,
-        LocalAxisAdd
+        FastBeyond360
     }
 
     public abstract class Tween
@@ -36,10 +32,7 @@ namespace DG.Tweening
         internal object target;
         internal TweenCallback onComplete;
         internal Sequence owner;
-        internal float delay;
         internal int loops = 1;
-        internal LoopType loopType;
-        internal Ease ease = Ease.Unset;
         internal bool killed;
         internal bool completed;
 
@@ -94,10 +87,6 @@ namespace DG.Tweening
                 {
                     t.DoComplete();
                 }
-                else if (item is TweenCallback callback)
-                {
-                    callback();
-                }
             }
             base.DoComplete();
         }
@@ -117,20 +106,6 @@ namespace DG.Tweening
         public static Sequence Sequence()
         {
             return Register(new Sequence());
-        }
-
-        public static int Kill(object targetOrId, bool complete = false)
-        {
-            int count = 0;
-            foreach (Tween t in Snapshot())
-            {
-                if (t.owner == null && Equals(t.target, targetOrId))
-                {
-                    t.Kill(complete);
-                    count++;
-                }
-            }
-            return count;
         }
 
         internal static T Register<T>(T tween) where T : Tween

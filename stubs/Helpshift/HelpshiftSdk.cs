@@ -5,10 +5,6 @@ namespace Helpshift
     {
         private static readonly HelpshiftSdk instance = new HelpshiftSdk();
 
-        private string apiKey;
-        private string domainName;
-        private string appId;
-
         public static HelpshiftSdk getInstance()
         {
             return instance;
@@ -16,9 +12,6 @@ namespace Helpshift
 
         public void install(string apiKey, string domainName, string appId)
         {
-            this.apiKey = apiKey;
-            this.domainName = domainName;
-            this.appId = appId;
         }
 
         public void showConversation()

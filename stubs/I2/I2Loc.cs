@@ -26,12 +26,9 @@ namespace I2.Loc
 
     public class Localize : MonoBehaviour
     {
-        public string Term { get; private set; }
-
-        /// <summary>Keeps the term and shows its translation (the term itself) on the text beside it.</summary>
+        /// <summary>Shows the term's translation (the term itself) on the text beside it.</summary>
         public void SetTerm(string primary)
         {
-            Term = primary;
             TMPro.TMP_Text tmp = GetComponent<TMPro.TMP_Text>();
             if (tmp != null)
             {

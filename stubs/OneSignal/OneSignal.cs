@@ -3,7 +3,6 @@ public class OneSignal
 {
     public enum OSInFocusDisplayOption
     {
-        None,
         InAppAlert,
         Notification,
     }

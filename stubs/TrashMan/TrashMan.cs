@@ -53,14 +53,6 @@ public class TrashMan : MonoBehaviour
         return created;
     }
 
-    public static GameObject spawn(GameObject go, Vector3 position, Quaternion rotation)
-    {
-        GameObject spawned = spawn(go);
-        spawned.transform.position = position;
-        spawned.transform.rotation = rotation;
-        return spawned;
-    }
-
     /// <summary>Hands out a pooled instance of the prefab (activated), or a new one.</summary>
     public static GameObject spawn(GameObject go)
     {

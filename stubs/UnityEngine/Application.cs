@@ -8,14 +8,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        LinuxPlayer = 13
     }
 
     public enum NetworkReachability
@@ -48,13 +41,6 @@ namespace UnityEngine
         {
             get { return RuntimePlatform.LinuxPlayer; }
         }
-
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static string version { get; set; } = "1.0.0";
 
         public static string bundleIdentifier { get; set; } = "com.example.cardgame";
 

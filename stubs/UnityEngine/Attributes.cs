@@ -31,11 +31,6 @@ namespace UnityEngine
     {
         public readonly float height;
 
-        public SpaceAttribute()
-        {
-            height = 8f;
-        }
-
         public SpaceAttribute(float height)
         {
             this.height = height;
@@ -58,12 +53,6 @@ namespace UnityEngine
     {
         public readonly int minLines;
         public readonly int maxLines;
-
-        public TextAreaAttribute()
-        {
-            minLines = 3;
-            maxLines = 3;
-        }
 
         public TextAreaAttribute(int minLines, int maxLines)
         {

@@ -37,24 +37,9 @@ namespace UnityEngine
             return m_gameObject.GetComponent<T>();
         }
 
-        public T[] GetComponents<T>()
-        {
-            return m_gameObject.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return m_gameObject.GetComponentInChildren<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return m_gameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return m_gameObject.GetComponentsInChildren<T>();
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -130,11 +115,6 @@ namespace UnityEngine
             Engine.StopCoroutines(this, c => ReferenceEquals(c.Handle, routine));
         }
 
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this, c => true);
-        }
-
         public void Invoke(string methodName, float time)
         {
             Engine.AddInvoke(this, methodName, time, -1f);
@@ -153,21 +133,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             Engine.CancelInvokes(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Engine.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.IsInvoking(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
 
         internal override void ResetCopy()

@@ -61,11 +61,6 @@ namespace UnityEngine
             s_logger.Log(LogType.Log, message);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            s_logger.Log(LogType.Log, string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             s_logger.Log(LogType.Warning, message);

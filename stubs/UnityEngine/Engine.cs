@@ -350,11 +350,6 @@ namespace UnityEngine
             owner.m_invokes.RemoveAll(e => methodName == null || e.MethodName == methodName);
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return owner.m_invokes.Exists(e => methodName == null || e.MethodName == methodName);
-        }
-
         private static void RunInvokes()
         {
             foreach (Object o in LiveSnapshot())

@@ -33,11 +33,9 @@ namespace UnityEngine
     {
         private static readonly object s_sync = new object();
         private static double s_time;
-        private static double s_realtime;
 
         public static float time => (float)s_time;
         public static float deltaTime { get; private set; }
-        public static float realtimeSinceStartup => (float)s_realtime;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
@@ -47,7 +45,6 @@ namespace UnityEngine
                 frameCount++;
                 deltaTime = dt;
                 s_time += dt;
-                s_realtime += dt;
             }
         }
 
@@ -58,7 +55,6 @@ namespace UnityEngine
                 frameCount = 0;
                 deltaTime = 0f;
                 s_time = 0.0;
-                s_realtime = 0.0;
             }
         }
     }

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
         Tab = 9,
         Return = 13,
         Escape = 27,
@@ -16,7 +15,6 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
         Ended,
         Canceled
     }

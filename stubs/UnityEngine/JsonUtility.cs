@@ -47,11 +47,6 @@ namespace UnityEngine
             }
         }
 
-        public static string ToJson(object obj)
-        {
-            return ToJson(obj, false);
-        }
-
         public static string ToJson(object obj, bool prettyPrint)
         {
             if (obj == null)

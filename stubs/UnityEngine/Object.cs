@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.Object (no engine here): destroyed objects compare equal to null.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -18,11 +17,6 @@ namespace UnityEngine
         {
             get { return m_name; }
             set { m_name = value ?? ""; }
-        }
-
-        public int GetInstanceID()
-        {
-            return m_id;
         }
 
         public override string ToString()
@@ -110,16 +104,6 @@ namespace UnityEngine
                 return (T)o;
             }
             return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> result = new List<T>();
-            foreach (Object o in Engine.FindLive(typeof(T)))
-            {
-                result.Add((T)o);
-            }
-            return result.ToArray();
         }
 
         public static T Instantiate<T>(T original) where T : Object

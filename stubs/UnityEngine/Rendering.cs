@@ -88,8 +88,6 @@ namespace UnityEngine
     {
         private Material[] m_materials;
 
-        public bool enabled { get; set; } = true;
-
         public Material material
         {
             get { return materials[0]; }
@@ -191,11 +189,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, object> m_parameters = new Dictionary<string, object>();
-
         public void SetBool(string name, bool value)
         {
-            m_parameters[name] = value;
         }
     }
 }

@@ -5,14 +5,10 @@ namespace UnityEngine
     {
         public WWW(string url)
         {
-            this.url = url;
             texture = new Texture2D(2, 2);
         }
 
-        public string url { get; private set; }
         public Texture2D texture { get; private set; }
-        public string error => null;
-        public bool isDone => true;
     }
 
     public class AsyncOperation : YieldInstruction

@@ -5,6 +5,5 @@ namespace DG.Tweening.Core
 {
     public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct, IPlugOptions
     {
-        public T2 endValue;
     }
 }

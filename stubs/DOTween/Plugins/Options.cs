@@ -5,27 +5,19 @@ namespace DG.Tweening.Plugins.Options
     {
     }
 
-    public struct NoOptions : IPlugOptions
-    {
-    }
-
     public struct FloatOptions : IPlugOptions
     {
-        public bool snapping;
     }
 
     public struct VectorOptions : IPlugOptions
     {
-        public bool snapping;
     }
 
     public struct ColorOptions : IPlugOptions
     {
-        public bool alphaOnly;
     }
 
     public struct QuaternionOptions : IPlugOptions
     {
-        public RotateMode rotateMode;
     }
 }

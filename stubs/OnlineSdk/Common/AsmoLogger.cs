@@ -4,9 +4,7 @@ namespace RentaBex.Common.Plugin.Utils.AsmoLogger
     public enum Severity
     {
         Log,
-        Warning,
-        Error,
-        None
+        Warning
     }
 
     public static class AsmoLogger

@@ -19,8 +19,6 @@ namespace RentaBex.Common.Plugin.Network
 
     public enum MoreGamesFilters
     {
-        ALL,
-        NEW,
-        POPULAR
+        ALL
     }
 }

@@ -5,11 +5,8 @@ namespace RentaBex.CrossPromo.Plugin.View
 {
     public class CrossPromoView : MonoBehaviour
     {
-        public bool IsShown { get; private set; }
-
         public void ShowMoreGamesPopup()
         {
-            IsShown = true;
             Debug.Log("CrossPromoView: more games popup shown");
         }
     }

@@ -52,8 +52,6 @@ namespace RentaBex.PlayReal.Plugin.Domain.Players
 {
     public interface IPlayerSeat
     {
-        /// <summary>Seat number (1-based).</summary>
-        int PlayerLocalID { get; set; }
     }
 
     public class LocalPlayerSeat : IPlayerSeat

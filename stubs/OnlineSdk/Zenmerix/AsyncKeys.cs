@@ -143,7 +143,6 @@ namespace com.zenmerix.@async
 
     public class RematchInvitationRequest
     {
-        public enum ProposalReason { }
     }
 
     public class ResumeClockRequest { }

@@ -90,7 +90,6 @@ namespace com.zenmerix.@async
     {
         public enum PlayerStatus
         {
-            TIMED_OUT
         }
 
         public long game_id { get; set; }

@@ -5,8 +5,7 @@ namespace com.zenmerix.game.push
     {
         public enum Type
         {
-            IPHONE,
-            ANDROID
+            IPHONE
         }
     }
 

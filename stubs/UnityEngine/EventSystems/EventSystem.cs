@@ -47,7 +47,6 @@ namespace UnityEngine.EventSystems
         {
         }
 
-        public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
     }
 
@@ -78,14 +77,9 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler,
-        IPointerEnterHandler, IPointerExitHandler
+    public class EventTrigger : MonoBehaviour, IPointerUpHandler
     {
-        public virtual void OnPointerClick(PointerEventData eventData) { }
-        public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
-        public virtual void OnPointerEnter(PointerEventData eventData) { }
-        public virtual void OnPointerExit(PointerEventData eventData) { }
         public virtual void OnDrag(PointerEventData eventData) { }
     }
 }

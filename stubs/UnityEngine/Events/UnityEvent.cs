@@ -7,15 +7,11 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-
     public abstract class UnityEventBase
     {
         internal abstract UnityEventBase CopyForClone();
 
         public abstract void RemoveAllListeners();
-
-        public abstract int GetListenerCount();
     }
 
     public abstract class UnityEventBase<TAction> : UnityEventBase where TAction : System.Delegate
@@ -30,31 +26,11 @@ namespace UnityEngine.Events
             }
         }
 
-        public void RemoveListener(TAction call)
-        {
-            lock (m_listeners)
-            {
-                int index = m_listeners.LastIndexOf(call);
-                if (index >= 0)
-                {
-                    m_listeners.RemoveAt(index);
-                }
-            }
-        }
-
         public override void RemoveAllListeners()
         {
             lock (m_listeners)
             {
                 m_listeners.Clear();
-            }
-        }
-
-        public override int GetListenerCount()
-        {
-            lock (m_listeners)
-            {
-                return m_listeners.Count;
             }
         }
 
@@ -95,17 +71,6 @@ namespace UnityEngine.Events
             foreach (UnityAction<T0> listener in Snapshot())
             {
                 listener(arg0);
-            }
-        }
-    }
-
-    public class UnityEvent<T0, T1> : UnityEventBase<UnityAction<T0, T1>>
-    {
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            foreach (UnityAction<T0, T1> listener in Snapshot())
-            {
-                listener(arg0, arg1);
             }
         }
     }

@@ -33,24 +33,18 @@ namespace UnityEngine.UI
     {
         public bool interactable { get; set; } = true;
 
-        /// <summary>What FindSelectableOnUp answers (no layout here to search).</summary>
-        public Selectable selectOnUp { get; set; }
-
-        /// <summary>What FindSelectableOnDown answers (no layout here to search).</summary>
-        public Selectable selectOnDown { get; set; }
-
         public Selectable FindSelectableOnUp()
         {
-            return selectOnUp;
+            return null;
         }
 
         public Selectable FindSelectableOnDown()
         {
-            return selectOnDown;
+            return null;
         }
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -58,52 +52,26 @@ namespace UnityEngine.UI
         }
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (isActiveAndEnabled && interactable)
-            {
-                onClick.Invoke();
-            }
-        }
     }
 
     public class Toggle : Selectable
     {
-        [Serializable]
-        public class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
         private bool m_isOn;
-
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
 
         public bool isOn
         {
             get { return m_isOn; }
             set
             {
-                if (m_isOn == value)
-                {
-                    return;
-                }
                 m_isOn = value;
-                onValueChanged.Invoke(value);
             }
         }
     }
 
     public class Slider : Selectable
     {
-        [Serializable]
-        public class SliderEvent : UnityEvent<float>
-        {
-        }
-
         private float m_value;
 
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
         public float minValue { get; set; }
         public float maxValue { get; set; } = 1f;
 
@@ -113,19 +81,13 @@ namespace UnityEngine.UI
             set
             {
                 float v = Mathf.Clamp(value, minValue, maxValue);
-                if (m_value == v)
-                {
-                    return;
-                }
                 m_value = v;
-                onValueChanged.Invoke(v);
             }
         }
     }
 
     public class InputField : Selectable, IPointerClickHandler
     {
-        public string text { get; set; } = "";
         public bool isFocused { get; private set; }
 
         public virtual void OnPointerClick(PointerEventData eventData)
