@@ -126,6 +126,8 @@ namespace Tests.Online
             Online.StartDuel(ann, bob);
             GameManager manager = UnityHost.Create<GameManager>();
             Image image = UnityHost.Create<Image>();
+            // LoadAvatar logs the URL it asks for; an earlier test's DataManager may have turned logging off for the session.
+            Debug.logger.logEnabled = true;
             TextWriter console = Console.Out;
             StringWriter log = new StringWriter();
             Console.SetOut(log);
