@@ -1,4 +1,4 @@
-// Stand-in for DOTween's settings and control extensions (no engine here): settings are kept, callbacks run as the stand-in's timing says.
+// Stand-in for DOTween's settings and control extensions (no engine here): the loop count is kept, ease and delay accepted, callbacks run as the stand-in's timing says.
 namespace DG.Tweening
 {
     public static class TweenSettingsExtensions

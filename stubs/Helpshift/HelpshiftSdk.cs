@@ -1,4 +1,4 @@
-// Stand-in for the Helpshift support SDK's HelpshiftSdk: keeps its install keys, opens no conversation.
+// Stand-in for the Helpshift support SDK's HelpshiftSdk: takes its install keys, logs the conversation it would open.
 namespace Helpshift
 {
     public class HelpshiftSdk

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI components (no engine here): plain state holders; buttons fire their UnityEvents.
+// Stand-in for Unity's UnityEngine.UI components (no engine here): plain state holders; a button's onClick is a UnityEvent that invokes its listeners.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
