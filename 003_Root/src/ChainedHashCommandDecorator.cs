@@ -54,8 +54,8 @@ public class ChainedHashCommandDecorator
 
     public string GetChainedHashString(int length = 8)
     {
-        // Computed once. The chained hash is readonly, so the cache cannot go stale.
-        if (_cachedChainedHashString != null)
+        // Computed once per length. The chained hash is readonly, so the cache cannot go stale.
+        if (_cachedChainedHashString != null && _cachedChainedHashString.Length == length)
         {
             return _cachedChainedHashString;
         }
@@ -64,7 +64,7 @@ public class ChainedHashCommandDecorator
 
         // The first 8 hex characters are the first 4 bytes of the hash.
         _cachedChainedHashString = ByteConverter.ByteArrayToHex(hash).Substring(
-            0, 8);
+            0, length);
 
         return _cachedChainedHashString;
     }

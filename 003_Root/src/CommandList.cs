@@ -123,11 +123,11 @@ public class CommandList
         int? hashPos = other.GetChainedHashPosition(hash);
         int currentCount = Count();
         
-        // The hash must lie at or beyond this list's length. The difference is passed as a count
-        // relative to the current length.
+        // The hash must lie at or beyond this list's length. The entries up to and including the
+        // hash's are passed as a count relative to the current length.
         return hashPos.HasValue && hashPos.HasValue
         && hashPos >= currentCount &&
-               FastForward(other, (int) hashPos - currentCount);
+               FastForward(other, (int) hashPos - currentCount + 1);
     }
 
     public bool FastForward(CommandList other,
@@ -139,7 +139,7 @@ public class CommandList
         }
 
         // The heads are already equal, so nothing is copied.
-        if (_commands != null && _commands.Last != null
+        if (_commands != null && _commands.Last != null && other._commands.Last != null
                               && other._commands.Last.Value.IsEqualTo(
                                       _commands.Last.Value))
         {
@@ -172,8 +172,9 @@ public class CommandList
         {
             if (Debug.isDebugBuild)
             {
-                string targetHash =
-                    other._commands.Last.Value.GetChainedHashString();
+                string targetHash = other._commands.Last != null
+                                    ? other._commands.Last.Value.GetChainedHashString()
+                                    : "(null)";
 
                 string currentHash = _lastCommit != null
                                      ? _lastCommit.GetChainedHashString()

@@ -38,13 +38,14 @@ public class CommandListAnimator{
 
     public bool IsSourceCaughtUp()
     {
-        // A null or empty target, or a source at least as long as the target, counts as caught up.
+        // A null or empty target, or a source longer than the target, counts as caught up; a source
+        // as long as the target, only when both heads are equal.
         if(targetCommandList == null || targetCommandList.Count() == 0)
         {
             return true;
         }
 
-        if(commandList.Count() >= targetCommandList.Count())
+        if(commandList.Count() > targetCommandList.Count())
         {
             return true;
         }
