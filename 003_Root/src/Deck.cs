@@ -76,9 +76,8 @@ public class Deck : IForkable<Deck>, IHashable
 
             for (int i = 0; i < 19; i++)
             {
-                // Removes the cards with IDs 0 to 18. The inserts below reuse IDs 1 to 19, so ID
-                // 19 ends up appearing twice in the deck.
-                cardList.Remove(cardList.Find(x => x.CardID == i));
+                // Removes the cards with IDs 1 to 19, which the inserts below reuse.
+                cardList.Remove(cardList.Find(x => x.CardID == i + 1));
             }
 
 
@@ -120,8 +119,7 @@ public class Deck : IForkable<Deck>, IHashable
     }
 
     /// <summary>
-    /// Fisher–Yates shuffle. rng.Next(n) excludes n itself, so a card is never swapped with its own
-    /// slot, which makes this Sattolo's variant rather than a uniform shuffle.
+    /// Fisher–Yates shuffle: each card may also stay in its own slot, so every order is as likely.
     /// </summary>
     private void ShuffleList(Random rng)
     {
@@ -130,7 +128,7 @@ public class Deck : IForkable<Deck>, IHashable
         while (n > 1)
         {
             n--;
-            int k = rng.Next(n);
+            int k = rng.Next(n + 1);
             Card value = cardList[k];
             cardList[k] = cardList[n];
             cardList[n] = value;
@@ -140,11 +138,12 @@ public class Deck : IForkable<Deck>, IHashable
 
 
     /// <summary>
-    /// Takes from index 0, which is the top of the deck. On an empty deck this throws rather than
-    /// returning null.
+    /// Takes from index 0, which is the top of the deck. On an empty deck this returns null.
     /// </summary>
     public Card DrawCard()
     {
+        if (cardList.Count == 0)
+            return null;
         Card tmp = cardList[0];
         cardList.RemoveAt(0);
         return tmp;
@@ -182,7 +181,7 @@ public class Deck : IForkable<Deck>, IHashable
     #region IHashable implementation
     public byte[] GetContentHash()
     {
-        System.Security.Cryptography.SHA1 sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
+        using System.Security.Cryptography.SHA1 sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
         List<byte> allTheBytes = new List<byte>();
 
         foreach (Card card in cardList)

@@ -263,8 +263,10 @@ public class GameState : IForkable<GameState>, IHashable
                     this.currentRoundState = e_RoundState.StartTurn;
                 break;
 
-            // EndRound is never set by this switch and passes through without changing the state.
+            // EndRound is never set by this switch; like the end of a full cycle, it moves straight
+            // through StartRound.
             case e_RoundState.EndRound:
+                this.currentRoundState = e_RoundState.StartRound;
                 GoToNextRoundState();
                 break;
 
@@ -306,8 +308,8 @@ public class GameState : IForkable<GameState>, IHashable
                 Debug.LogError("DrawRandomCardFromDeck: that's one too many");
             }
         }
-        // card is null when the draw fails, so this dereference throws in that case.
-        return card.CardType;
+        // card is null when the draw fails, which gives NoType.
+        return card != null ? card.CardType : e_CardType.NoType;
     }
 
     public void DrawCardFromReserve(short _playerID, byte _cardID)
@@ -391,7 +393,7 @@ public class GameState : IForkable<GameState>, IHashable
 
             //on copie l'effet si necessaire
             if (card.CardType == e_CardType.Loup && lastCardPlayedCouncil != null)
-                card.Effect = lastCardPlayedCouncil.Effect;
+                lastCardPlayedVillage.Effect = lastCardPlayedCouncil.Effect;
         }
     }
 
@@ -548,7 +550,7 @@ public class GameState : IForkable<GameState>, IHashable
     {
         // The hash concatenates child hashes in a fixed order, so reordering these steps changes
         // every hash even when the state is the same.
-        System.Security.Cryptography.SHA1 sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
+        using System.Security.Cryptography.SHA1 sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
         List<byte> allTheBytes = new List<byte>();
 
         allTheBytes.Add(System.Convert.ToByte(extensionEnabled));

@@ -110,16 +110,26 @@ public class OursEffect : AEffect
         // A new Card with owner -1 goes under the deck, so the returned card carries no owner.
         gameState.Deck.AddCardBelow(new Card(-1, listSelectedCard[0].CardID, listSelectedCard[0].CardType, e_BoardPlace.Deck));
 
-        // Skip blaireau card placement from PlayerID that already hold 3 hand cards
-        while (gameState.Deck.GetNextCard().CardType == e_CardType.Blaireau && gameState.Players[PlayerID].HandCards.GetCardList()[(int)e_CardType.Blaireau].GetCards().Count >= 3)
+        // Skip blaireau card placement from PlayerID that already hold 3 hand cards, at most once per deck card
+        int tries = gameState.Deck.GetAmountCards();
+        while (tries-- > 0 && gameState.Deck.GetNextCard().CardType == e_CardType.Blaireau && gameState.Players[PlayerID].HandCards.GetCardList()[(int)e_CardType.Blaireau].GetCards().Count >= 3)
         {
             gameState.Deck.AddCardBelow(gameState.Deck.DrawCard());
         }
 
         Card c = gameState.Deck.DrawCard();
-        c.BoardPlace = e_BoardPlace.Village;
-        // The replacement goes to the original card's owner and is always face up.
-        gameState.Players[listSelectedCard[0].PlayerID].VillageCards.AddCard(listSelectedCard[0].PlayerID, c, true);
+        // The replacement goes to the original card's owner, or back to the council, and is always
+        // face up.
+        if (listSelectedCard[0].PlayerID == -1)
+        {
+            c.BoardPlace = e_BoardPlace.Council;
+            gameState.Council.AddCard(-1, c);
+        }
+        else
+        {
+            c.BoardPlace = e_BoardPlace.Village;
+            gameState.Players[listSelectedCard[0].PlayerID].VillageCards.AddCard(listSelectedCard[0].PlayerID, c, true);
+        }
 
         ResetBlaireauEffect(listSelectedCard, gameState);
 

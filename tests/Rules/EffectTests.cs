@@ -39,6 +39,30 @@ namespace Tests.Rules
         }
 
         [Fact]
+        public void OursOnACouncilCardPutsTheNextDeckCardInTheCouncil()
+        {
+            CommandList list = Table.AtEffect();
+            Card next = Table.Ask<Card>(list, e_Evaluation.NextCardOfDeck);
+            Table.Play(list, new OursEffect(0, new List<int> { 17 }));
+            Assert.Null(Table.Where(list, 17));
+            Assert.Equal("council", Table.Where(list, next.CardID));
+        }
+
+        [Fact]
+        public void ALoupPlayedAfterTheCouncilCardTakesTheEffectThatCardCarries()
+        {
+            var state = new GameState();
+            new StartGame(2, false, 0, true).Execute(state);
+            // As a card brought back to hand from a village (Renard) carries the effect it had there.
+            Card ours = state.Players[0].HandCards.GetAllCards().First(c => c.CardID == 17);
+            ours.Effect = new OursEffect(0);
+            state.PlayCardToCouncil(0, 17);
+            state.PlayCardToVillage(0, 19, true);
+            Assert.Equal(e_CardType.Loup, state.lastCardPlayedVillage.CardType);
+            Assert.Same(ours.Effect, state.lastCardPlayedVillage.Effect);
+        }
+
+        [Fact]
         public void BoucSwapsAVillageCardWithACouncilCard()
         {
             CommandList list = Table.AtEffect();
@@ -122,26 +146,26 @@ namespace Tests.Rules
         [Fact]
         public void BlaireauProtectsAGuildFromOtherPlayersEffects()
         {
-            // Seed 2 with the extension: hand 0 holds Bouc 7, Lynx 19 and Blaireau 50.
-            CommandList list = Table.Start(2, 2, extension: true);
-            Table.Play(list, new StartTurn(), new PlayCardToVillage(0, 19, false), new EndTurn(), new StartTurn());
+            // Seed 8 with the extension: hand 0 holds Bouc 6, Lynx 20 and Blaireau 51.
+            CommandList list = Table.Start(2, 8, extension: true);
+            Table.Play(list, new StartTurn(), new PlayCardToVillage(0, 20, false), new EndTurn(), new StartTurn());
             int other = Table.Ask<CardGroup>(list, e_Evaluation.GetCardsInHand, 1).GetAllCards().First(c => c.CardType != e_CardType.Lynx).CardID;
             Table.Play(list, new PlayCardToVillage(1, other, false), new EndTurn(),
-                new StartTurn(), new PlayCardToCouncil(0, 7), new PlayCardToVillage(0, 50));
+                new StartTurn(), new PlayCardToCouncil(0, 6), new PlayCardToVillage(0, 51));
             Table.OnTable(list);
-            Assert.True(new LynxEffect(1).GetNeeded(C(19)));
+            Assert.True(new LynxEffect(1).GetNeeded(C(20)));
             var blaireau = new BlaireauEffect(0);
             Assert.False(blaireau.GetNeeded(C(other)));  // the opponent's
-            Assert.False(blaireau.GetNeeded(C(7)));      // council
-            Assert.False(new BlaireauEffect(0, new List<int> { 50 }).CheckRules());
-            Assert.True(blaireau.GetNeeded(C(19)));
+            Assert.False(blaireau.GetNeeded(C(6)));      // council
+            Assert.False(new BlaireauEffect(0, new List<int> { 51 }).CheckRules());
+            Assert.True(blaireau.GetNeeded(C(20)));
             Assert.True(blaireau.CheckRules());
 
             Table.Play(list, blaireau);
             Table.OnTable(list);
             Assert.Equal(new List<e_CardType> { e_CardType.Lynx }, Table.Ask<List<e_CardType>>(list, e_Evaluation.ProtectedCards, 0));
-            Assert.False(new LynxEffect(1).GetNeeded(C(19)));
-            Assert.False(new OursEffect(1).GetNeeded(C(19)));
+            Assert.False(new LynxEffect(1).GetNeeded(C(20)));
+            Assert.False(new OursEffect(1).GetNeeded(C(20)));
         }
     }
 }

@@ -62,7 +62,7 @@ namespace Tests.Rules
         [Fact]
         public void LastRoundEndsWithTransformBlaireauAndLocksTheScore()
         {
-            // Seed 2 with the extension: DumbRobot brings player 0 to the last round with Blaireaux 48 and 50 in the village.
+            // Seed 2 with the extension: DumbRobot brings player 0 to the last round with Blaireaux 48 and 49 in the village.
             CommandList list = Table.Start(2, 2, extension: true);
             while (!Table.Ask<bool>(list, e_Evaluation.IsLastRound))
             {
@@ -75,12 +75,12 @@ namespace Tests.Rules
             Table.Play(list, new PlayCardToVillage(0, card), new PassEffect());
             Assert.Equal(e_RoundState.ChooseBlaireau, Table.Ask<e_RoundState>(list, e_Evaluation.CurrentRoundState));
             Assert.Equal("village0", Table.Where(list, 48));
-            Assert.Equal("village0", Table.Where(list, 50));
+            Assert.Equal("village0", Table.Where(list, 49));
             int[] before = Table.Ask<PlayerScore[]>(list, e_Evaluation.GetFormattedScore)[0].CardMultiplyScore;
             int councilOurs = Table.Ask<CardGroup>(list, e_Evaluation.GetCardsInCouncil).GetCardList()[(int)e_CardType.Ours].GetNbVisibleCards();
             Assert.True(councilOurs > 0);
 
-            var transforms = new List<Tuple<int, e_CardType>> { Tuple.Create(48, e_CardType.Ours), Tuple.Create(50, e_CardType.Ours) };
+            var transforms = new List<Tuple<int, e_CardType>> { Tuple.Create(48, e_CardType.Ours), Tuple.Create(49, e_CardType.Ours) };
             Table.Play(list, new TransformBlaireau(0, transforms));
             Assert.Equal(transforms, Table.Ask<List<Tuple<int, e_CardType>>>(list, e_Evaluation.GetListBlaireauTransform, 0));
             PlayerScore after = Table.Ask<PlayerScore[]>(list, e_Evaluation.GetFormattedScore)[0];
@@ -93,6 +93,41 @@ namespace Tests.Rules
             Assert.Equal(0, Table.Ask<int>(list, e_Evaluation.AmountCardsInHand, 0));
             Assert.Equal(after.TotalScore, Table.Ask<int>(list, e_Evaluation.GetCurrentScore, 0));
             Assert.Equal(1, Table.Ask<int>(list, e_Evaluation.CurrentPlayerID));
+        }
+
+        [Fact]
+        public void TheDeckShufflesUniformlyAndTheTutorialDeckHoldsEachCardOnce()
+        {
+            // Cards are made in id order: a uniform shuffle leaves some card in its slot, Sattolo's never does.
+            Assert.Contains(Enumerable.Range(0, 10), seed => new Deck(false, 2, new Random(seed)).cardList.Where((card, slot) => card.CardID == slot).Any());
+            List<Card> tuto = new Deck(true).cardList;
+            Assert.Equal(66, tuto.Select(card => card.CardID).Distinct().Count());
+            Assert.Equal(66, tuto.Count);
+        }
+
+        [Fact]
+        public void EndRoundLeadsToTheNextRoundAndDrawsEndOnADeckOfBlaireauxOrAnEmptyDeck()
+        {
+            var state = new GameState();
+            new StartGame(2, true, 3).Execute(state);
+            state.SetCurrentRoundState(e_RoundState.EndRound);
+            state.GoToNextRoundState();
+            Assert.Equal(e_RoundState.StartTurn, state.GetCurrentRoundState());
+            Assert.Equal(1, state.GetCurrentRound());
+
+            // Player 0 holds three Blaireaux and the deck only two more: the draw still takes one.
+            state.Deck.cardList = Enumerable.Range(60, 5).Select(id => new Card(-1, (byte)id, e_CardType.Blaireau, e_BoardPlace.Deck)).ToList();
+            for (int i = 0; i < 3; i++)
+            {
+                state.Players[0].HandCards.AddCard(0, state.Deck.DrawCard());
+            }
+            new DrawRandomCardFromDeck(0).Execute(state);
+            Assert.Equal(9, state.Players[0].HandCards.GetTotalAmountCards());
+            Assert.Equal(1, state.Deck.GetAmountCards());
+
+            state.Deck.cardList.Clear();
+            new DrawRandomCardFromDeck(0).Execute(state);
+            Assert.Equal(9, state.Players[0].HandCards.GetTotalAmountCards());
         }
 
         [Fact]
