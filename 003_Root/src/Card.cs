@@ -81,7 +81,7 @@ public class Card : IForkable<Card>, IHashable
 
     public byte[] GetContentHash()
     {
-        System.Security.Cryptography.SHA1 sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
+        using System.Security.Cryptography.SHA1 sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
         List<byte> allTheBytes = new List<byte>();
         allTheBytes.Add(CardID);
         allTheBytes.Add(System.Convert.ToByte(CardType));

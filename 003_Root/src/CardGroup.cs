@@ -154,7 +154,7 @@ public class CardGroup : IForkable<CardGroup>, IHashable
     #region IHashable implementation
     public byte[] GetContentHash()
     {
-        System.Security.Cryptography.SHA1 sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
+        using System.Security.Cryptography.SHA1 sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
         List<byte> allTheBytes = new List<byte>();
 
         foreach (CardList cardList in CardListTab)

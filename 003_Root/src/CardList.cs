@@ -161,7 +161,7 @@ public class CardList : IForkable<CardList>, IHashable
     #region IHashable implementation
     public byte[] GetContentHash()
     {
-        System.Security.Cryptography.SHA1 sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
+        using System.Security.Cryptography.SHA1 sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
         List<byte> allTheBytes = new List<byte>();
 
         foreach (Card card in Cards)

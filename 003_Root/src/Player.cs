@@ -242,7 +242,7 @@ public class Player : IForkable<Player>, IHashable
 	public byte[] GetContentHash()
 	{
 			// The hash covers every field, so two players with equal state produce equal hashes.
-			var sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
+			using var sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
 			List<byte> listByte = new List<byte>();
 
 			listByte.AddRange(HandCards.GetContentHash());

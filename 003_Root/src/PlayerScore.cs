@@ -28,7 +28,7 @@ public struct PlayerScore : IForkable<PlayerScore>, IHashable
 	
 	public byte[] GetContentHash()
 	{
-			var sha1 = new SHA1CryptoServiceProvider();
+			using var sha1 = new SHA1CryptoServiceProvider();
 			List<byte> listByte = new List<byte>();
 			
 			// Values are concatenated as text with no delimiters or null markers, so different
