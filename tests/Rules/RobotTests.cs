@@ -32,6 +32,21 @@ namespace Tests.Rules
         }
 
         [Fact]
+        public void DumbRobotTransformsTheBlaireauItPlaysInTheLastRound()
+        {
+            // Seed 1 with the extension: player 0's last card is Blaireau 53.
+            CommandList list = Table.Start(2, 1, extension: true);
+            while (!Table.Ask<bool>(list, e_Evaluation.IsLastRound))
+            {
+                list = Table.DumbTurn(list);
+            }
+            CommandList turn = Table.DumbTurn(list);
+            var blaireaux = Table.Ask<CardGroup>(turn, e_Evaluation.GetCardsInVillage, 0).GetCardList()[(int)e_CardType.Blaireau].GetCards().Select(c => (int)c.CardID).OrderBy(id => id);
+            Assert.Contains(53, blaireaux);
+            Assert.Equal(blaireaux, turn.GetCommands().OfType<TransformBlaireau>().Single().listBlaireauTransform.Select(t => t.Item1).OrderBy(id => id));
+        }
+
+        [Fact]
         public void SmartRobotsTurnCompletedAsGameManagerDoesIsLegal()
         {
             CommandList list = AtRoundOne();

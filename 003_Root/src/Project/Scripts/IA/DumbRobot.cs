@@ -85,36 +85,38 @@ namespace Project.Scripts.IA
                         break;
                     case e_RoundState.PlayFirstCardToVillage:
                         var pcv1 = new PlayCardToVillage(playerId, GetAllowedCardId(CardTypeInfos.AllowedTypesVillage, cardListHand), false);
-                        // The command is appended whether or not Check passes; a non-empty message
-                        // then ends the loop.
+                        // The command is appended only when Check passes; a non-empty message
+                        // ends the loop.
                         err = pcv1.Check(GameEngine.Get, result);
-                        result.Add(pcv1);
+                        if (err == string.Empty)
+                            result.Add(pcv1);
                         break;
                     case e_RoundState.PlayLastCardToVillage:
                     case e_RoundState.PlayCardToVillage:
                         var pcv2 = new PlayCardToVillage(playerId, GetAllowedCardId(CardTypeInfos.AllowedTypesVillage, cardListHand));
                         err = pcv2.Check(GameEngine.Get, result);
-                        result.Add(pcv2);
+                        if (err == string.Empty)
+                            result.Add(pcv2);
                         break;
                     case e_RoundState.PlayCardToCouncil:
                         var pcc = new PlayCardToCouncil(playerId, GetAllowedCardId(CardTypeInfos.AllowedTypesCouncil, cardListHand));
                         err = pcc.Check(GameEngine.Get, result);
-                        result.Add(pcc);
+                        if (err == string.Empty)
+                            result.Add(pcc);
                         break;
                     case e_RoundState.ActivateCardEffect:
                         result.Add(new PassEffect());
                         err = string.Empty;
                         break;
                     case e_RoundState.FillUpHand:
-                        // ok flip a coin
-                        if (rng.Next(2) == 1)
+                        // ok flip a coin; an empty reserve leaves the deck
+                        if (rng.Next(2) == 1 || reserveHand.GetTotalAmountCards() == 0)
                         {
                             result.Add(new DrawRandomCardFromDeck(playerId));
                             err = string.Empty;
                         }
                         else
                         {
-                            // The reserve must hold an allowed card, or GetAllowedCardId throws.
                             result.Add(new DrawCardFromReserve(playerId, GetAllowedCardId(CardTypeInfos.AllTypes, reserveCardListHand)));
                             err = string.Empty;
                         }
@@ -132,9 +134,8 @@ namespace Project.Scripts.IA
                         break;
                     case e_RoundState.ChooseBlaireau:
                         var transformations = new List<Tuple<int, e_CardType>>();
-                        // The village is taken from commandList, so it reflects the state before
-                        // this call's commands.
-                        var cardListVillage = GameEngine.Get.ComputeEvents<CardGroup>(commandList, playerId, e_Evaluation.GetCardsInVillage);
+                        // The village is taken from result, so it holds the cards played this turn.
+                        var cardListVillage = GameEngine.Get.ComputeEvents<CardGroup>(result, playerId, e_Evaluation.GetCardsInVillage);
                         var blaireauCards = cardListVillage.GetCardList()[(int)e_CardType.Blaireau].GetCards();
                         foreach(var card in blaireauCards)
                         {

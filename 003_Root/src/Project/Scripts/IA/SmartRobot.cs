@@ -257,8 +257,8 @@ namespace Project.Scripts.IA {
                                 for(int i = 0; i < nbPlayers; i++) {
                                     foreach(Card villageCard in GetCandidatesInVillage(i, commandList, i != playerId, lastCardPlayedToVillage.CardID)) {
                                         // j starts above i, so each pair of players is tried once.
-                                        // A card from one player's village is paired with the next
-                                        // village or with the council.
+                                        // A card from one player's village is paired with each later
+                                        // village and with the council.
                                         for(int j = i + 1; j < nbPlayers; j++) {
                                             foreach(Card nextVillageCard in GetCandidatesInVillage(j, commandList, j != playerId, lastCardPlayedToVillage.CardID)) {
                                                 commands = new CommandList(commandList);
@@ -267,12 +267,12 @@ namespace Project.Scripts.IA {
                                                     yield return nextCommands;
                                                 }
                                             }
-                                            foreach(Card councilCard in GetCandidatesInCouncil(commandList)) {
-                                                commands = new CommandList(commandList);
-                                                commands.Add(new SanglierEffect(playerId, new List<int>{ (int) villageCard.CardID, (int) councilCard.CardID }));
-                                                foreach(CommandList nextCommands in EnumChildren(playerId, commands, stopAt)) {
-                                                    yield return nextCommands;
-                                                }
+                                        }
+                                        foreach(Card councilCard in GetCandidatesInCouncil(commandList)) {
+                                            commands = new CommandList(commandList);
+                                            commands.Add(new SanglierEffect(playerId, new List<int>{ (int) villageCard.CardID, (int) councilCard.CardID }));
+                                            foreach(CommandList nextCommands in EnumChildren(playerId, commands, stopAt)) {
+                                                yield return nextCommands;
                                             }
                                         }
                                     }
