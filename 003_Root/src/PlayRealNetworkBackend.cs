@@ -850,8 +850,8 @@ public class PlayRealNetworkBackend : INetworkBackend
                 Debug.LogWarning("CommitTurn: unexcpected player id " + nextPlayerId + " vs. " + playerId + "!");
                 // Rotates the turn order until the committing player is at the head, keeping
                 // relative order. For example, with [2,3,1] and player 1 it becomes [1,2,3]. If
-                // playerId is not in the list, this loop never ends.
-                while (nextPlayerId != playerId) 
+                // playerId is not in the list, the order is left as it is.
+                while (nextPlayerId != playerId && gameState.NextPlayers.Contains(playerId)) 
                 {
                     gameState.NextPlayers.RemoveAt(0);
                     gameState.NextPlayers.Add(nextPlayerId);
@@ -1066,8 +1066,8 @@ public class PlayRealNetworkBackend : INetworkBackend
     private void actionCommitedEvent(ActionCommitedRequest actionCommitedRequest)
     {
         Debug.Log("PlayReal: successfully commited turn " + (actionCommitedRequest.turn_index - 1));
-        // Confirms the commit staged by PrepareCommit in Commit. It assumes a current game still
-        // exists.
+        // Confirms the commit staged by PrepareCommit in Commit, if the game was not left meanwhile.
+        if (currentGame == null) return;
         currentGame.GetCommandList().FinalizeCommit();
     }
 

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using com.zenmerix.@async;
+using Project.Scripts.IA;
 using Tests.Support;
 using UnityEngine;
 using UnityEngine.UI;
@@ -107,6 +109,12 @@ namespace Tests.Online
             List<StatusReport> bobGames = null;
             bob.OnInProgressStatusReport += games => bobGames = games;
 
+            // ann commits her first turn and forfeits before the server's confirmation arrives.
+            Online.PlayWithRobot(bob);
+            CommandList annTurn = null;
+            ann.OnActionRequired += (list, turn) => annTurn = list;
+            Assert.True(EngineLoop.RunUntil(() => annTurn != null, 10));
+            ann.CommitTurn(DumbRobot.PlayFor(0, annTurn, true), 1);
             ann.ForfeitGame();
             bob.WhatsNewPussycatAsync();
             EngineLoop.Tick();
@@ -115,6 +123,25 @@ namespace Tests.Online
             Assert.Empty(annOver);
             Assert.Equal(new[] { false }, bobOver);
             Assert.Empty(bobGames);
+        }
+
+        [Fact]
+        public void ACommitForASeatOutsideTheTurnOrderStillPassesTheTurnOn()
+        {
+            Online.NewScene();
+            PlayRealNetworkBackend ann = Online.InLobby(Online.DeviceBackend(), "ann");
+            PlayRealNetworkBackend bob = Online.InLobby(Online.OtherBackend(), "bob");
+            Online.StartDuel(ann, bob);
+            var asked = new List<(PlayRealNetworkBackend backend, CommandList list, int seat)>();
+            ann.OnActionRequired += (list, turn) => asked.Add((ann, list, turn.playerId));
+            bob.OnActionRequired += (list, turn) => asked.Add((bob, list, turn.playerId));
+            Assert.True(EngineLoop.RunUntil(() => asked.Count == 1, 10));
+
+            var (first, played, seat) = asked[0];
+            played = DumbRobot.PlayFor(seat - 1, played, true);
+            Assert.True(Task.Run(() => first.CommitTurn(played, 3)).Wait(TimeSpan.FromSeconds(10)), "CommitTurn did not return");
+            Assert.True(EngineLoop.RunUntil(() => asked.Count == 2, 10));
+            Assert.Equal(3 - seat, asked[1].seat);
         }
 
         [Fact]
