@@ -492,7 +492,7 @@ public class GameManager : Singleton<GameManager>
 		(this.backend as PlayRealNetworkBackend).StateBoradcast(0, listToCommit);
 		if (GameEngine.Get.ComputeEvents<bool>(listToCommit, 0, e_Evaluation.IsEnd))
 		{
-			PlayerScoreDetails[] array = GameEngine.Get.ComputeEvents<PlayerScoreDetails[]>(Singleton<GameManager>.Get.commandList, 0, e_Evaluation.GetSortedFormattedScore);
+			PlayerScoreDetails[] array = GameEngine.Get.ComputeEvents<PlayerScoreDetails[]>(listToCommit, 0, e_Evaluation.GetSortedFormattedScore);
 			List<Tuple<int, int>> scores = (from playerScore in array
 			select new Tuple<int, int>(playerScore.PlayerID + 1, playerScore.PlayerScore.TotalScore)).ToList();
 			(this.backend as PlayRealNetworkBackend).GameOver(scores);
@@ -959,8 +959,7 @@ public class GameManager : Singleton<GameManager>
 			INetworkBackend networkBackend = playRealNetworkManager.GetNetworkBackend();
 			value = (networkBackend as PlayRealNetworkBackend).GetCurrentGameId();
 		}
-		// The duration is boot time minus now, so it is negative or zero.
-		Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.MATCH_STOP, Singleton<Amplitude_SDK>.Get.CreateMatchStop("game_quit", (!Singleton<GameParams>.Get.UsePlayReal) ? Singleton<GameManager>.Get.LocalGameID : value, "Game", (float)((Singleton<GameView>.Get.DateTimeGameBoot - DateTime.Now).TotalSeconds), (!Singleton<GameParams>.Get.UseTutorial) ? ((!Singleton<GameParams>.Get.UsePlayReal) ? 1 : Singleton<GameParams>.Get.NbPlayersTotal) : 1, "network_error", true, "online").GetDico());
+		Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.MATCH_STOP, Singleton<Amplitude_SDK>.Get.CreateMatchStop("game_quit", (!Singleton<GameParams>.Get.UsePlayReal) ? Singleton<GameManager>.Get.LocalGameID : value, "Game", (float)((DateTime.Now - Singleton<GameView>.Get.DateTimeGameBoot).TotalSeconds), (!Singleton<GameParams>.Get.UseTutorial) ? ((!Singleton<GameParams>.Get.UsePlayReal) ? 1 : Singleton<GameParams>.Get.NbPlayersTotal) : 1, "network_error", true, "online").GetDico());
 		Singleton<PopupManager>.Get.DisplayPopup(global::I2.Loc.ScriptLocalization.Get("CAT_LOBBY_FRIENDS_HALL/DISCONNECTED"), global::I2.Loc.ScriptLocalization.Get("CAT_HOME_CONNEXION/ERROR_DURING_GAME"), delegate
 		{
 			Singleton<LoadingScreenManager>.Get.LoadSceneAsync("Home", null);
@@ -1171,12 +1170,19 @@ public class GameManager : Singleton<GameManager>
 
 	private IEnumerator GetSpriteAvatar(string _imgUrl, Action<Sprite> _spriteCallback)
 	{
-		WWW aux_www = new WWW(_imgUrl);
-		yield return aux_www;
-		// No check is made on the request result before its texture is used.
-		Rect rec = new Rect(0f, 0f, (float)aux_www.texture.width, (float)aux_www.texture.height);
-		Sprite resSprite = Sprite.Create(aux_www.texture, rec, new Vector2(0.5f, 0.5f), 100f);
-		_spriteCallback(resSprite);
+		using (WWW aux_www = new WWW(_imgUrl))
+		{
+			yield return aux_www;
+			// A failed download gives no sprite, so the avatar keeps its image.
+			if (!string.IsNullOrEmpty(aux_www.error))
+			{
+				_spriteCallback(null);
+				yield break;
+			}
+			Rect rec = new Rect(0f, 0f, (float)aux_www.texture.width, (float)aux_www.texture.height);
+			Sprite resSprite = Sprite.Create(aux_www.texture, rec, new Vector2(0.5f, 0.5f), 100f);
+			_spriteCallback(resSprite);
+		}
         yield break;
 	}
 

@@ -1,7 +1,7 @@
-// Stand-in for Unity's UnityEngine.WWW and AsyncOperation (no engine here): no network; operations are done at once.
+// Stand-in for Unity's UnityEngine.WWW and AsyncOperation (no engine here): no network; operations are done at once, a download with no error and a blank texture.
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : System.IDisposable
     {
         public WWW(string url)
         {
@@ -9,6 +9,12 @@ namespace UnityEngine
         }
 
         public Texture2D texture { get; private set; }
+
+        public string error { get; private set; }
+
+        public void Dispose()
+        {
+        }
     }
 
     public class AsyncOperation : YieldInstruction
