@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Get searches the scene if no instance has registered yet. The first instance to run Awake wins,
-/// and later duplicates destroy their whole GameObject.
+/// Get searches the scene if no instance has registered yet. The instance Get found, or else the
+/// first to run Awake, wins, and later duplicates destroy their whole GameObject.
 /// </summary>
 public class Singleton<T> : MonoBehaviour where T : Singleton<T>
 {
@@ -23,7 +23,7 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
 
     public virtual void Awake()
     {
-        if (m_instance == null)
+        if (m_instance == null || m_instance == this)
         {
             m_instance = this as T;
             // Must be set before Awake, for example in the inspector, for the instance to survive
