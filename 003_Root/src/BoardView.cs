@@ -104,6 +104,7 @@ public class BoardView : MonoBehaviour
         ReserveFX.SetActive(false);
         ButtonPass.SetActive(false);
         ButtonPass.GetComponent<ButtonView>().SetColor(e_ButtonType.Dark);
+        ButtonValidate.SetActive(false);
         foreach (var VillageFXArray in VillageFX)
         {
             VillageFXArray.SetActive(false);
