@@ -25,7 +25,7 @@ public class ButtonView : MonoBehaviour
         TriggerAction = GetComponent<TriggerAction>();
         if (ButtonType == e_ButtonType.Dark)
         {
-            TriggerAction.isEnable = true;
+            TriggerAction.isEnable = false;
         }
     }
 
