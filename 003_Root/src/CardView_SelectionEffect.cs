@@ -31,6 +31,7 @@ public class CardView_SelectionEffect : MonoBehaviour
 
     public void Awake()
     {
+        baseScale = transform.localScale;
         // Swaps only the textures, so the per-renderer material instances and their colour tweens
         // stay as they are.
         if (Singleton<GameParams>.Get.AlternativeCards == true)
@@ -337,8 +338,7 @@ public class CardView_SelectionEffect : MonoBehaviour
 
     public void OnDisable()
     {
-        // baseScale is never assigned in this class, so this sets the scale to its default zero
-        // vector unless it is set elsewhere.
+        // baseScale is the scale captured in Awake, before any tween changed it.
         transform.localPosition = Vector3.zero;
         transform.localEulerAngles = Vector3.zero;
         transform.localScale = baseScale;
