@@ -29,8 +29,7 @@ public class ExtensionSelectionView : Singleton<ExtensionSelectionView>
     List<Transform> UpCards;
     List<Transform> DownCards;
     /// <summary>
-    /// Index into DownCards of the Blaireau card awaiting a choice; it only goes up and is never
-    /// reset here, so a second opening starts from the old value.
+    /// Index into DownCards of the Blaireau card awaiting a choice; each opening starts it at 0.
     /// </summary>
     int indexBlaireau;
 
@@ -39,6 +38,7 @@ public class ExtensionSelectionView : Singleton<ExtensionSelectionView>
     /// </summary>
     void OnEnable()
     {
+        indexBlaireau = 0;
         Display();
     }
 
@@ -205,6 +205,8 @@ public class ExtensionSelectionView : Singleton<ExtensionSelectionView>
         yield return new WaitForSeconds(1);
 
         Singleton<GameManager>.Get.TransformBlaireauInto(Singleton<GameView>.Get.MainPlayerID, BlaireauTransformationList);
+        // A new list, not Clear: the sent command keeps the old one by reference.
+        BlaireauTransformationList = new List<Tuple<int, e_CardType>>();
         Singleton<GameView>.Get.Refresh();
 
         gameObject.SetActive(false);
