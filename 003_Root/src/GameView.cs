@@ -208,8 +208,8 @@ public class GameView : Singleton<GameView>
       var name = string.Empty;
       if (Singleton<GameParams>.Get.UsePlayReal)
       {
-        // Here the index is playerID, while the carpet colour below is looked up through the
-        // matching VillageView.PlayerID. The two match only when seat index equals player ID.
+        // Pseudos are stored by player ID (GameManager.SetPlayerIDGameView), while the carpet
+        // colour below belongs to the seat whose VillageView.PlayerID matches.
         name = PlayerView[playerID].PlayerPseudo;
       }
       else
