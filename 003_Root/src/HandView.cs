@@ -275,9 +275,9 @@ public class HandView : MonoBehaviour {
     #region Refresh
 
     public void Refresh() {
-        // isReady becomes true again only when a card's move tween completes (in RefreshCards or
-        // BounceTween).
-        isReady = false;
+        // isReady becomes true again when a card's move tween completes (in RefreshCards or
+        // BounceTween), or at once when no card has a move to make.
+        isReady = HandCards.Count == 0;
 
         RefreshAnchorPosition();
         RefreshCards();
@@ -305,7 +305,7 @@ public class HandView : MonoBehaviour {
         if (AnchorPoints.Count > HandCards.Count) {
             int excessAnchors = AnchorPoints.Count - HandCards.Count;
             for (int _i = 0; _i < excessAnchors; _i++)
-                AnchorPoints.RemoveAt(0);
+                RemoveAnchorPoint(0);
         }
 
         // The offsets below are added with +=, so without this reset they would pile up on every
@@ -377,12 +377,14 @@ public class HandView : MonoBehaviour {
             if (currentRoundState != e_RoundState.ActivateCardEffect) CardBehaviorScript.isSelected = false;
 
             // A dragged card is handed over to CouncilView and leaves the hand together with one
-            // anchor.
+            // anchor; the next card then takes index _i.
             if (CardBehaviorScript.isDragging) {
                 HandCards[_i].SetParent(Singleton<GameView>.Get.CouncilView.transform);
                 HandCards.RemoveAt(_i);
 
                 RemoveAnchorPoint(_i);
+                _i--;
+                continue;
             }
             else {
                 HandCards[_i].DOLocalRotate(AnchorPoints[_i].localEulerAngles, 0.5f);
@@ -393,6 +395,8 @@ public class HandView : MonoBehaviour {
                     // it.
                     if (CardBehaviorScript.Sequence == null)
                         BounceTween(HandCards[_i], _i, CardBehaviorScript);
+                    else
+                        isReady = true;
                 }
                 else {
                     CardBehaviorScript.Sequence.Kill();
