@@ -49,10 +49,10 @@ public class TokenView : MonoBehaviour {
     /// </summary>
     private int visible = -1;
     /// <summary>
-    /// Last face-down count that was drawn. RefreshView only redraws the pips when the new count
-    /// differs from it.
+    /// Last face-down count that was drawn (Awake draws 0). RefreshView only redraws the pips when
+    /// the new count differs from it.
     /// </summary>
-    private int hide = 1;
+    private int hide = 0;
     [Space(20)] public List<Renderer> RendererList;
     public Sequence Sequence;
     Vector3 baseScale;
@@ -351,6 +351,9 @@ public class TokenView : MonoBehaviour {
             // Four or more face-down cards collapse into the last pip alone. For example, 2 shows
             // pips 0 and 1, and 5 shows only pip 3.
             if (cardhide >= 4) {
+                for (int i = 0; i < 3; i++) {
+                    HiddenPoints[i].SetActive(false);
+                }
                 HiddenPoints[3].SetActive(true);
                 HiddenPoints[3].transform.DOPunchScale(new Vector3(1.5f, 1.5f, 1.5f), 0.5f, 0, 0f);
             } else {
@@ -624,12 +627,12 @@ public class TokenView : MonoBehaviour {
        tempCardObject.transform.localEulerAngles = new Vector3(0,80,0);
        tempCardObject.transform.SetParent(transform);
 
-       // hide still holds the previous face-down count here. Values above 3 fall back to pip 1,
-       // because only pips 0 to 3 exist. For example, an old count of 2 aims at pip 2, and an old
-       // count of 4 aims at pip 1.
+       // hide still holds the previous face-down count here. Values above 3 aim at pip 3, the
+       // only pip shown from four on. For example, an old count of 2 aims at pip 2, and an old
+       // count of 4 aims at pip 3.
        int anchorIndex =hide;
        if(anchorIndex > 3){
-           anchorIndex = 1;
+           anchorIndex = 3;
        }
        tempCardObject.transform.DOLocalRotate(HiddenPoints[anchorIndex].transform.localEulerAngles,0.75f,RotateMode.Fast);
 
