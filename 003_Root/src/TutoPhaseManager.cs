@@ -27,13 +27,13 @@ public class TutoPhaseManager : Singleton<TutoPhaseManager>
     }
 
     /// <summary>
-    /// The game reports each player action here. If the current round rejects it, nothing changes
-    /// and no refresh happens.
+    /// The game reports each player action here. If the current round rejects it, or every round is
+    /// done, nothing changes and no refresh happens.
     /// </summary>
     [CommandHandler(Description = "GoToNextAction")]
     public void GoToNextAction(e_ActionToDo _eActionToDo, e_CardType _eCardType = e_CardType.NoType) {
         Debug.Log("_eActionToDo : " + _eActionToDo);
-        if (!TutoRounds[indexRound].GoToNextAction(_eActionToDo, _eCardType))
+        if (indexRound >= TutoRounds.Length || !TutoRounds[indexRound].GoToNextAction(_eActionToDo, _eCardType))
             return;
         if (indexRound < TutoRounds.Length) {
             // As soon as the round's current action is its last one, the next round becomes
@@ -49,7 +49,7 @@ public class TutoPhaseManager : Singleton<TutoPhaseManager>
 
     public void RandomTap() {
         // A tap advances only when the step expects TapRandom and all its panels have been shown.
-        if (WhichActionNeeded() == e_ActionToDo.TapRandom && IsReady()) {
+        if (indexRound < TutoRounds.Length && WhichActionNeeded() == e_ActionToDo.TapRandom && IsReady()) {
             GoToNextAction(e_ActionToDo.TapRandom);
         }
     }
