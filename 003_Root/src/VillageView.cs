@@ -83,9 +83,9 @@ public class VillageView : MonoBehaviour
         else
         {
             // A duplicate arriving in a non-empty village flies in as a temporary token and merges
-            // into the existing one; only one temporary token is held, so a second duplicate in
-            // the same refresh replaces the reference.
-            if (!emptyVillage)
+            // into the existing one; only one temporary token is held, so a further duplicate
+            // while one is held is discarded like below.
+            if (!emptyVillage && TempTokenObject == null)
             {
                 TempTokenObject = go;
                 TempTokenType = _card.CardType;
@@ -95,6 +95,7 @@ public class VillageView : MonoBehaviour
             {
                 // When the village was empty at the start of the refresh, a second card of the
                 // same type needs no arrival animation, so the extra object is discarded at once.
+                // The same holds while a temporary token is already held.
                 Destroy(go);
             }
         }
@@ -355,6 +356,7 @@ public class VillageView : MonoBehaviour
             go.transform.DOLocalMove(AnchorPoints[i].localPosition + new Vector3(-0, 0, -0.05f), 0.75f)
                 .SetEase(Ease.InOutExpo).OnComplete(() =>
                 {
+                    tokenView.Sequence.Kill(false);
                     tokenView.Sequence = DOTween.Sequence().SetLoops(-1, LoopType.Yoyo).Append(
                         go.transform.DOLocalMoveZ(-0.1f, 0.5f)
                             .SetEase(Ease.InOutSine)
@@ -366,6 +368,7 @@ public class VillageView : MonoBehaviour
             go.transform.DOLocalMove(AnchorPoints[i].localPosition + new Vector3(-0, -0.05f, -0.05f), 0.75f)
                 .SetEase(Ease.InOutExpo).OnComplete(() =>
                 {
+                    tokenView.Sequence.Kill(false);
                     tokenView.Sequence = DOTween.Sequence().SetLoops(-1, LoopType.Yoyo).Append(
                         go.transform.DOLocalMoveZ(-0.075f, 0.5f)
                             .SetEase(Ease.InOutSine)
@@ -379,6 +382,7 @@ public class VillageView : MonoBehaviour
                     0.75f)
                 .SetEase(Ease.InOutExpo).OnComplete(() =>
                 {
+                    tokenView.Sequence.Kill(false);
                     tokenView.Sequence = DOTween.Sequence().SetLoops(-1, LoopType.Yoyo).Append(
                         go.transform.DOLocalMoveZ(-0.05f, 0.5f)
                             .SetEase(Ease.InOutSine)
@@ -392,6 +396,7 @@ public class VillageView : MonoBehaviour
                     0.75f)
                 .SetEase(Ease.InOutExpo).OnComplete(() =>
                 {
+                    tokenView.Sequence.Kill(false);
                     tokenView.Sequence = DOTween.Sequence().SetLoops(-1, LoopType.Yoyo).Append(
                         go.transform.DOLocalMoveZ(-0.05f, 0.5f)
                             .SetEase(Ease.InOutSine)
@@ -466,7 +471,8 @@ public class VillageView : MonoBehaviour
                         }
                     }
                     else if (newGroup.GetAllCards().ToList().FindAll(x => x.CardType == card.CardType).Count() <
-                             currentCardGroup.GetAllCards().ToList().FindAll(x => x.CardType == card.CardType).Count())
+                             currentCardGroup.GetAllCards().ToList().FindAll(x => x.CardType == card.CardType).Count() &&
+                             TokenObjects[(int)card.CardType] != null)
                     {
                         var tempToken = PoolSystem.Get.Instantiate(
                             PoolSystem.Get.TokenPrefabs[(int)card.CardType],
