@@ -92,8 +92,9 @@ public class CouncilView : MonoBehaviour
         else
         {
             // The duplicate is kept as a temporary token that flies to the existing one; when the
-            // council had no tokens before this refresh, the flight is skipped.
-            if (!emptyVillage)
+            // council had no tokens before this refresh, or a temporary token is still flying, the
+            // flight is skipped.
+            if (!emptyVillage && TempTokenObject == null)
             {
                 TempTokenObject = tokenObject;
                 TempTokenType = _card.CardType;
@@ -285,6 +286,8 @@ public class CouncilView : MonoBehaviour
         go.transform.DOScale(AnchorPoints[i].localScale * 1.2f, 0.75f).SetEase(Ease.InOutExpo);
         go.transform.DOLocalMove(AnchorPoints[i].localPosition, 0.75f, false).SetEase(Ease.InOutExpo).OnComplete(() =>
         {
+            // A second lift started by a quick refresh replaces the loop of the first.
+            tokenView.Sequence.Kill(false);
             tokenView.Sequence = DOTween.Sequence();
             tokenView.Sequence.SetLoops(-1, LoopType.Yoyo);
             tokenView.Sequence.Append(go.transform.DOLocalMoveZ(-0.05f, 0.5f, false).SetEase(Ease.InOutSine));
