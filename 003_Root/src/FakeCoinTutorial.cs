@@ -12,7 +12,14 @@ public class FakeCoinTutorial : MonoBehaviour
     private void OnEnable()
     {
         // Moves _Cutoff to 1 linearly over 60 s, which drives the coin's circle.
-        CoinCircleRenderer.material.DOFloat(1f, "_Cutoff", 60f).SetEase(Ease.Linear);
-        CircleParticles.transform.DOLocalRotate(new Vector3(0, 180, 360), 60, RotateMode.FastBeyond360).SetEase(Ease.Linear);
+        CircleRendererTween = CoinCircleRenderer.material.DOFloat(1f, "_Cutoff", 60f).SetEase(Ease.Linear);
+        CircleParticlesTween = CircleParticles.transform.DOLocalRotate(new Vector3(0, 180, 360), 60, RotateMode.FastBeyond360).SetEase(Ease.Linear);
+    }
+
+    private void OnDisable()
+    {
+        // OnEnable starts them again.
+        CircleRendererTween.Kill();
+        CircleParticlesTween.Kill();
     }
 }
