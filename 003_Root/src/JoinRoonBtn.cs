@@ -23,7 +23,8 @@ public class JoinRoonBtn : MonoBehaviour {
         }
         else
         {
-            passwordPopup.SetActive(false);
+            if (passwordPopup != null)
+                passwordPopup.SetActive(false);
 
             gameLobbyController.SetGameInfos(gd);
             joinTab.SetActive(false);

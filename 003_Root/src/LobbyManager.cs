@@ -704,7 +704,11 @@ public class LobbyManager : MonoBehaviour
             this.CreateRoom.GoBackToCreateRoom();
             Singleton<LobbyTabSwitcher>.Get.SwipeEnable = true;
             Singleton<PopupManager>.Get.HidePopup();
-        }), (UnityAction) (() => Singleton<PopupManager>.Get.HidePopup()), ScriptLocalization.Get("CAT_SHARED/YES"), ScriptLocalization.Get("CAT_SHARED/NO"));
+        }), (UnityAction) (() =>
+        {
+            Singleton<LobbyTabSwitcher>.Get.SwipeEnable = true;
+            Singleton<PopupManager>.Get.HidePopup();
+        }), ScriptLocalization.Get("CAT_SHARED/YES"), ScriptLocalization.Get("CAT_SHARED/NO"));
     }
 
     public void OnStatusReport(StatusReport statusReport)

@@ -11,14 +11,18 @@ public class NoConnexionOverlayManager : Singleton<NoConnexionOverlayManager>
 {	
 	public CanvasGroup CanvasGroup;
 	private Coroutine coroutine;
+	private Tween hideTween;
 
 	public GameObject Anticlick_InterntNotAvailable;
 
 	public void Display()
 	{
-		// Skips the fade when the overlay is already visible, so repeated calls do not restart it.
-		if (!CanvasGroup.gameObject.activeSelf)
+		// Skips the fade when the overlay is already visible, so repeated calls do not restart it;
+		// a fade-out still running is stopped and the overlay fades back in.
+		if (!CanvasGroup.gameObject.activeSelf || hideTween != null)
 		{
+			hideTween.Kill();
+			hideTween = null;
 			Anticlick_InterntNotAvailable.SetActive(true);
 			CanvasGroup.gameObject.SetActive(true);
 			CanvasGroup.DOFade(1, 0.25f);
@@ -33,6 +37,8 @@ public class NoConnexionOverlayManager : Singleton<NoConnexionOverlayManager>
 	{
 		Anticlick_InterntNotAvailable.SetActive(true);
 		CanvasGroup.gameObject.SetActive(true);
+		hideTween.Kill();
+		hideTween = null;
         CanvasGroup.DOFade(1, 0.25f);
 		
 		StopCouroutine();
@@ -57,8 +63,9 @@ public class NoConnexionOverlayManager : Singleton<NoConnexionOverlayManager>
 		
 		if (CanvasGroup.gameObject.activeSelf)
 		{
-			CanvasGroup.DOFade(0, 0.25f).OnComplete(() => 
+			hideTween = CanvasGroup.DOFade(0, 0.25f).OnComplete(() => 
 			{
+				hideTween = null;
                 CanvasGroup.gameObject.SetActive(false);
             });
 		}

@@ -208,7 +208,7 @@ public class PanelCreateController : MonoBehaviour
 
     public void SetPassword(string passord)
     {
-        passwordPanel.transform.Find("Input-Password").GetComponent<TMP_InputField>().text = string.Empty;
+        passwordPanel.transform.Find("Input-Password").GetComponent<TMP_InputField>().text = passord;
     }
 
     /// <summary>

@@ -41,7 +41,7 @@ public class PanelEmoteGUI : MonoBehaviour
             o.SetActive(false);
         }
 
-        foreach (UnityEngine.UI.Image r in EmoteGroup[0].GetComponentsInChildren<UnityEngine.UI.Image>())
+        foreach (UnityEngine.UI.Image r in EmoteGroup[0].GetComponentsInChildren<UnityEngine.UI.Image>(true))
         {
             // A zero-length tween resets the tab icons to full white at once.
             r.DOColor(new Color(1, 1, 1), 0f);
@@ -100,7 +100,7 @@ public class PanelEmoteGUI : MonoBehaviour
             o.SetActive(false);
         }
 
-        foreach (UnityEngine.UI.Image r in EmoteGroup[0].GetComponentsInChildren<UnityEngine.UI.Image>())
+        foreach (UnityEngine.UI.Image r in EmoteGroup[0].GetComponentsInChildren<UnityEngine.UI.Image>(true))
         {
             r.DOColor(new Color(1, 1, 1), 0f);
         }

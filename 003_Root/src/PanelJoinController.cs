@@ -189,8 +189,14 @@ public class PanelJoinController : MonoBehaviour
 
 
         PanelInfo.SetActive(true);
-        // The lookup may return null if the game left the manager's list since the row was built.
+        // The lookup may return null if the game left the manager's list since the row was built;
+        // the info panel is then hidden rather than half-filled.
         IGameDetails game = GetCurrentGame();
+        if (game == null)
+        {
+            PanelInfo.SetActive(false);
+            return;
+        }
 
         selectedRoomNameLabel.text = game.configuration.name;
         playerList.UpdatePlayerList(game.players);

@@ -12,13 +12,13 @@ public class PanelLockHandler : MonoBehaviour
 	public Transform Banner;
 
     Color BlackPanelColor;
-    Transform BannerTransform;
+    Vector3 BannerScale;
 
     private void Awake()
     {
         // Starting colour and scale are saved so OnDisable can put them back for the next show.
         BlackPanelColor = BlackPanel.color;
-        BannerTransform = Banner.transform;
+        BannerScale = Banner.transform.localScale;
     }
 
     void OnEnable()
@@ -49,6 +49,6 @@ public class PanelLockHandler : MonoBehaviour
     void OnDisable()
     {
         BlackPanel.color = BlackPanelColor;
-        Banner.transform.localScale = BannerTransform.localScale;
+        Banner.transform.localScale = BannerScale;
     }
 }

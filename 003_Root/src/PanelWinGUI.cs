@@ -83,8 +83,9 @@ public class PanelWinGUI : MonoBehaviour {
             MedalsHandler[i] = MedalGO.GetComponent<MedalHandler>();
         }
 
-        // Index zero is the top score, since the array comes from the sorted score evaluation.
-        if (playerScoreArray[0].PlayerID == GameView.Get.MainPlayerID) {
+        // Index zero is the top score, since the array comes from the sorted score evaluation; a
+        // main player tied with it ranks first too.
+        if (playerScoreArray.Any(x => x.PlayerID == GameView.Get.MainPlayerID && x.PlayerScore.TotalScore == playerScoreArray[0].PlayerScore.TotalScore)) {
             SoundManager.Get.PlaySound(e_Sound.VictoryEndScreen);
         }
         // Must run in ascending order: each player's medal copies or increments the medal of
@@ -216,12 +217,12 @@ public class PanelWinGUI : MonoBehaviour {
     }
 
    public void LoadScene(SceneData sceneData) {
-      // Adds this game's duration to the accumulated session time before leaving the scene.
-      Singleton<Amplitude_SDK>.Get.TimeGameBoot += (float)(DateTime.Now - GameView.Get.DateTimeGameBoot).TotalSeconds;
       // During the tutorial, leaving is blocked until the tutorial asks to go to the menu.
       if (Singleton<GameParams>.Get.UseTutorial == true && Singleton<TutoPhaseManager>.Get.WhichActionNeeded() != e_ActionToDo.GoToMenu) {
          return;
       }
+      // Adds this game's duration to the accumulated session time before leaving the scene.
+      Singleton<Amplitude_SDK>.Get.TimeGameBoot += (float)(DateTime.Now - GameView.Get.DateTimeGameBoot).TotalSeconds;
 
       LoadingScreenManager.Get.LoadSceneAsync(sceneData.scene, () => {
          SoundManager.Get.ChangeMusicWithFade(sceneData.song, 1f);
@@ -290,7 +291,7 @@ public class PanelWinGUI : MonoBehaviour {
         }
         Singleton<DataManager>.Get.IncrementInfoValue(e_PlayerInfos.INFOS_GAME_PLAYED);
         Singleton<DataManager>.Get.CheckGamePlayedAchievement();
-        if (playerScoreArray[0].PlayerID == GameView.Get.MainPlayerID) {
+        if (playerScoreArray.Any(x => x.PlayerID == GameView.Get.MainPlayerID && x.PlayerScore.TotalScore == playerScoreArray[0].PlayerScore.TotalScore)) {
             bool[] playedCardArray = GameEngine.Get.ComputeEvents<bool[]>(GameManager.Get.commandList, GameView.Get.MainPlayerID, e_Evaluation.CardPlayed);
             Singleton<DataManager>.Get.CheckWinWithoutClassAchievement(playedCardArray);
             if (GameParams.Get.UsePlayReal) {

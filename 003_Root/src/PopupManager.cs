@@ -24,6 +24,7 @@ public class PopupManager : Singleton<PopupManager> {
 	public TextMeshProUGUI OkText;
 
 	private bool isDisplayed;
+	private Tween hideTween;
 
 	// Use this for initialization
 	void Start() {
@@ -55,8 +56,9 @@ public class PopupManager : Singleton<PopupManager> {
 
 
 		PopupCanvas.gameObject.SetActive(true);
-		// Fades in from the current alpha, so a popup reopened during a hide fade continues from
-		// there.
+		// A hide fade still running is stopped so its completion cannot switch the canvas off;
+		// the fade in continues from the current alpha.
+		hideTween.Kill();
 		PopupCanvas.DOFade(1f, 0.1f);
 
 		isDisplayed = true;
@@ -77,6 +79,7 @@ public class PopupManager : Singleton<PopupManager> {
 		OkText.text = _okString;
 
 		PopupCanvas.gameObject.SetActive(true);
+		hideTween.Kill();
 		PopupCanvas.DOFade(1f, 0.1f);
 
 		isDisplayed = true;
@@ -95,7 +98,7 @@ public class PopupManager : Singleton<PopupManager> {
 
 		// The canvas is deactivated only after the 0.1 s fade, but isDisplayed turns false at
 		// once.
-		PopupCanvas.DOFade(0f, 0.1f).OnComplete(() => PopupCanvas.gameObject.SetActive(false));
+		hideTween = PopupCanvas.DOFade(0f, 0.1f).OnComplete(() => PopupCanvas.gameObject.SetActive(false));
 
 		isDisplayed = false;
 	}

@@ -63,9 +63,9 @@ public class TMP_TextSelector_Event : MonoBehaviour {
             if ((linkIndex == -1 && m_selectedLink != -1) || linkIndex != m_selectedLink)
             {
                 m_selectedLink = -1;
+                linkID = null;
             }
 
-            // linkID is only written here. Moving off a link does not reset it.
             if (linkIndex != -1 && linkIndex != m_selectedLink)
             {
                 m_selectedLink = linkIndex;

@@ -27,7 +27,7 @@ public class TextMeshPro_OnSubmit : MonoBehaviour {
 				waitRelease = true;
 			}		
 			}
-		if (waitRelease && InputField.isFocused)
+		if (waitRelease)
 		{
 			if (Input.GetKeyUp(KeyCode.Return) || Input.GetKeyUp(KeyCode.KeypadEnter))
 			{
