@@ -29,7 +29,7 @@ public class Achievement_CardExtensionViewer : MonoBehaviour {
 		if (indexCard.Count == 0) {
 			CardRenderer.material.mainTexture = ClassicBack;
 			ToggleUseAlternative.interactable = false;
-			ToggleUseAlternative.isOn = true;
+			ToggleUseAlternative.isOn = false;
 		}
 		else {
 			// indexCardNext keeps its value across enables, so the viewer reopens on the last card
@@ -45,7 +45,7 @@ public class Achievement_CardExtensionViewer : MonoBehaviour {
             else
             {
                 ToggleUseAlternative.interactable = false;
-                ToggleUseAlternative.isOn = true;
+                ToggleUseAlternative.isOn = false;
             }
         }
 	}
