@@ -850,7 +850,7 @@ public class PlayRealNetworkBackend : INetworkBackend
                 Debug.LogWarning("CommitTurn: unexcpected player id " + nextPlayerId + " vs. " + playerId + "!");
                 // Rotates the turn order until the committing player is at the head, keeping
                 // relative order. For example, with [2,3,1] and player 1 it becomes [1,2,3]. If
-                // playerId is not in the list, the order is left as it is.
+                // playerId is not in the list, nothing is rotated here.
                 while (nextPlayerId != playerId && gameState.NextPlayers.Contains(playerId)) 
                 {
                     gameState.NextPlayers.RemoveAt(0);
