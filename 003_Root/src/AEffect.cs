@@ -123,7 +123,7 @@ public abstract class AEffect : AHashableCommand
 
         foreach(Player player in gameState.Players)
         {
-            CardList cardListBlaireau = player.VillageCards.GetCardList()[6];
+            CardList cardListBlaireau = player.VillageCards.GetCardList()[(int)e_CardType.Blaireau];
             foreach(Card card in cardListBlaireau.GetCards())
             {
                 if(card.Effect != null)

@@ -232,7 +232,7 @@ public class BoardView : MonoBehaviour
                         // Index 6 of the local village's card groups is checked for visible cards.
                         // If it has none, the ChooseBlaireau step is resolved at once with an
                         // empty list, and the view refreshes again.
-                        if (cardforest.GetCardList()[6].GetNbVisibleCards() > 0)
+                        if (cardforest.GetCardList()[(int)e_CardType.Blaireau].GetNbVisibleCards() > 0)
                         {
                             Singleton<GameView>.Get.ExtensionSelectionView.gameObject.SetActive(true);
                         }
