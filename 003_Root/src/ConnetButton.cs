@@ -171,7 +171,7 @@ public class ConnetButton : MonoBehaviour
         {
             // Online ids are offset by 489 from e_AchievementType, so id 490 maps to enum value 1;
             // the second argument is passed as true for every achievement received.
-            Singleton<DataManager>.Get.UnlockAchievement((e_AchievementType)(award.id - 489), true);
+            Singleton<DataManager>.Get.UnlockAchievement((e_AchievementType)(award.id - DataManager.NORDADEX_START_ID), true);
         }
         // Re-runs the threshold checks after the merge so achievements earned by combined progress
         // unlock too.
