@@ -204,10 +204,10 @@ public class GameManager : Singleton<GameManager>
 					this.Refresh();
 					if (lastCommand is AEffect)
 					{
-						Card lastCardPlayedInCouncil = GameEngine.Get.ComputeEvents<Card>(this.commandList, 0, e_Evaluation.LastCardPlayedVillage);
-						if (lastCardPlayedInCouncil != null)
+						Card lastCardPlayedInVillage = GameEngine.Get.ComputeEvents<Card>(this.commandList, 0, e_Evaluation.LastCardPlayedVillage);
+						if (lastCardPlayedInVillage != null)
 						{
-							Singleton<GameView>.Get.PlayCardEffectSound(lastCardPlayedInCouncil);
+							Singleton<GameView>.Get.PlayCardEffectSound(lastCardPlayedInVillage);
 						}
 					}
 					if ((!this.usePlayReal || !(lastCommand is StartTurn)) && !(lastCommand is PassEffect))
@@ -284,11 +284,11 @@ public class GameManager : Singleton<GameManager>
 
 	public void SetPlayerIDGameView(int _neededPlayerID)
 	{
-		int num = 0;
+		int nbPlayers = 0;
 		if (this.usePlayReal)
 		{
-			num = (this.backend as PlayRealNetworkBackend).GetNbPlayers();
-			for (int i = 0; i < num; i++)
+			nbPlayers = (this.backend as PlayRealNetworkBackend).GetNbPlayers();
+			for (int i = 0; i < nbPlayers; i++)
 			{
 				Singleton<GameView>.Get.PlayerView[i].PlayerPseudo = (this.backend as PlayRealNetworkBackend).GetPlayerByLocalId(i).name;
 				Singleton<GameView>.Get.UpdateIAStatus(i, e_ReplacedBy.HUMAN);
@@ -297,9 +297,9 @@ public class GameManager : Singleton<GameManager>
 		}
 		else
 		{
-			num = this.backend.GetNbPlayers();
+			nbPlayers = this.backend.GetNbPlayers();
 			Singleton<GameView>.Get.PlayerView[0].PlayerPseudo = Singleton<DataManager>.Get.LoadLastSoloPseudo();
-			for (int j = 1; j < num; j++)
+			for (int j = 1; j < nbPlayers; j++)
 			{
 				Singleton<GameView>.Get.PlayerView[j].PlayerPseudo = "IA " + j;
 				Singleton<GameView>.Get.UpdateIAStatus(j, e_ReplacedBy.ROBOT);
@@ -310,7 +310,7 @@ public class GameManager : Singleton<GameManager>
 		// The seat tables give, for each on-screen slot, the engine player id it shows, with the
 		// local player always in slot 0. Player counts outside 2 to 4, or a needed id above the
 		// count, leave VillageView ids unchanged.
-		if (num == 2)
+		if (nbPlayers == 2)
 		{
 			if (_neededPlayerID == 1)
 			{
@@ -325,7 +325,7 @@ public class GameManager : Singleton<GameManager>
 			Debug.Log("GameView.Get.PlayerView[0].VillageView.PlayerID : " + Singleton<GameView>.Get.PlayerView[0].VillageView.PlayerID);
 			Debug.Log("GameView.Get.PlayerView[1].VillageView.PlayerID : " + Singleton<GameView>.Get.PlayerView[1].VillageView.PlayerID);
 		}
-		else if (num == 3)
+		else if (nbPlayers == 3)
 		{
 			if (_neededPlayerID == 1)
 			{
@@ -349,7 +349,7 @@ public class GameManager : Singleton<GameManager>
 			Debug.Log("GameView.Get.PlayerView[1].VillageView.PlayerID : " + Singleton<GameView>.Get.PlayerView[1].VillageView.PlayerID);
 			Debug.Log("GameView.Get.PlayerView[2].VillageView.PlayerID : " + Singleton<GameView>.Get.PlayerView[2].VillageView.PlayerID);
 		}
-		else if (num == 4)
+		else if (nbPlayers == 4)
 		{
 			if (_neededPlayerID == 1)
 			{
@@ -473,15 +473,15 @@ public class GameManager : Singleton<GameManager>
 	{
 		if (this.usePlayReal)
 		{
-			PlayerScoreDetails[] array = GameEngine.Get.ComputeEvents<PlayerScoreDetails[]>(this.backend.GetCurrentCommandList(), 0, e_Evaluation.GetSortedFormattedScore);
-			for (int i = 0; i < array.Length; i++)
+			PlayerScoreDetails[] sortedScores = GameEngine.Get.ComputeEvents<PlayerScoreDetails[]>(this.backend.GetCurrentCommandList(), 0, e_Evaluation.GetSortedFormattedScore);
+			for (int i = 0; i < sortedScores.Length; i++)
 			{
-				if (Singleton<GameView>.Get.MainPlayerID == array[i].PlayerID)
+				if (Singleton<GameView>.Get.MainPlayerID == sortedScores[i].PlayerID)
 				{
 					// The array is sorted by score, so a player ties for the win when their total
 					// equals the first entry's total.
-					bool isWinner = array[i].PlayerScore.TotalScore == array[0].PlayerScore.TotalScore;
-					(this.backend as PlayRealNetworkBackend).APISendScore(array[i].PlayerScore.TotalScore, isWinner);
+					bool isWinner = sortedScores[i].PlayerScore.TotalScore == sortedScores[0].PlayerScore.TotalScore;
+					(this.backend as PlayRealNetworkBackend).APISendScore(sortedScores[i].PlayerScore.TotalScore, isWinner);
 				}
 			}
 		}
@@ -492,8 +492,8 @@ public class GameManager : Singleton<GameManager>
 		(this.backend as PlayRealNetworkBackend).StateBoradcast(0, listToCommit);
 		if (GameEngine.Get.ComputeEvents<bool>(listToCommit, 0, e_Evaluation.IsEnd))
 		{
-			PlayerScoreDetails[] array = GameEngine.Get.ComputeEvents<PlayerScoreDetails[]>(listToCommit, 0, e_Evaluation.GetSortedFormattedScore);
-			List<Tuple<int, int>> scores = (from playerScore in array
+			PlayerScoreDetails[] sortedScores = GameEngine.Get.ComputeEvents<PlayerScoreDetails[]>(listToCommit, 0, e_Evaluation.GetSortedFormattedScore);
+			List<Tuple<int, int>> scores = (from playerScore in sortedScores
 			select new Tuple<int, int>(playerScore.PlayerID + 1, playerScore.PlayerScore.TotalScore)).ToList();
 			(this.backend as PlayRealNetworkBackend).GameOver(scores);
 		}
@@ -952,14 +952,14 @@ public class GameManager : Singleton<GameManager>
 		// popup is shown.
 		base.StopCoroutine(this.cancelableCheckConnection);
 		Singleton<NoConnexionOverlayManager>.Get.Hide();
-		string value = "0";
+		string gameId = "0";
 		if (Singleton<GameParams>.Get.UsePlayReal)
 		{
 			PlayRealNetworkManager playRealNetworkManager = Singleton<PlayRealNetworkManager>.Get;
 			INetworkBackend networkBackend = playRealNetworkManager.GetNetworkBackend();
-			value = (networkBackend as PlayRealNetworkBackend).GetCurrentGameId();
+			gameId = (networkBackend as PlayRealNetworkBackend).GetCurrentGameId();
 		}
-		Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.MATCH_STOP, Singleton<Amplitude_SDK>.Get.CreateMatchStop("game_quit", (!Singleton<GameParams>.Get.UsePlayReal) ? Singleton<GameManager>.Get.LocalGameID : value, "Game", (float)((DateTime.Now - Singleton<GameView>.Get.DateTimeGameBoot).TotalSeconds), (!Singleton<GameParams>.Get.UseTutorial) ? ((!Singleton<GameParams>.Get.UsePlayReal) ? 1 : Singleton<GameParams>.Get.NbPlayersTotal) : 1, "network_error", true, "online").GetDico());
+		Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.MATCH_STOP, Singleton<Amplitude_SDK>.Get.CreateMatchStop("game_quit", (!Singleton<GameParams>.Get.UsePlayReal) ? Singleton<GameManager>.Get.LocalGameID : gameId, "Game", (float)((DateTime.Now - Singleton<GameView>.Get.DateTimeGameBoot).TotalSeconds), (!Singleton<GameParams>.Get.UseTutorial) ? ((!Singleton<GameParams>.Get.UsePlayReal) ? 1 : Singleton<GameParams>.Get.NbPlayersTotal) : 1, "network_error", true, "online").GetDico());
 		Singleton<PopupManager>.Get.DisplayPopup(global::I2.Loc.ScriptLocalization.Get("CAT_LOBBY_FRIENDS_HALL/DISCONNECTED"), global::I2.Loc.ScriptLocalization.Get("CAT_HOME_CONNEXION/ERROR_DURING_GAME"), delegate
 		{
 			Singleton<LoadingScreenManager>.Get.LoadSceneAsync("Home", null);
@@ -993,12 +993,12 @@ public class GameManager : Singleton<GameManager>
 	private void PlayIATuto()
 	{
 		CommandList commandList = new CommandList(this.backend.GetCurrentCommandList());
-		int num = GameEngine.Get.ComputeEvents<int>(this.backend.GetCurrentCommandList(), 0, e_Evaluation.CurrentRound);
+		int currentRound = GameEngine.Get.ComputeEvents<int>(this.backend.GetCurrentCommandList(), 0, e_Evaluation.CurrentRound);
 		commandList.Add(new StartTurn());
 		// Picks up to two card ids from the tutorial opponent's hand (player 1), skipping Sanglier
 		// cards; the second pick must differ from the first. With too few cards the unfilled slots
 		// stay 0.
-		int[] array = new int[2];
+		int[] pickedCardIds = new int[2];
 		for (int i = 0; i < 2; i++)
 		{
 			CardGroup cardsInHand = GameEngine.Get.ComputeEvents<CardGroup>(commandList, 1, e_Evaluation.GetCardsInHand);
@@ -1008,36 +1008,36 @@ public class GameManager : Singleton<GameManager>
 				{
 					continue;
 				}
-				if (card.CardID != array[0])
+				if (card.CardID != pickedCardIds[0])
 				{
-					array[i] = card.CardID;
+					pickedCardIds[i] = card.CardID;
 					break;
 				}
 			}
 		}
 		// Scripted tutorial moves for each round. Round 3 plays the Sanglier from hand and targets
 		// the first council card. Rounds outside 0 to 5 only start and end the turn.
-		switch (num)
+		switch (currentRound)
 		{
 		case 0:
-			commandList.Add(new PlayCardToVillage(1, array[0], true));
+			commandList.Add(new PlayCardToVillage(1, pickedCardIds[0], true));
 			break;
 		case 1:
-			commandList.Add(new PlayCardToCouncil(1, array[0]));
-			commandList.Add(new PlayCardToVillage(1, array[1], true));
+			commandList.Add(new PlayCardToCouncil(1, pickedCardIds[0]));
+			commandList.Add(new PlayCardToVillage(1, pickedCardIds[1], true));
 			commandList.Add(new PassEffect());
 			commandList.Add(new DrawRandomCardFromDeck(1));
 			commandList.Add(new DrawRandomCardFromDeck(1));
 			break;
 		case 2:
-			commandList.Add(new PlayCardToCouncil(1, array[0]));
-			commandList.Add(new PlayCardToVillage(1, array[1], true));
+			commandList.Add(new PlayCardToCouncil(1, pickedCardIds[0]));
+			commandList.Add(new PlayCardToVillage(1, pickedCardIds[1], true));
 			commandList.Add(new PassEffect());
 			commandList.Add(new DrawRandomCardFromDeck(1));
 			commandList.Add(new DrawRandomCardFromDeck(1));
 			break;
 		case 3:
-			commandList.Add(new PlayCardToCouncil(1, array[0]));
+			commandList.Add(new PlayCardToCouncil(1, pickedCardIds[0]));
 			commandList.Add(new PlayCardToVillage(1, GameEngine.Get.ComputeEvents<CardGroup>(commandList, 1, e_Evaluation.GetCardsInHand).GetAllCards().ToList<Card>().Find((Card x) => x.CardType == e_CardType.Sanglier).CardID, true));
 			commandList.Add(new SanglierEffect(1, new List<int>
 			{
@@ -1047,14 +1047,14 @@ public class GameManager : Singleton<GameManager>
 			commandList.Add(new DrawRandomCardFromDeck(1));
 			break;
 		case 4:
-			commandList.Add(new PlayCardToCouncil(1, array[0]));
-			commandList.Add(new PlayCardToVillage(1, array[1], true));
+			commandList.Add(new PlayCardToCouncil(1, pickedCardIds[0]));
+			commandList.Add(new PlayCardToVillage(1, pickedCardIds[1], true));
 			commandList.Add(new PassEffect());
 			commandList.Add(new DrawRandomCardFromDeck(1));
 			commandList.Add(new DrawRandomCardFromDeck(1));
 			break;
 		case 5:
-			commandList.Add(new PlayCardToVillage(1, array[0], true));
+			commandList.Add(new PlayCardToVillage(1, pickedCardIds[0], true));
 			commandList.Add(new PassEffect());
 			commandList.Add(new TransformBlaireau(1, new List<Tuple<int, e_CardType>>()));
 			break;
