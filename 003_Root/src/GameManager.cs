@@ -408,7 +408,7 @@ public class GameManager : Singleton<GameManager>
 	{
 		// The seed is drawn once here and stored in the StartGame command, so every client that
 		// replays the list gets the same random draws.
-		int seed = UnityEngine.Random.Range(-2147483648, 2147483647);
+		int seed = UnityEngine.Random.Range(int.MinValue, int.MaxValue);
 		Debug.Log("-- seed -- : " + seed);
 		StartGame startGame = new StartGame(_players, _isExtensionEnabled, seed, Singleton<GameParams>.Get.UseTutorial, _eGameType, _firstPlayer);
 		string text = startGame.Check(GameEngine.Get, this.commandList);
