@@ -151,8 +151,7 @@ public class Deck : IForkable<Deck>, IHashable
 
     public Card GetNextCard()
     {
-        Card card = this.cardList[0];
-        return card;
+        return this.cardList[0];
     }
 
     /// <summary>
