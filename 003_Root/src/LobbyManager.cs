@@ -430,7 +430,7 @@ public class LobbyManager : MonoBehaviour
                 // Accepting goes through the same waiting-room setup as creating a game, before
                 // the server is told.
                 this.OnCreateGame(invite.Item1);
-                backend.SetCurrentGame((IGameDetails) invite.Item1);
+                backend.SetCurrentGame(invite.Item1);
                 backend.AcceptInvitation(invite.Item1.game_id);
                 Singleton<PopupManager>.Get.HidePopup();
                 this.Invoke("CheckPendingInvites", 0.2f);
