@@ -98,7 +98,7 @@ public class PanelJoinController : MonoBehaviour
        
         // Only the id is kept; details are looked up again through the manager when the row is
         // selected.
-        roomGrid.roomId = (game as IGameDetails).game_id;
+        roomGrid.roomId = game.game_id;
         roomGrid.controller = this;
         RectTransform roomRectTransform = room.GetComponent<RectTransform>();
 

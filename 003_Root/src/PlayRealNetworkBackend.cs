@@ -1348,7 +1348,7 @@ public class PlayRealNetworkBackend : INetworkBackend
         serverConnection.SubscribePresenceServiceRequest();
         serverConnection.RegisterPresenceRequest(currentGame.GetGameDetails().players.Select(player => player.w_w_w_id).ToList());
 
-        serverConnection.SwitchedToGameRequest((long)game.game_id);
+        serverConnection.SwitchedToGameRequest(game.game_id);
         if (OnStartGame != null)
         {
             EventManager.Instance.QueueEvent(OnStartGame, (int)(currentGame.GetLocalPlayerId()));
