@@ -243,19 +243,19 @@ public class PanelWinGUI : MonoBehaviour {
 
         PlayerScoreDetails[] playerScoreArray = GameEngine.Get.ComputeEvents<PlayerScoreDetails[]>(GameManager.Get.commandList, 0, e_Evaluation.GetSortedFormattedScore);
         // Default entry if the player count is not 2, 3 or 4.
-        e_LocalLeaderBoardInfo castleType = e_LocalLeaderBoardInfo.IA1_EASY;
+        e_LocalLeaderBoardInfo leaderboardInfo = e_LocalLeaderBoardInfo.IA1_EASY;
         foreach (var item in playerScoreArray) {
             if (item.PlayerID == GameView.Get.MainPlayerID) {
                 if (!GameParams.Get.UseHardIA) {
                     switch (playerScoreArray.Length) {
                         case 2:
-                            castleType = e_LocalLeaderBoardInfo.IA1_EASY;
+                            leaderboardInfo = e_LocalLeaderBoardInfo.IA1_EASY;
                             break;
                         case 3:
-                            castleType = e_LocalLeaderBoardInfo.IA2_EASY;
+                            leaderboardInfo = e_LocalLeaderBoardInfo.IA2_EASY;
                             break;
                         case 4:
-                            castleType = e_LocalLeaderBoardInfo.IA3_EASY;
+                            leaderboardInfo = e_LocalLeaderBoardInfo.IA3_EASY;
                             break;
                         default:
                             break;
@@ -263,19 +263,19 @@ public class PanelWinGUI : MonoBehaviour {
                 } else {
                     switch (playerScoreArray.Length) {
                         case 2:
-                            castleType = e_LocalLeaderBoardInfo.IA1_DIFFICULT;
+                            leaderboardInfo = e_LocalLeaderBoardInfo.IA1_DIFFICULT;
                             break;
                         case 3:
-                            castleType = e_LocalLeaderBoardInfo.IA2_DIFFICULT;
+                            leaderboardInfo = e_LocalLeaderBoardInfo.IA2_DIFFICULT;
                             break;
                         case 4:
-                            castleType = e_LocalLeaderBoardInfo.IA3_DIFFICULT;
+                            leaderboardInfo = e_LocalLeaderBoardInfo.IA3_DIFFICULT;
                             break;
                         default:
                             break;
                     }
                 }
-                Singleton<DataManager>.Get.UpdateLocalLeaderboardEntry(castleType, Singleton<DataManager>.Get.LoadLastSoloPseudo(), item.PlayerScore.TotalScore);
+                Singleton<DataManager>.Get.UpdateLocalLeaderboardEntry(leaderboardInfo, Singleton<DataManager>.Get.LoadLastSoloPseudo(), item.PlayerScore.TotalScore);
                 break;
             }
         }

@@ -942,7 +942,7 @@ public class PlayRealNetworkBackend : INetworkBackend
 	public void TargetBoradcast(int localPlayerId, float positionX, float positionY)
     {
         IGameDetails gameDetail = currentGame.GetGameDetails();
-        BroadcastStateMessage emote_message = new BroadcastStateMessage(localPlayerId, positionX, positionY);
+        BroadcastStateMessage target_message = new BroadcastStateMessage(localPlayerId, positionX, positionY);
         List<int> otherLocalPlayerIds = new List<int>();
         for (int i = 1; i <= gameDetail.players.Count; ++i)
         {
@@ -951,7 +951,7 @@ public class PlayRealNetworkBackend : INetworkBackend
         }
 
         try {
-            serverConnection.MultiCastDataRequest<BroadcastStateMessage>(gameDetail.game_id, otherLocalPlayerIds, emote_message);
+            serverConnection.MultiCastDataRequest<BroadcastStateMessage>(gameDetail.game_id, otherLocalPlayerIds, target_message);
         }
         catch (Exception e) {
             Debug.LogWarning("TargetBoradcast error: " + e.Message);

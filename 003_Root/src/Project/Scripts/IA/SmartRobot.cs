@@ -91,9 +91,9 @@ namespace Project.Scripts.IA {
         /// equivalent.
         /// </summary>
         private static IEnumerable<Card> GetCandidatesInHand(int playerId, CommandList commandList) {
-            var council = _myGameEngine.ComputeEvents<CardGroup>(commandList, playerId, e_Evaluation.GetCardsInHand).GetCardList();
+            var hand = _myGameEngine.ComputeEvents<CardGroup>(commandList, playerId, e_Evaluation.GetCardsInHand).GetCardList();
             foreach(e_CardType guild in CardTypeInfos.AllTypes) {
-                List<Card> cardsInCurrentGuild = council[(int) guild].GetCards();
+                List<Card> cardsInCurrentGuild = hand[(int) guild].GetCards();
                 if(cardsInCurrentGuild.Count > 0) {
                     yield return cardsInCurrentGuild.First();
                 }
