@@ -942,7 +942,7 @@ public class PlayRealNetworkBackend : INetworkBackend
 	public void TargetBoradcast(int localPlayerId, float positionX, float positionY)
     {
         IGameDetails gameDetail = currentGame.GetGameDetails();
-        BroadcastStateMessage emote_message = new BroadcastStateMessage(localPlayerId, positionX, positionY);
+        BroadcastStateMessage target_message = new BroadcastStateMessage(localPlayerId, positionX, positionY);
         List<int> otherLocalPlayerIds = new List<int>();
         for (int i = 1; i <= gameDetail.players.Count; ++i)
         {
@@ -951,7 +951,7 @@ public class PlayRealNetworkBackend : INetworkBackend
         }
 
         try {
-            serverConnection.MultiCastDataRequest<BroadcastStateMessage>(gameDetail.game_id, otherLocalPlayerIds, emote_message);
+            serverConnection.MultiCastDataRequest<BroadcastStateMessage>(gameDetail.game_id, otherLocalPlayerIds, target_message);
         }
         catch (Exception e) {
             Debug.LogWarning("TargetBoradcast error: " + e.Message);
@@ -1348,7 +1348,7 @@ public class PlayRealNetworkBackend : INetworkBackend
         serverConnection.SubscribePresenceServiceRequest();
         serverConnection.RegisterPresenceRequest(currentGame.GetGameDetails().players.Select(player => player.w_w_w_id).ToList());
 
-        serverConnection.SwitchedToGameRequest((long)game.game_id);
+        serverConnection.SwitchedToGameRequest(game.game_id);
         if (OnStartGame != null)
         {
             EventManager.Instance.QueueEvent(OnStartGame, (int)(currentGame.GetLocalPlayerId()));
