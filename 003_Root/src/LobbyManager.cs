@@ -43,7 +43,7 @@ public class LobbyManager : MonoBehaviour
     private void Awake()
     {
         this.net = Singleton<PlayRealNetworkManager>.Get;
-        Opencoding.CommandHandlerSystem.CommandHandlers.RegisterCommandHandlers((object) this);
+        Opencoding.CommandHandlerSystem.CommandHandlers.RegisterCommandHandlers(this);
         PlayRealNetworkBackend networkBackend = this.net.GetNetworkBackend() as PlayRealNetworkBackend;
         networkBackend.OnReconnect += new Action(this.OnReconnect);
         networkBackend.OnDisconnect += new Action<bool>(this.OnDisconnect);
@@ -90,7 +90,7 @@ public class LobbyManager : MonoBehaviour
 
     private void OnJoinGameKo(LobbyJoinDeniedRequest.JoinError error)
     {
-        Debug.LogWarning((object)("OnJoinGameKo: " + (object)error));
+        Debug.LogWarning("OnJoinGameKo: " + error);
         // While quick-matching, join refusals show no popup so the next game list can try another
         // room. AnotherRegisteredGame is also never shown.
         if (this.joinQuickGame || error == LobbyJoinDeniedRequest.JoinError.AnotherRegisteredGame)
@@ -122,7 +122,7 @@ public class LobbyManager : MonoBehaviour
         // The quick-game flag is consumed here so it triggers quick-matching only once.
         if (!Singleton<GameParams>.Get.PlayRealQuickGame)
             return;
-        Debug.Log((object)"LobbyManager: Quick-game flag detected!");
+        Debug.Log("LobbyManager: Quick-game flag detected!");
         Singleton<GameParams>.Get.PlayRealQuickGame = false;
         this.joinQuickGame = true;
     }
@@ -152,9 +152,9 @@ public class LobbyManager : MonoBehaviour
 
     public void UnselectAllPlayers()
     {
-        this.panelFriendsController.CurrentlySelectedPlayer = (PlayerGrid) null;
-        this.panelPlayersController.CurrentlySelectedPlayer = (PlayerGrid) null;
-        this.panelIgnoredController.CurrentlySelectedPlayer = (PlayerGrid) null;
+        this.panelFriendsController.CurrentlySelectedPlayer = null;
+        this.panelPlayersController.CurrentlySelectedPlayer = null;
+        this.panelIgnoredController.CurrentlySelectedPlayer = null;
         this.panelFriendsController.HidePlayerInfos();
         this.panelPlayersController.HidePlayerInfos();
         this.panelIgnoredController.HidePlayerInfos();
@@ -375,7 +375,7 @@ public class LobbyManager : MonoBehaviour
 
     public void OnEnterLobby()
     {
-        Debug.Log((object)"LobbyManager: EnterLobby successful!");
+        Debug.Log("LobbyManager: EnterLobby successful!");
         this.RefreshGameLists();
         this.GetChatHistory();
         this.RefreshFriendList();
@@ -388,7 +388,7 @@ public class LobbyManager : MonoBehaviour
 
     public void OnCreateGame(IGameDetails game)
     {
-        Debug.Log((object)("LobbyManager: Game " + (object) game.game_id + " was successfully created."));
+        Debug.Log("LobbyManager: Game " + game.game_id + " was successfully created.");
         
         this.gameLobbyController.SetGameInfos(game);
         if (game is GameDetails)
@@ -424,7 +424,7 @@ public class LobbyManager : MonoBehaviour
             // Invites are shown in arrival order and removed before display, so each is offered
             // once.
             pendingInvites.RemoveAt(0);
-            Singleton<PopupManager>.Get.DisplayPopup(ScriptLocalization.Get("CAT_LOBBY_REJOIN/INVITATION_TITLE"), string.Format(ScriptLocalization.Get("CAT_LOBBY_REJOIN/INVITATION_INFOS"), (object) invite.Item2.name), (UnityAction) (() =>
+            Singleton<PopupManager>.Get.DisplayPopup(ScriptLocalization.Get("CAT_LOBBY_REJOIN/INVITATION_TITLE"), string.Format(ScriptLocalization.Get("CAT_LOBBY_REJOIN/INVITATION_INFOS"), invite.Item2.name), () =>
             {
                 Singleton<GameParams>.Get.JoinGameFrom = e_JoinGameFrom.InviteReceived;
                 // Accepting goes through the same waiting-room setup as creating a game, before
@@ -434,12 +434,12 @@ public class LobbyManager : MonoBehaviour
                 backend.AcceptInvitation(invite.Item1.game_id);
                 Singleton<PopupManager>.Get.HidePopup();
                 this.Invoke("CheckPendingInvites", 0.2f);
-            }), (UnityAction) (() =>
+            }, () =>
             {
                 backend.DeclineInvitation(invite.Item1.game_id);
                 Singleton<PopupManager>.Get.HidePopup();
                 this.Invoke("CheckPendingInvites", 0.2f);
-            }), ScriptLocalization.Get("CAT_LOBBY_REJOIN/ACCEPT_INVIT"), ScriptLocalization.Get("CAT_LOBBY_REJOIN/REFUSE_INVIT"));
+            }, ScriptLocalization.Get("CAT_LOBBY_REJOIN/ACCEPT_INVIT"), ScriptLocalization.Get("CAT_LOBBY_REJOIN/REFUSE_INVIT"));
         }
     }
 
@@ -453,11 +453,11 @@ public class LobbyManager : MonoBehaviour
             this.OnCreateGame(game);
             return;
         }
-        Debug.Log((object) "LobbyManager: Invited!");
+        Debug.Log("LobbyManager: Invited!");
         if (pendingInvites == null)
             pendingInvites = new List<Tuple<IGameDetails, com.zenmerix.Player>>();
         // A second invite for a game already queued is dropped, whoever sent it.
-        if (pendingInvites.Any<Tuple<IGameDetails, com.zenmerix.Player>>((Func<Tuple<IGameDetails, com.zenmerix.Player>, bool>) (invite => invite.Item1.game_id == game.game_id)))
+        if (pendingInvites.Any<Tuple<IGameDetails, com.zenmerix.Player>>(invite => invite.Item1.game_id == game.game_id))
             return;
         pendingInvites.Add(new Tuple<IGameDetails, com.zenmerix.Player>(game, invitedBy));
         this.Invoke("CheckPendingInvites", 0.2f);
@@ -475,18 +475,18 @@ public class LobbyManager : MonoBehaviour
         // lobby list switches at once.
         if (this.nbQuickGameTries > 5 || lobbyGames == null || lobbyGames.Count == 0)
         {
-            Debug.Log((object)"LobbyManager: [end] Quick-game: giving up on join... will now create.");
+            Debug.Log("LobbyManager: [end] Quick-game: giving up on join... will now create.");
             this.joinQuickGame = false;
             this.nbQuickGameTries = 0;
             this.createQuickGame();
         }
         else
         {
-            Debug.Log((object)("LobbyManager: Quick-game: attemting to join random game #" + this.nbQuickGameTries + "..."));
+            Debug.Log("LobbyManager: Quick-game: attemting to join random game #" + this.nbQuickGameTries + "...");
             ++this.nbQuickGameTries;
             // Private rooms are never picked for a quick game. The last public room in the list is
             // joined.
-            List<GameDetails> list = lobbyGames.Where<GameDetails>((Func<GameDetails, bool>)(game => !game.configuration.@private)).ToList<GameDetails>();
+            List<GameDetails> list = lobbyGames.Where<GameDetails>(game => !game.configuration.@private).ToList<GameDetails>();
             // With no public room, nothing is joined or created on this pass. The attempt still
             // counts, so later lists eventually reach the create branch.
             if (list.Count <= 0)
@@ -511,7 +511,7 @@ public class LobbyManager : MonoBehaviour
     {
         // The resume panel is redrawn with every report before the awaited game is looked up.
         this.panelResumeController.AutoRefreshRoomList(gameList.Cast<IGameDetails>(), true);
-        StatusReport statusReport = gameList.Find((Predicate<StatusReport>) (sr =>
+        StatusReport statusReport = gameList.Find(sr =>
         {
             // Only a game still in Waiting status triggers the start.
             if (sr.status == GameStatus.WAITING)
@@ -522,7 +522,7 @@ public class LobbyManager : MonoBehaviour
                 return waitingForGameId.GetValueOrDefault() == sr.game_id && waitingForGameId.HasValue;
             }
             return false;
-        }));
+        });
         if (statusReport == null)
             return;
         PlayRealNetworkBackend networkBackend = this.net.GetNetworkBackend() as PlayRealNetworkBackend;
@@ -540,7 +540,7 @@ public class LobbyManager : MonoBehaviour
             {
                 if (player.w_w_w_id == networkBackend.GetPlayer().w_w_w_id)
                 {
-                    Debug.Log((object)"LobbyManager: [end] Quick-game: join ok!");
+                    Debug.Log("LobbyManager: [end] Quick-game: join ok!");
                     this.joinQuickGame = false;
                     this.nbQuickGameTries = 0;
                     this.OnCreateGame(game);
@@ -550,7 +550,7 @@ public class LobbyManager : MonoBehaviour
         else
         {
             // Outside quick-matching, every game change is written to the waiting-room panel.
-            this.gameLobbyController.SetGameInfos((IGameDetails) game);
+            this.gameLobbyController.SetGameInfos(game);
             var startParty = this.SummaryData2InitEvent(game);
             if (startParty != null)
             {
@@ -604,11 +604,11 @@ public class LobbyManager : MonoBehaviour
         }
         else
         {
-            Singleton<PopupManager>.Get.DisplayPopup(ScriptLocalization.Get("CAT_LOBBY_FRIENDS_HALL/DISCONNECTED"), ScriptLocalization.Get("CAT_HOME_CONNEXION/ERROR_FORCE_DISCONNECT"), (UnityAction) (() =>
+            Singleton<PopupManager>.Get.DisplayPopup(ScriptLocalization.Get("CAT_LOBBY_FRIENDS_HALL/DISCONNECTED"), ScriptLocalization.Get("CAT_HOME_CONNEXION/ERROR_FORCE_DISCONNECT"), () =>
             {
                 Singleton<PopupManager>.Get.HidePopup();
                 this.OnReconnectError();
-            }), "OK");
+            }, "OK");
         }
     }
 
@@ -617,7 +617,7 @@ public class LobbyManager : MonoBehaviour
         // Giving up on reconnecting clears the awaited game and returns to the Home scene.
         Singleton<NoConnexionOverlayManager>.Get.Hide();
         this.waitingForGameId = new long?();
-        Singleton<LoadingScreenManager>.Get.LoadSceneAsync("Home", (Action) null);
+        Singleton<LoadingScreenManager>.Get.LoadSceneAsync("Home", null);
     }
 
     public InitPartyEvent SummaryData2InitEvent(StatusReport report)
@@ -660,7 +660,7 @@ public class LobbyManager : MonoBehaviour
     /// </summary>
     private void OnDestroy()
     {
-        Opencoding.CommandHandlerSystem.CommandHandlers.UnregisterCommandHandlers((object) this);
+        Opencoding.CommandHandlerSystem.CommandHandlers.UnregisterCommandHandlers(this);
         PlayRealNetworkBackend networkBackend = this.net.GetNetworkBackend() as PlayRealNetworkBackend;
         networkBackend.OnReconnect -= new Action(this.OnReconnect);
         networkBackend.OnDisconnect -= new Action<bool>(this.OnDisconnect);
@@ -689,13 +689,13 @@ public class LobbyManager : MonoBehaviour
         this.LeaveLobby(false);
         this.waitingForGameId = new long?();
         // Leaving with intoTheGame false; the menu music fades in once Home has loaded.
-        Singleton<LoadingScreenManager>.Get.LoadSceneAsync("Home", (Action) (() => SoundManager.Get.ChangeMusicWithFade("menus", 1f)));
+        Singleton<LoadingScreenManager>.Get.LoadSceneAsync("Home", () => SoundManager.Get.ChangeMusicWithFade("menus", 1f));
     }
 
     public void ShowExitLobbyPanel()
     {
         Singleton<LobbyTabSwitcher>.Get.SwipeEnable = false;
-        Singleton<PopupManager>.Get.DisplayPopup(ScriptLocalization.Get("CAT_LOBBY_WAITING_ROOM/EXIT_WAITING_ROOM_TITLE"), ScriptLocalization.Get("CAT_LOBBY_WAITING_ROOM/EXIT_WAITING_ROOM"), (UnityAction) (() =>
+        Singleton<PopupManager>.Get.DisplayPopup(ScriptLocalization.Get("CAT_LOBBY_WAITING_ROOM/EXIT_WAITING_ROOM_TITLE"), ScriptLocalization.Get("CAT_LOBBY_WAITING_ROOM/EXIT_WAITING_ROOM"), () =>
         {
             // Confirming the exit stops the polling and forgets the awaited game before returning
             // to the create tab.
@@ -704,11 +704,11 @@ public class LobbyManager : MonoBehaviour
             this.CreateRoom.GoBackToCreateRoom();
             Singleton<LobbyTabSwitcher>.Get.SwipeEnable = true;
             Singleton<PopupManager>.Get.HidePopup();
-        }), (UnityAction) (() =>
+        }, () =>
         {
             Singleton<LobbyTabSwitcher>.Get.SwipeEnable = true;
             Singleton<PopupManager>.Get.HidePopup();
-        }), ScriptLocalization.Get("CAT_SHARED/YES"), ScriptLocalization.Get("CAT_SHARED/NO"));
+        }, ScriptLocalization.Get("CAT_SHARED/YES"), ScriptLocalization.Get("CAT_SHARED/NO"));
     }
 
     public void OnStatusReport(StatusReport statusReport)
