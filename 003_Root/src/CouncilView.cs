@@ -410,7 +410,7 @@ public class CouncilView : MonoBehaviour
                 CardSelected.Add(card);
         }
 
-        var index = GameEngine.Get.ComputeEvents<int>(GameManager.Get.commandList, 0, e_Evaluation.CurrentRoundState);
+        var roundState = GameEngine.Get.ComputeEvents<int>(GameManager.Get.commandList, 0, e_Evaluation.CurrentRoundState);
         foreach (var tokenView in tokenViews)
         {
             var tokentType = e_TokenState.NONE;

@@ -19,7 +19,7 @@ public class DrawRandomCardFromDeck : AHashableCommand {
         // While the next deck card is a Blaireau and the player's hand list at index 6 holds 3 or
         // more cards, the top card is moved to the bottom of the deck, at most once per deck card.
         int tries = gameState.Deck.GetAmountCards();
-        while (tries-- > 0 && gameState.Deck.GetNextCard().CardType == e_CardType.Blaireau && gameState.Players[playerID].HandCards.GetCardList()[6].GetCards().Count >= 3)
+        while (tries-- > 0 && gameState.Deck.GetNextCard().CardType == e_CardType.Blaireau && gameState.Players[playerID].HandCards.GetCardList()[(int)e_CardType.Blaireau].GetCards().Count >= 3)
         {
             gameState.Deck.AddCardBelow(gameState.Deck.DrawCard());
         }

@@ -407,7 +407,7 @@ public class GameState : IForkable<GameState>, IHashable
         List<e_CardType> ret = new List<e_CardType>();
         // Slot 6 is the CardGroup list for the first extension type, which holds the Blaireau
         // cards. Only visible ones count as protecting.
-        CardList _cards = Players[_playerID].VillageCards.GetCardList()[6];
+        CardList _cards = Players[_playerID].VillageCards.GetCardList()[(int)e_CardType.Blaireau];
 
         foreach (Card c in _cards.GetCards())
         {

@@ -189,30 +189,29 @@ public class Player : IForkable<Player>, IHashable
 	public int[] ComputeCardBonusScore ()
 	{
 		var tabBonusScore = new int[VillageCards.GetCardList ().Length];
-		// The names do not match the types counted, for example Bear adds Bouc transforms. Columns
-		// 0 to 5 pair with the enum values used here.
-		int nbVisibleCardBear = VillageCards.GetCardList () [0].GetNbVisibleCards () + ListBlaireauTransform.Where (trans => trans.Item2 == e_CardType.Bouc).Count ();
+		// Columns 0 to 5 pair with the enum values used here.
+		int nbVisibleCardGoat = VillageCards.GetCardList () [0].GetNbVisibleCards () + ListBlaireauTransform.Where (trans => trans.Item2 == e_CardType.Bouc).Count ();
 		int nbVisibleCardLynx = VillageCards.GetCardList () [2].GetNbVisibleCards () + ListBlaireauTransform.Where (trans => trans.Item2 == e_CardType.Lynx).Count ();
 		int nbVisibleCardWolf = VillageCards.GetCardList () [1].GetNbVisibleCards () + ListBlaireauTransform.Where (trans => trans.Item2 == e_CardType.Loup).Count ();
-		int nbVisibleCardBoar = VillageCards.GetCardList () [3].GetNbVisibleCards () + ListBlaireauTransform.Where (trans => trans.Item2 == e_CardType.Ours).Count ();
+		int nbVisibleCardBear = VillageCards.GetCardList () [3].GetNbVisibleCards () + ListBlaireauTransform.Where (trans => trans.Item2 == e_CardType.Ours).Count ();
 		int nbVisibleCardFox = VillageCards.GetCardList () [4].GetNbVisibleCards () + ListBlaireauTransform.Where (trans => trans.Item2 == e_CardType.Renard).Count ();
-		int nbVisibleCardHorse = VillageCards.GetCardList () [5].GetNbVisibleCards () + ListBlaireauTransform.Where (trans => trans.Item2 == e_CardType.Sanglier).Count ();
+		int nbVisibleCardBoar = VillageCards.GetCardList () [5].GetNbVisibleCards () + ListBlaireauTransform.Where (trans => trans.Item2 == e_CardType.Sanglier).Count ();
 
-		if (nbVisibleCardBear > 0 && (nbVisibleCardBear == nbVisibleCardWolf))
+		if (nbVisibleCardGoat > 0 && (nbVisibleCardGoat == nbVisibleCardWolf))
 			tabBonusScore [0] += 4;
   
 		for (int i = 0; i < VillageCards.GetCardList ().Length; ++i)    
 			tabBonusScore [1] += (2 * nbVisibleCardWolf * VillageCards.GetCardList () [i].GetNbHiddenCards ());
     
-		tabBonusScore [2] += (1 * nbVisibleCardLynx * nbVisibleCardBear);
+		tabBonusScore [2] += (1 * nbVisibleCardLynx * nbVisibleCardGoat);
 
-		tabBonusScore [3] += (1 * nbVisibleCardBoar * nbVisibleCardFox);
+		tabBonusScore [3] += (1 * nbVisibleCardBear * nbVisibleCardFox);
 
 		// These +4 bonuses need at least one visible card of the scoring type.
 		if (nbVisibleCardFox > 0 && nbVisibleCardFox > nbVisibleCardLynx)
 			tabBonusScore [4] += 4;
 
-		if (nbVisibleCardHorse < nbVisibleCardBoar && nbVisibleCardHorse > 0)
+		if (nbVisibleCardBoar < nbVisibleCardBear && nbVisibleCardBoar > 0)
 			tabBonusScore [5] += 4;
     
 		return tabBonusScore;    

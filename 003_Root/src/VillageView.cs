@@ -624,7 +624,7 @@ public class VillageView : MonoBehaviour
         }
 
         // Reads CurrentRoundState into an int; the value is not used below.
-        var currentPlayerID = GameEngine.Get.ComputeEvents<int>(GameManager.Get.commandList, 0,
+        var roundState = GameEngine.Get.ComputeEvents<int>(GameManager.Get.commandList, 0,
             e_Evaluation.CurrentRoundState);
         foreach (var tokenView in tokenViews)
         {
