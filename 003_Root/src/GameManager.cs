@@ -64,8 +64,7 @@ public class GameManager : Singleton<GameManager>
 		this.dataManager = Singleton<DataManager>.Get;
 		if (this.usePlayReal)
 		{
-			PlayRealNetworkManager playRealNetworkManager = Singleton<PlayRealNetworkManager>.Get;
-			this.backend = playRealNetworkManager.GetNetworkBackend();
+			this.backend = Singleton<PlayRealNetworkManager>.Get.GetNetworkBackend();
 		}
 		else
 		{
@@ -121,7 +120,7 @@ public class GameManager : Singleton<GameManager>
 		// s pause comes first only when commands already exist, so a resumed game shows the board
 		// before it animates.
 		this.animator = new CommandListAnimator(this.commandList, currentCommandList);
-		this.StartCoroutine(this.AnimateCommandList((float)((this.commandList.Count() <= 0) ? 0 : 2)));
+		this.StartCoroutine(this.AnimateCommandList((this.commandList.Count() <= 0) ? 0 : 2));
 		if (this.usePlayReal)
 		{
 			this.cancelableCheckConnection = this.StartCoroutine(this.CheckConnection());
@@ -411,14 +410,14 @@ public class GameManager : Singleton<GameManager>
 		int seed = UnityEngine.Random.Range(int.MinValue, int.MaxValue);
 		Debug.Log("-- seed -- : " + seed);
 		StartGame startGame = new StartGame(_players, _isExtensionEnabled, seed, Singleton<GameParams>.Get.UseTutorial, _eGameType, _firstPlayer);
-		string text = startGame.Check(GameEngine.Get, this.commandList);
-		if (text.Length == 0)
+		string error = startGame.Check(GameEngine.Get, this.commandList);
+		if (error.Length == 0)
 		{
 			this.commandList.Add(startGame);
 		}
 		else
 		{
-			Debug.LogWarning("Error : " + text);
+			Debug.LogWarning("Error : " + error);
 		}
 		// The commit and broadcast happen even when the check failed; in that case the list is
 		// sent unchanged.
@@ -433,14 +432,14 @@ public class GameManager : Singleton<GameManager>
 	public void StartTurn()
 	{
 		StartTurn startTurn = new StartTurn();
-		string text = startTurn.Check(GameEngine.Get, this.commandList);
-		if (text.Length == 0)
+		string error = startTurn.Check(GameEngine.Get, this.commandList);
+		if (error.Length == 0)
 		{
 			this.commandList.Add(startTurn);
 		}
 		else
 		{
-			Debug.LogWarning("Error : " + text);
+			Debug.LogWarning("Error : " + error);
 		}
 	}
 
@@ -448,14 +447,14 @@ public class GameManager : Singleton<GameManager>
 	public void EndTurn(bool commit = true)
 	{
 		EndTurn endTurn = new EndTurn();
-		string text = endTurn.Check(GameEngine.Get, this.commandList);
-		if (text.Length == 0)
+		string error = endTurn.Check(GameEngine.Get, this.commandList);
+		if (error.Length == 0)
 		{
 			this.commandList.Add(endTurn);
 		}
 		else
 		{
-			Debug.LogWarning("Error : " + text);
+			Debug.LogWarning("Error : " + error);
 		}
 		// With commit false the EndTurn is only added locally, so a caller can add more before
 		// committing.
@@ -525,8 +524,8 @@ public class GameManager : Singleton<GameManager>
 	public void PlayCardToCouncil(int _playerID, int _cardID)
 	{
 		PlayCardToCouncil playCardToCouncil = new PlayCardToCouncil(_playerID, _cardID);
-		string text = playCardToCouncil.Check(GameEngine.Get, this.commandList);
-		if (text.Length == 0)
+		string error = playCardToCouncil.Check(GameEngine.Get, this.commandList);
+		if (error.Length == 0)
 		{
 			this.commandList.Add(playCardToCouncil);
 			if (this.usePlayReal)
@@ -536,7 +535,7 @@ public class GameManager : Singleton<GameManager>
 		}
 		else
 		{
-			Debug.LogWarning("Error : " + text);
+			Debug.LogWarning("Error : " + error);
 		}
 	}
 
@@ -544,8 +543,8 @@ public class GameManager : Singleton<GameManager>
 	public void PlayCardToVillage(int _playerID, int _cardID, bool _isVisible = true)
 	{
 		PlayCardToVillage playCardToVillage = new PlayCardToVillage(_playerID, _cardID, _isVisible);
-		string text = playCardToVillage.Check(GameEngine.Get, this.commandList);
-		if (text.Length == 0)
+		string error = playCardToVillage.Check(GameEngine.Get, this.commandList);
+		if (error.Length == 0)
 		{
 			this.commandList.Add(playCardToVillage);
 			if (this.usePlayReal)
@@ -555,7 +554,7 @@ public class GameManager : Singleton<GameManager>
 		}
 		else
 		{
-			Debug.LogWarning("Error : " + text);
+			Debug.LogWarning("Error : " + error);
 		}
 	}
 
@@ -563,8 +562,8 @@ public class GameManager : Singleton<GameManager>
 	public void ActivateEffect(int PlayerID, AEffect effect)
 	{
 		effect.PlayerID = PlayerID;
-		string text = effect.Check(GameEngine.Get, this.commandList);
-		if (text.Length == 0)
+		string error = effect.Check(GameEngine.Get, this.commandList);
+		if (error.Length == 0)
 		{
 			this.commandList.Add(effect);
 			if (this.usePlayReal)
@@ -574,7 +573,7 @@ public class GameManager : Singleton<GameManager>
 		}
 		else
 		{
-			Debug.LogWarning("Error : " + text);
+			Debug.LogWarning("Error : " + error);
 		}
 	}
 
@@ -582,8 +581,8 @@ public class GameManager : Singleton<GameManager>
 	public void PassEffect()
 	{
 		PassEffect passEffect = new PassEffect();
-		string text = passEffect.Check(GameEngine.Get, this.commandList);
-		if (text.Length == 0)
+		string error = passEffect.Check(GameEngine.Get, this.commandList);
+		if (error.Length == 0)
 		{
 			this.commandList.Add(passEffect);
 			if (this.usePlayReal)
@@ -593,7 +592,7 @@ public class GameManager : Singleton<GameManager>
 		}
 		else
 		{
-			Debug.LogWarning("Error : " + text);
+			Debug.LogWarning("Error : " + error);
 		}
 	}
 
@@ -601,8 +600,8 @@ public class GameManager : Singleton<GameManager>
 	public void DrawRandomCardFromDeck(int _playerID)
 	{
 		DrawRandomCardFromDeck drawRandomCardFromDeck = new DrawRandomCardFromDeck(_playerID);
-		string text = drawRandomCardFromDeck.Check(GameEngine.Get, this.commandList);
-		if (text.Length == 0)
+		string error = drawRandomCardFromDeck.Check(GameEngine.Get, this.commandList);
+		if (error.Length == 0)
 		{
 			this.commandList.Add(drawRandomCardFromDeck);
 			if (this.usePlayReal)
@@ -612,7 +611,7 @@ public class GameManager : Singleton<GameManager>
 		}
 		else
 		{
-			Debug.LogWarning("Error : " + text);
+			Debug.LogWarning("Error : " + error);
 		}
 	}
 
@@ -620,8 +619,8 @@ public class GameManager : Singleton<GameManager>
 	public void DrawCardFromReserve(int _playerID, int _cardID)
 	{
 		DrawCardFromReserve drawCardFromReserve = new DrawCardFromReserve(_playerID, _cardID);
-		string text = drawCardFromReserve.Check(GameEngine.Get, this.commandList);
-		if (text.Length == 0)
+		string error = drawCardFromReserve.Check(GameEngine.Get, this.commandList);
+		if (error.Length == 0)
 		{
 			this.commandList.Add(drawCardFromReserve);
 			if (this.usePlayReal)
@@ -631,7 +630,7 @@ public class GameManager : Singleton<GameManager>
 		}
 		else
 		{
-			Debug.LogWarning("Error : " + text);
+			Debug.LogWarning("Error : " + error);
 		}
 	}
 
@@ -816,7 +815,7 @@ public class GameManager : Singleton<GameManager>
 			if (playerTurnInfos.turnDamping)
 			{
 				int currentTurnCount = GameEngine.Get.ComputeEvents<int>(remoteCommandList, 0, e_Evaluation.CurrentRound);
-				long allowedTimePerPlayer = playerTurnInfos.totalTime / (long)this.backend.GetNbPlayers();
+				long allowedTimePerPlayer = playerTurnInfos.totalTime / this.backend.GetNbPlayers();
 				// With 7 or more players this count reaches zero or below, and the division on the
 				// next line would then fail or give a negative budget.
 				int averageTurnCount = 15 - this.backend.GetNbPlayers() * 2;
@@ -859,7 +858,7 @@ public class GameManager : Singleton<GameManager>
 					Debug.Log("GameManager: time damping is desired. Skynet will activate in " + ticksDelay + "ms...");
 					// The coroutine is kept in cancelableSkynet so that a commit, a new action
 					// request or a pause can stop it before the robot plays for the local player.
-					this.cancelableSkynet = this.StartSkynet(playerTurnInfos.playerId, (float)ticksDelay / 1000f, false, true);
+					this.cancelableSkynet = this.StartSkynet(playerTurnInfos.playerId, ticksDelay / 1000f, false, true);
 					this.StartCoroutine(this.cancelableSkynet);
 				}
 			}
@@ -955,9 +954,7 @@ public class GameManager : Singleton<GameManager>
 		string gameId = "0";
 		if (Singleton<GameParams>.Get.UsePlayReal)
 		{
-			PlayRealNetworkManager playRealNetworkManager = Singleton<PlayRealNetworkManager>.Get;
-			INetworkBackend networkBackend = playRealNetworkManager.GetNetworkBackend();
-			gameId = (networkBackend as PlayRealNetworkBackend).GetCurrentGameId();
+			gameId = (Singleton<PlayRealNetworkManager>.Get.GetNetworkBackend() as PlayRealNetworkBackend).GetCurrentGameId();
 		}
 		Singleton<Amplitude_SDK>.Get.LogEvent(e_AmplitudeEvent.MATCH_STOP, Singleton<Amplitude_SDK>.Get.CreateMatchStop("game_quit", (!Singleton<GameParams>.Get.UsePlayReal) ? Singleton<GameManager>.Get.LocalGameID : gameId, "Game", (float)((DateTime.Now - Singleton<GameView>.Get.DateTimeGameBoot).TotalSeconds), (!Singleton<GameParams>.Get.UseTutorial) ? ((!Singleton<GameParams>.Get.UsePlayReal) ? 1 : Singleton<GameParams>.Get.NbPlayersTotal) : 1, "network_error", true, "online").GetDico());
 		Singleton<PopupManager>.Get.DisplayPopup(global::I2.Loc.ScriptLocalization.Get("CAT_LOBBY_FRIENDS_HALL/DISCONNECTED"), global::I2.Loc.ScriptLocalization.Get("CAT_HOME_CONNEXION/ERROR_DURING_GAME"), delegate
@@ -1179,7 +1176,7 @@ public class GameManager : Singleton<GameManager>
 				_spriteCallback(null);
 				yield break;
 			}
-			Rect rec = new Rect(0f, 0f, (float)aux_www.texture.width, (float)aux_www.texture.height);
+			Rect rec = new Rect(0f, 0f, aux_www.texture.width, aux_www.texture.height);
 			Sprite resSprite = Sprite.Create(aux_www.texture, rec, new Vector2(0.5f, 0.5f), 100f);
 			_spriteCallback(resSprite);
 		}
@@ -1189,8 +1186,8 @@ public class GameManager : Singleton<GameManager>
 	public void TransformBlaireauInto(int playerID, List<Tuple<int, e_CardType>> blaireauTransformationList)
 	{
 		TransformBlaireau transformBlaireau = new TransformBlaireau(playerID, blaireauTransformationList);
-		string text = transformBlaireau.Check(GameEngine.Get, this.commandList);
-		if (text.Length == 0)
+		string error = transformBlaireau.Check(GameEngine.Get, this.commandList);
+		if (error.Length == 0)
 		{
 			this.commandList.Add(transformBlaireau);
 			if (this.usePlayReal)
@@ -1200,7 +1197,7 @@ public class GameManager : Singleton<GameManager>
 		}
 		else
 		{
-			Debug.LogWarning("Error : " + text);
+			Debug.LogWarning("Error : " + error);
 		}
 	}
 
