@@ -136,7 +136,7 @@ public class LobbyManager : MonoBehaviour
     {
         // Unity's bool conversion is false for a destroyed manager too, so this returns null
         // before the backend is reached.
-        return (bool)(UnityEngine.Object) this.net ? (this.net.GetNetworkBackend() as PlayRealNetworkBackend).GetPlayer() : null;
+        return this.net ? (this.net.GetNetworkBackend() as PlayRealNetworkBackend).GetPlayer() : null;
     }
 
     public IPlayer GetPlayerByName(string name)

@@ -177,7 +177,7 @@ public class PanelWinGUI : MonoBehaviour {
                 } else {
                     // Relies on e_MedalType values being consecutive, so Gold plus one is the next
                     // medal.
-                    MedalsHandler[currentPlayer].SetType((e_MedalType)(MedalsHandler[currentPlayer - 1].eMedalType + 1));
+                    MedalsHandler[currentPlayer].SetType(MedalsHandler[currentPlayer - 1].eMedalType + 1);
                     MedalsHandler[currentPlayer].SetPlayerRank(2 + string.Empty);
                 }
             } else {
@@ -189,7 +189,7 @@ public class PanelWinGUI : MonoBehaviour {
                         MedalsHandler[currentPlayer].SetType(MedalsHandler[1].eMedalType);
                         MedalsHandler[currentPlayer].SetPlayerRank(MedalsHandler[1].Rank + string.Empty);
                     } else {
-                        MedalsHandler[currentPlayer].SetType((e_MedalType)(MedalsHandler[currentPlayer - 1].eMedalType + 1));
+                        MedalsHandler[currentPlayer].SetType(MedalsHandler[currentPlayer - 1].eMedalType + 1);
                         // Rank strings must stay plain integers because this parses them.
                         MedalsHandler[currentPlayer].SetPlayerRank((int.Parse(MedalsHandler[currentPlayer - 1].Rank) + 1) + string.Empty);
                     }
@@ -207,7 +207,7 @@ public class PanelWinGUI : MonoBehaviour {
                             MedalsHandler[currentPlayer].SetType(MedalsHandler[2].eMedalType);
                             MedalsHandler[currentPlayer].SetPlayerRank(MedalsHandler[2].Rank + string.Empty);
                         } else {
-                            MedalsHandler[currentPlayer].SetType((e_MedalType)(MedalsHandler[currentPlayer - 1].eMedalType + 1));
+                            MedalsHandler[currentPlayer].SetType(MedalsHandler[currentPlayer - 1].eMedalType + 1);
                             MedalsHandler[currentPlayer].SetPlayerRank((int.Parse(MedalsHandler[currentPlayer - 1].Rank) + 1) + string.Empty);
                         }
                     }
